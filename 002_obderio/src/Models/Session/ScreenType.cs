@@ -1,0 +1,15 @@
+#region
+
+using looksoftware.ResourceStrings;
+
+#endregion
+
+namespace obderio.Models.Session
+{
+    public enum ScreenType
+    {
+        BaseScreen,
+        MasterScreen,
+        TopScreen
+    }
+}

@@ -1,0 +1,9 @@
+namespace obderio.Web.Configuration
+{
+    public interface IConfigurationProvider
+    {
+        HttpSettings Settings { get; }
+        Stats Stats { get; }
+        void WriteStats();
+    }
+}

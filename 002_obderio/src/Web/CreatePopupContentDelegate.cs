@@ -1,0 +1,6 @@
+using looksoftware.Fields;
+
+namespace obderio.Web
+{
+    public delegate void CreatePopupContentDelegate(IScreen popup, IField iconfield, int xOffset, int yOffset);
+}

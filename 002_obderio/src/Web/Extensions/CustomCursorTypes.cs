@@ -1,0 +1,7 @@
+namespace obderio.Web.Extensions
+{
+    public enum CustomCursorTypes
+    {
+        POINTER, ARROW
+    }
+}

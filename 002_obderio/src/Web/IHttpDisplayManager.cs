@@ -1,0 +1,25 @@
+#region
+
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using looksoftware.ApplicationContext;
+using looksoftware.Fields;
+using looksoftware.ResourceStrings;
+
+#endregion
+
+namespace obderio.Web
+{
+    public interface IHttpDisplayManager : IDisplayManager, IEnumerable<IScreen>
+    {
+        IPushUpdatesQueue PushUpdatesQueue { get; }
+        bool HasOutstandingScreens { get; }
+
+        void CloseDialogBox();
+        IScreen OpenDialogBox(Rectangle rectangle, string title, Action<IScreen> populateScreenDelegate);
+
+        void ProcessOutstandingScreens();
+
+    }
+}

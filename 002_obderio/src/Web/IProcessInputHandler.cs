@@ -1,0 +1,14 @@
+using looksoftware.Fields;
+using looksoftware.ResourceStrings;
+using looksoftware.ApplicationContext;
+
+namespace obderio.Web
+{
+    public interface IProcessInputHandler
+    {
+        void ApplyFocusToScreen(ActionConversionResult action);
+        Screen FindTargetScreen(InputScreenType inputScreen, int fieldID, out Field inputField);
+        void ProcessFields(ActionConversionResult action);
+        bool TriggerActionFieldEvent(Screen targetScreen, Field actionField, ActionConversionResult action);
+    }
+}

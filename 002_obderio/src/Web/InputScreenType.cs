@@ -1,0 +1,9 @@
+namespace obderio.Web
+{
+    public enum InputScreenType
+    {
+        Unknown,
+        ActiveScreen,
+        MasterScreen
+    }
+}

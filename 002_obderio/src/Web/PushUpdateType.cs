@@ -1,0 +1,7 @@
+namespace obderio.Web
+{
+    public enum PushUpdateType
+    {
+        Session
+    }
+}

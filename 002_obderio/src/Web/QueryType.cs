@@ -1,0 +1,12 @@
+namespace obderio.Web
+{
+    public enum QueryType
+    {
+        Auto,
+        Set,
+        Form,
+        File,
+        Macro,
+        Connection
+    }
+}

@@ -1,0 +1,8 @@
+namespace obderio.Web
+{
+    public enum RequestClient
+    {
+        Mvc,
+        WebApi
+    }
+}

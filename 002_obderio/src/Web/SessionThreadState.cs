@@ -1,0 +1,12 @@
+namespace obderio.Web
+{
+    public enum SessionThreadState
+    {
+        None,
+        Aborted,
+        Executing,
+        Exiting,
+        Exited,
+        WaitingForInput
+    }
+}

@@ -1,0 +1,8 @@
+namespace Meldator.Forms
+{
+  public enum EditCriterionDialogMode
+  {
+    ADD,
+    UPDATE
+  }
+}
