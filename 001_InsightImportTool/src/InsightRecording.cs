@@ -96,10 +96,10 @@ namespace Insight_Import_Tool
                 }
             }
 
-            // After the seek the StreamReader can still return characters it had already buffered.
-            // Setting Position again does not clear that buffer.
+            // Rewind, and drop what the StreamReader had already buffered so that the main loop
+            // reads again from the top of the file.
             m_logReader.BaseStream.Seek(0, SeekOrigin.Begin);
-            m_logReader.BaseStream.Position = 0;
+            m_logReader.DiscardBufferedData();
         }
 
         /// <summary>
