@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace WebViewManager
 {
-    internal static class MessageBoxAsync
+    public static class MessageBoxAsync
     {
         /// <summary>
         /// Runs the box on a pool thread so the caller isn't blocked; a null handle shows it
