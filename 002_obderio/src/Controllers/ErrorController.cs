@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
-using looksoftware.License;
+using ixrinia.License;
 using obderio.Web;
 
 #endregion

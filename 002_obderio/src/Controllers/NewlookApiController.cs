@@ -4,7 +4,6 @@ using ixrinia.ApplicationContext;
 using ixrinia.Repository;
 using obderio.Models.WebApi;
 using obderio.Web;
-using obderio.Web.Auth;
 using obderio.Web.Extensions;
 using obderio.Web.Helpers;
 using obderio.Web.Swagger;

@@ -3,11 +3,12 @@
 using System;
 using System.Web;
 using System.Web.Mvc;
+using System.Web.SessionState;
 using obderio.App_Code;
 using obderio.Models.Session;
 using obderio.ViewModels.Session;
 using obderio.Web;
-using looksoftware.Fields;
+using ixrinia.Fields;
 
 #endregion
 

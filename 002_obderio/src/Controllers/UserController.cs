@@ -2,7 +2,7 @@
 
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using looksoftware.Utilities;
+using ixrinia.Utilities;
 
 #endregion
 

@@ -1,4 +1,4 @@
-using looksoftware.Fields;
+using ixrinia.Fields;
 
 namespace obderio.Web
 {

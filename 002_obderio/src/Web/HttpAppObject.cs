@@ -2,19 +2,19 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
-using looksoftware.ApplicationContext;
-using looksoftware.Communications;
-using looksoftware.Configuration;
-using looksoftware.Fields;
-using looksoftware.Fields.Interfaces;
-using looksoftware.License;
-using looksoftware.Objects;
-using looksoftware.Recognition;
-using looksoftware.Repository.Interfaces;
-using looksoftware.Runtime;
-using looksoftware.Tools.Web.Services.DynamicProxy;
-using looksoftware.Utilities;
-using looksoftware.Resources;
+using ixrinia.ApplicationContext;
+using ixrinia.Communications;
+using ixrinia.Configuration;
+using ixrinia.Fields;
+using ixrinia.Fields.Interfaces;
+using ixrinia.License;
+using ixrinia.Objects;
+using ixrinia.Recognition;
+using ixrinia.Repository.Interfaces;
+using ixrinia.Runtime;
+using ixrinia.Tools.Web.Services.DynamicProxy;
+using ixrinia.Utilities;
+using ixrinia.Resources;
 
 namespace obderio.Web
 {
@@ -59,7 +59,7 @@ namespace obderio.Web
         public HttpAppObject(IHttpDisplayManager displayManager,
             HostInstance hostInstance,
             ISettings settings, IRepository repository, IEventQueue eventQueue,
-            ISessionRequestStateManager stateManager, IRuntimeEnvironment runtimeEnvironment, ILicenseProvider licenseProvider, Func<RpcObject> createRpcObject, Func<string, looksoftware.Fields.DBServerType, string, DbConnectionObject> createDbObject)
+            ISessionRequestStateManager stateManager, IRuntimeEnvironment runtimeEnvironment, ILicenseProvider licenseProvider, Func<RpcObject> createRpcObject, Func<string, ixrinia.Fields.DBServerType, string, DbConnectionObject> createDbObject)
             : base(displayManager, hostInstance, settings, repository, eventQueue, runtimeEnvironment, licenseProvider, createRpcObject, createDbObject)
         {
             DisplayManager = displayManager;
@@ -283,7 +283,7 @@ namespace obderio.Web
 
                 var resultObjectType = resultObject.GetType();
                 var result = new Value();
-                var dynamicWebServiceProxyNamespace = "looksoftware.Tools.Web.Services.DynamicProxy";
+                var dynamicWebServiceProxyNamespace = "ixrinia.Tools.Web.Services.DynamicProxy";
                 // A result object from the proxy's own namespace is a generated complex type. It
                 // can only go back through the first return argument, so in that case the returned
                 // array holds an empty Value.

@@ -6,14 +6,14 @@ using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Web;
 
-using looksoftware.ApplicationContext;
-using looksoftware.Communications;
-using looksoftware.Configuration;
-using looksoftware.Fields;
-using looksoftware.Objects;
-using looksoftware.Recognition;
-using looksoftware.Repository;
-using looksoftware.Utilities;
+using ixrinia.ApplicationContext;
+using ixrinia.Communications;
+using ixrinia.Configuration;
+using ixrinia.Fields;
+using ixrinia.Objects;
+using ixrinia.Recognition;
+using ixrinia.Repository;
+using ixrinia.Utilities;
 
 namespace obderio.Web
 {

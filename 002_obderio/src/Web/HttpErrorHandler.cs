@@ -1,12 +1,12 @@
 using System;
 using System.Text;
 
-using looksoftware.ApplicationContext;
-using looksoftware.Fields;
-using looksoftware.Objects;
-using looksoftware.Recognition;
-using looksoftware.Runtime;
-using looksoftware.Utilities;
+using ixrinia.ApplicationContext;
+using ixrinia.Fields;
+using ixrinia.Objects;
+using ixrinia.Recognition;
+using ixrinia.Runtime;
+using ixrinia.Utilities;
 
 namespace obderio.Web
 {

@@ -1,10 +1,10 @@
 using System;
 using System.Web;
-using looksoftware.ApplicationContext;
-using looksoftware.Objects;
-using looksoftware.Fields;
-using looksoftware.Recognition;
-using looksoftware.Utilities;
+using ixrinia.ApplicationContext;
+using ixrinia.Objects;
+using ixrinia.Fields;
+using ixrinia.Recognition;
+using ixrinia.Utilities;
 using obderio.Web.Configuration;
 
 namespace obderio.Web

@@ -1,11 +1,8 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Threading;
-using obderio.Web.Http;
-using obderio.Web.Json;
-using obderio.Web.JavaScript;
-using looksoftware.Runtime;
-using looksoftware.Utilities;
+using ixrinia.Runtime;
+using ixrinia.Utilities;
 
 namespace obderio.Web
 {
@@ -96,7 +93,7 @@ namespace obderio.Web
 			}
 		}
 
-		public HttpStateManager(IRuntimeEnvironment runtimeEnvironment, looksoftware.ApplicationContext.IDisplayManager displayManager, Func<SessionThreadState, ISessionRequestHandler> requestHandlerFactory)
+		public HttpStateManager(IRuntimeEnvironment runtimeEnvironment, ixrinia.ApplicationContext.IDisplayManager displayManager, Func<SessionThreadState, ISessionRequestHandler> requestHandlerFactory)
 		{
 			m_RuntimeEnvironment = runtimeEnvironment;
 			m_RequestHandlerFactory = requestHandlerFactory;

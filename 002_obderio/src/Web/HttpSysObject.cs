@@ -1,8 +1,8 @@
-using looksoftware.ApplicationContext;
-using looksoftware.Repository.Interfaces;
-using looksoftware.Resources;
-using looksoftware.Runtime;
-using looksoftware.Utilities;
+using ixrinia.ApplicationContext;
+using ixrinia.Repository.Interfaces;
+using ixrinia.Resources;
+using ixrinia.Runtime;
+using ixrinia.Utilities;
 
 namespace obderio.Web
 {

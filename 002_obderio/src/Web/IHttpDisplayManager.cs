@@ -3,9 +3,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using looksoftware.ApplicationContext;
-using looksoftware.Fields;
-using looksoftware.ResourceStrings;
+using ixrinia.ApplicationContext;
+using ixrinia.Fields;
+using ixrinia.ResourceStrings;
 
 #endregion
 

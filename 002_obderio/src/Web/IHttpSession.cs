@@ -1,10 +1,10 @@
 #region
 
 using System;
-using looksoftware.Fields;
-using looksoftware.ApplicationContext;
-using looksoftware.Recognition;
-using looksoftware.Utilities;
+using ixrinia.Fields;
+using ixrinia.ApplicationContext;
+using ixrinia.Recognition;
+using ixrinia.Utilities;
 
 #endregion
 

@@ -1,6 +1,6 @@
-using looksoftware.Fields;
-using looksoftware.ResourceStrings;
-using looksoftware.ApplicationContext;
+using ixrinia.Fields;
+using ixrinia.ResourceStrings;
+using ixrinia.ApplicationContext;
 
 namespace obderio.Web
 {

@@ -2,7 +2,7 @@
 
 using System.Collections.Generic;
 using System.Web;
-using looksoftware.Recognition;
+using ixrinia.Recognition;
 
 #endregion
 

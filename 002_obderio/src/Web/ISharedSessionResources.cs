@@ -1,7 +1,7 @@
 #region
 
 using System.Reflection;
-using looksoftware.Repository;
+using ixrinia.Repository;
 using obderio.Web.Configuration;
 
 #endregion

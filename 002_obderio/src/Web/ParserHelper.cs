@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using looksoftware.Objects;
-using looksoftware.Runtime;
-using looksoftware.Utilities;
-using Parser = looksoftware.Runtime.Parser;
+using ixrinia.Objects;
+using ixrinia.Runtime;
+using ixrinia.Utilities;
+using Parser = ixrinia.Runtime.Parser;
 
 namespace obderio.Web
 {

@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
-using looksoftware.ApplicationContext;
-using looksoftware.Fields;
-using looksoftware.Objects;
-using looksoftware.Utilities;
-using IDataGridCell = looksoftware.Fields.IDataGridCell;
-using IField = looksoftware.Fields.IField;
-using IScreen = looksoftware.Fields.IScreen;
+using ixrinia.ApplicationContext;
+using ixrinia.Fields;
+using ixrinia.Objects;
+using ixrinia.Utilities;
+using IDataGridCell = ixrinia.Fields.IDataGridCell;
+using IField = ixrinia.Fields.IField;
+using IScreen = ixrinia.Fields.IScreen;
 
 namespace obderio.Web
 {

@@ -3,13 +3,12 @@
 using System.Collections.Generic;
 using Autofac;
 using Autofac.Features.OwnedInstances;
-using looksoftware.Fields;
-using looksoftware.ResourceStrings;
-using looksoftware.Recognition;
-using looksoftware.ApplicationContext;
-using obderio.Objects;
-using looksoftware.Repository;
-using looksoftware.Runtime;
+using ixrinia.Fields;
+using ixrinia.ResourceStrings;
+using ixrinia.Recognition;
+using ixrinia.ApplicationContext;
+using ixrinia.Repository;
+using ixrinia.Runtime;
 
 #endregion
 

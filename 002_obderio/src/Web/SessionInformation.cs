@@ -2,7 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using Autofac.Features.OwnedInstances;
-using looksoftware.Recognition;
+using ixrinia.Recognition;
 
 namespace obderio.Web {
     /// <summary>

@@ -2,14 +2,13 @@
 
 using System;
 using Autofac.Features.OwnedInstances;
-using obderio.Objects;
-using looksoftware.ApplicationContext;
-using looksoftware.CommunicationsX;
-using looksoftware.Configuration;
-using looksoftware.Fields.Interfaces;
-using looksoftware.Runtime;
-using looksoftware.Utilities;
-using looksoftware.Utilities.Fonts;
+using ixrinia.ApplicationContext;
+using ixrinia.CommunicationsX;
+using ixrinia.Configuration;
+using ixrinia.Fields.Interfaces;
+using ixrinia.Runtime;
+using ixrinia.Utilities;
+using ixrinia.Utilities.Fonts;
 
 #endregion
 

@@ -136,9 +136,9 @@ namespace obderio.Web
 
 			switch (queryOption.Type)
 			{
-				// Pass tries, in order, a connection, then a runnable, then a file; only the file
+				// Auto tries, in order, a connection, then a runnable, then a file; only the file
 				// step throws when nothing matches.
-				case QueryType.Pass:
+				case QueryType.Auto:
 					{
 						Connection connection = Repository.ConnectionManager.Find(queryOption.Value);
 						if (connection != null)

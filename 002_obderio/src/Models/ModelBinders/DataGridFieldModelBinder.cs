@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Web.Mvc;
-using looksoftware.Fields;
-using looksoftware.Objects;
+using ixrinia.Fields;
+using ixrinia.Objects;
 
 namespace obderio.Models.ModelBinders
 {

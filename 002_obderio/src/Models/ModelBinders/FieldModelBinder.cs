@@ -1,6 +1,6 @@
 using System.Web.Mvc;
-using looksoftware.Fields;
-using looksoftware.Objects;
+using ixrinia.Fields;
+using ixrinia.Objects;
 
 namespace obderio.Models.ModelBinders
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 using System.Web.Mvc;
-using looksoftware.Fields;
+using ixrinia.Fields;
 
 namespace obderio.Models.ModelBinders
 {

@@ -1,6 +1,6 @@
 using System.Web;
 using System.Web.Mvc;
-using looksoftware.Utilities;
+using ixrinia.Utilities;
 
 namespace obderio.Models.ModelBinders
 {

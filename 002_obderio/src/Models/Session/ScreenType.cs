@@ -1,6 +1,6 @@
 #region
 
-using looksoftware.ResourceStrings;
+using ixrinia.ResourceStrings;
 
 #endregion
 

@@ -5,8 +5,8 @@ using System.Runtime.Remoting.Messaging;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.SessionState;
-using looksoftware.Fields;
-using looksoftware.Fields.Interfaces;
+using ixrinia.Fields;
+using ixrinia.Fields.Interfaces;
 using obderio.Web;
 using Newtonsoft.Json;
 
@@ -30,6 +30,8 @@ namespace obderio.Models.Session
         public InputIdentifier? ActiveInput { get; set; }
         public InputIdentifier? FocusedInput { get; set; }
 
+        public ScreenType Screen { get; set; }
+
         /// <summary>
         /// Keeps an empty option as "" instead of null, so a cleared option stays distinguishable
         /// from an absent one.
@@ -41,7 +43,7 @@ namespace obderio.Models.Session
 
         /// <summary>
         /// Builds a new result on each read; missing IDs, rows or columns become -1, and any screen
-        /// other than MasterScreen maps to TopScreen.
+        /// other than MasterScreen maps to the active screen.
         /// </summary>
         public ActionConversionResult ActionResult
         {
@@ -55,7 +57,7 @@ namespace obderio.Models.Session
                 if (ActiveInput != null)
                 {
                     var inputID = ActiveInput.Value;
-                    conversionResult.InputScreen = inputID.Screen == ScreenType.MasterScreen ? InputScreenType.MasterScreen : InputScreenType.TopScreen;
+                    conversionResult.InputScreen = inputID.Screen == ScreenType.MasterScreen ? InputScreenType.MasterScreen : InputScreenType.ActiveScreen;
                     conversionResult.InputFieldID = inputID.FieldID ?? -1;
                     conversionResult.InputColumn = inputID.Column ?? -1;
                     conversionResult.InputRow = inputID.Row ?? -1;
@@ -63,7 +65,7 @@ namespace obderio.Models.Session
                 if (FocusedInput != null)
                 {
                     var inputFocus = FocusedInput.Value;
-                    conversionResult.FocusScreen = inputFocus.Screen == ScreenType.MasterScreen ? InputScreenType.MasterScreen : InputScreenType.TopScreen;
+                    conversionResult.FocusScreen = inputFocus.Screen == ScreenType.MasterScreen ? InputScreenType.MasterScreen : InputScreenType.ActiveScreen;
                     conversionResult.InputFocusID = inputFocus.FieldID ?? -1;
                     conversionResult.InputFocusColumn = inputFocus.Column ?? -1;
                     conversionResult.InputFocusRow = inputFocus.Row ?? -1;

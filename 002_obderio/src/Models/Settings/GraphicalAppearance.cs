@@ -9,9 +9,9 @@ using System.Web.Mvc;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using looksoftware.Communications;
-using looksoftware.Configuration;
-using looksoftware.Utilities;
+using ixrinia.Communications;
+using ixrinia.Configuration;
+using ixrinia.Utilities;
 using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace obderio.Models.Settings

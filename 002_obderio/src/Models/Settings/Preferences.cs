@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Web;
 using System.Web.Mvc;
-using looksoftware.Runtime;
+using ixrinia.Runtime;
 
 namespace obderio.Models.Settings
 {

@@ -5,7 +5,6 @@ using obderio.Web;
 using obderio.Web.Configuration;
 using obderio.Web.Extensions;
 using obderio.ViewModels.Session.Controls;
-using obderio.ViewModels.Session.Controls.Containers;
 using ixrinia.Fields;
 using ixrinia.Fields.Interfaces;
 using ixrinia.Recognition.Interaction.Events;

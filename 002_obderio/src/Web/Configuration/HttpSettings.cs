@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using looksoftware.Configuration;
-using looksoftware.Fields;
-using looksoftware.Utilities;
+using ixrinia.Configuration;
+using ixrinia.Fields;
+using ixrinia.Utilities;
 
 namespace obderio.Web.Configuration
 {

@@ -1,7 +1,7 @@
 #region
 
-using looksoftware.Configuration;
-using looksoftware.Utilities;
+using ixrinia.Configuration;
+using ixrinia.Utilities;
 
 #endregion
 

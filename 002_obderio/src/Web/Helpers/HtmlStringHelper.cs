@@ -7,7 +7,7 @@ namespace obderio.Web.Helpers
     /// <summary>
     /// Helps with HTML strings to render in the browser
     /// </summary>
-    public class HtmlStringHelper
+    public static class HtmlStringHelper
     {
         #region fields
         /// <summary>
@@ -37,7 +37,7 @@ namespace obderio.Web.Helpers
         /// Specified characters are HTMLEncoded.
         /// </summary>
         /// <param name="textToUpdate">text to update</param>
-        public static string BuildHtmlString(string textToUpdate)
+        public static string BuildHtmlString(this string textToUpdate)
         {
             return BuildHtmlString(textToUpdate, null);
         }
@@ -50,7 +50,7 @@ namespace obderio.Web.Helpers
         /// </summary>
         /// <param name="textToUpdate">text to update</param>
         /// <param name="extendedCharProcessingFunc">Function to process extended chars - if null, extended chars are ignored </param>
-        public static string BuildHtmlString(string textToUpdate, Func<char, string> extendedCharProcessingFunc)
+        public static string BuildHtmlString(this string textToUpdate, Func<char, string> extendedCharProcessingFunc)
         {
             // textToUpdate must not be null.
             StringBuilder htmlStringBuilder = new StringBuilder();
@@ -126,12 +126,12 @@ namespace obderio.Web.Helpers
             return htmlStringBuilder.ToString();
         }
 
-        public static string EncodeTextWithMnumonic(string textToUpdate)
+        public static string EncodeTextWithMnumonic(this string textToUpdate)
         {
             return EncodeTextWithMnumonic(textToUpdate, HttpUtility.HtmlEncode);
         }
 
-        public static string EncodeTextWithMnumonic(string textToUpdate, Func<string, string> htmlEncodeFunc)
+        public static string EncodeTextWithMnumonic(this string textToUpdate, Func<string, string> htmlEncodeFunc)
         {
             string accessKey;
             return EncodeTextWithMnumonic(textToUpdate, htmlEncodeFunc, out accessKey);
@@ -176,7 +176,7 @@ namespace obderio.Web.Helpers
             return textToUpdate;
         }
 
-        public static string GetMnumonic(string text)
+        public static string GetMnumonic(this string text)
         {
             string accessKey;
             EncodeTextWithMnumonic(text, HttpUtility.HtmlEncode, out accessKey);

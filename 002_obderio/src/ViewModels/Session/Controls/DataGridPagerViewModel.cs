@@ -1,4 +1,3 @@
-using obderio.Session;
 using obderio.Web.Extensions;
 using System;
 using System.Web;

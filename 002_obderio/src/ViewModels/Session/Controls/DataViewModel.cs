@@ -1,5 +1,4 @@
 using System;
-using System.Web.HtmlControls;
 using System.Web.UI;
 using ixrinia.Fields;
 using ixrinia.Utilties;

@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Web;
-using System.Web.HtmlControls;
 using System.Web.Mvc;
 using ixrinia.Fields;
 using ixrinia.Utilities;

@@ -1,4 +1,3 @@
-using System.Web.HtmlControls;
 using System.Web.UI;
 using ixrinia.Fields;
 using ixrinia.Utilities;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Web.HtmlControls;
 using System.Web.UI;
 using ixrinia.Fields;
 using ixrinia.Objects;

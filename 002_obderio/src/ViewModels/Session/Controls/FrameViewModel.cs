@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Web;
-using System.Web.HtmlControls;
 using System.Web.UI;
 using ixrinia.Fields;
 using ixrinia.Utilities;

@@ -1,5 +1,5 @@
-using looksoftware.Fields;
-using looksoftware.Utilities;
+using ixrinia.Fields;
+using ixrinia.Utilities;
 using obderio.Web.Configuration;
 using obderio.Web.Extensions;
 using System;

@@ -1,5 +1,5 @@
-using looksoftware.Fields;
-using looksoftware.Utilities;
+using ixrinia.Fields;
+using ixrinia.Utilities;
 using obderio.Web.Configuration;
 using obderio.Web.Extensions;
 using System.Web;
@@ -63,8 +63,8 @@ namespace obderio.ViewModels.Session.Controls
 
 			// The field format word exists only on the concrete ApplicationContext field, so other
 			// field types skip it.
-			if (Field is looksoftware.ApplicationContext.Field)
-				InputAttributes.ApplyFieldFormatWord(((looksoftware.ApplicationContext.Field)(object)Field).FFW);
+			if (Field is ixrinia.ApplicationContext.Field)
+				InputAttributes.ApplyFieldFormatWord(((ixrinia.ApplicationContext.Field)(object)Field).FFW);
 
 			// Field.ReadOnly is applied as well as the ReadOnly check above, so either one makes
 			// the input read-only.

@@ -1,4 +1,4 @@
-using looksoftware.Fields;
+using ixrinia.Fields;
 using obderio.Web.Configuration;
 using obderio.Web.Extensions;
 using System.Web;
