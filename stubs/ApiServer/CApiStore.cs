@@ -232,7 +232,7 @@ namespace ApiServer
                 return null;
             }
             string sFull = Path.GetFullPath(Path.Combine(m_sRoot, sFile.Replace('\\', '/').TrimStart('/')));
-            return sFull.StartsWith(m_sRoot) ? sFull : null;
+            return sFull == m_sRoot || sFull.StartsWith(m_sRoot + Path.DirectorySeparatorChar) ? sFull : null;
         }
 
         public static string MacroPath(string sName)
