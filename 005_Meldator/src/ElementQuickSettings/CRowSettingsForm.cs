@@ -1,0 +1,28 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Meldator.ElementQuickSettings
+{
+    /// <summary>
+    /// Quick setting asked before the visual editor's "AddRow" action: the number of cells of the new row. On OK the page
+    /// script is told to do it, the same way the other grid actions of the right-click menu do.
+    /// </summary>
+    public partial class CRowSettingsForm : Form
+    {
+        public CRowSettingsForm()
+        {
+            InitializeComponent();
+            numericUpDownValue.Minimum = 1;
+            numericUpDownValue.Maximum = 12;
+            numericUpDownValue.Value = 2;
+        }
+
+        private async void buttonOk_Click(object sender, EventArgs e)
+        {
+            buttonOk.Enabled = false;
+            await CPrestoWebBrowser.InvokePrestoScript("VPUI_TriggerEvent", "AddRow", "", ((int)numericUpDownValue.Value).ToString());
+            DialogResult = DialogResult.OK;
+        }
+    }
+}
