@@ -10,15 +10,13 @@ using ixrinia.Utilities;
 
 namespace ixrinia.Configuration
 {
-    public interface ISettings
+    public interface ISettings : ICommonUserConfiguration
     {
         ICommandSettings Commands { get; }
         IDisplaySettings Display { get; }
         IGeneralSettings General { get; }
         IKeyboardSettings Keyboard { get; }
         IPreferenceSettings Preferences { get; }
-        string SignonUsername { get; set; }
-        string SignonPassword { get; set; }
     }
 
     /// <summary>Engine settings: each part holds what is set on it.</summary>
@@ -29,8 +27,8 @@ namespace ixrinia.Configuration
         public IGeneralSettings General { get; } = new GeneralSettings();
         public IKeyboardSettings Keyboard { get; } = new KeyboardSettings();
         public IPreferenceSettings Preferences { get; } = new PreferenceSettings();
-        string ISettings.SignonUsername { get; set; }
-        string ISettings.SignonPassword { get; set; }
+        string ICommonUserConfiguration.SignonUsername { get; set; }
+        string ICommonUserConfiguration.SignonPassword { get; set; }
     }
 
     public interface ICommandSettings
@@ -222,6 +220,7 @@ namespace ixrinia.Configuration
         public LookColor[] ForegroundColors { get; }
         public LookColor[] BackgroundColors { get; }
         public LookColor BackgroundBlack => BackgroundColors[(int)HostColors.Black];
+        public string DisplayAttributeString => ToFormattedString();
 
         /// <summary>font|size|bold|italic|underline|fore colours (comma separated)|back colours.</summary>
         public string ToFormattedString()
@@ -286,6 +285,60 @@ namespace ixrinia.Configuration
         IEnumerator IEnumerable.GetEnumerator()
         {
             return GetEnumerator();
+        }
+    }
+}
+
+namespace ixrinia.ApplicationContext
+{
+    using ixrinia.Configuration;
+
+    /// <summary>The family of a font and the generic HTML family it falls back to.</summary>
+    public class FontInfo
+    {
+        public FontInfo(string familyName, string htmlGenericFamilyName)
+        {
+            FamilyName = familyName;
+            HtmlGenericFamilyName = htmlGenericFamilyName;
+        }
+
+        public string FamilyName { get; }
+        public string HtmlGenericFamilyName { get; }
+    }
+
+    public class FontHandle
+    {
+        public FontHandle(FontInfo info, int size, bool bold, bool italic, bool underline)
+        {
+            Info = info;
+            Size = size;
+            Bold = bold;
+            Italic = italic;
+            Underline = underline;
+        }
+
+        public FontInfo Info { get; }
+        public int Size { get; }
+        public bool Bold { get; }
+        public bool Italic { get; }
+        public bool Underline { get; }
+    }
+
+    public static class DisplayAttributeExtensions
+    {
+        private static readonly string[] s_FixedPitch = { "courier", "consolas", "lucida console", "monaco", "menlo", "monospace", "fixedsys", "terminal" };
+        private static readonly string[] s_Serif = { "times", "georgia", "garamond", "serif" };
+
+        /// <summary>The font of a display attribute: the plain handle and the underlined one.</summary>
+        public static (FontHandle baseFont, FontHandle underlineFont) CreateFont(DisplayAttribute displayAttribute, bool scaled)
+        {
+            string family = string.IsNullOrWhiteSpace(displayAttribute.FontName) ? "Courier New" : displayAttribute.FontName.Trim();
+            string lower = family.ToLowerInvariant();
+            string generic = Array.Exists(s_FixedPitch, f => lower.Contains(f)) ? "monospace"
+                : Array.Exists(s_Serif, f => lower.Contains(f) && !lower.Contains("sans")) ? "serif" : "sans-serif";
+            var info = new FontInfo(family, generic);
+            return (new FontHandle(info, displayAttribute.FontSize, displayAttribute.IsFontBold, displayAttribute.IsFontItalic, false),
+                    new FontHandle(info, displayAttribute.FontSize, displayAttribute.IsFontBold, displayAttribute.IsFontItalic, true));
         }
     }
 }

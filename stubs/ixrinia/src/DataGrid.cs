@@ -48,6 +48,7 @@ namespace ixrinia.ApplicationContext
         public LookColor BackColor { get; set; }
         public LookColor ForeColor { get; set; }
         public IDataGridCell this[int index] => Cells[index];
+        public IDataGridCell this[IDataGridColumn column] => FindCellByColumnIndex(column.Index);
 
         public DataGridCell FindCellByColumnIndex(int columnIndex)
         {

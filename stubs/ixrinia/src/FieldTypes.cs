@@ -68,7 +68,8 @@ namespace ixrinia.Fields
     public enum FieldPropertyCodes
     {
         None = 0,
-        OnClick = 100, OnDblClick, OnChange, OnGotFocus, OnLostFocus, OnAction, OnActionF7, OnActionF8, OnActionF9, OnActionF12,
+        ForeColor = 105, BackColor = 106,
+        OnClick = 300, OnDblClick, OnChange, OnGotFocus, OnLostFocus, OnAction, OnActionF7, OnActionF8, OnActionF9, OnActionF12,
         OnActionQueryF7, OnActionQueryF8, OnEditOpen, OnSelChanging, OnSelChanged, OnDropDown
     }
 
@@ -113,8 +114,11 @@ namespace ixrinia.Fields
     public interface IObjectAccessor
     {
         bool HasPropertyValue(string propertyName);
+        bool HasPropertyValue(ushort propertyCode);
         object GetPropertyValue(string propertyName);
+        object GetPropertyValue(PropertyMetaInfo property);
         void SetPropertyValue(string propertyName, object value);
+        void SetPropertyValue(PropertyMetaInfo property, object value);
     }
 
     public interface IBackColorFacet
@@ -134,6 +138,7 @@ namespace ixrinia.Fields
         bool FontBold { get; }
         bool FontItalic { get; }
         bool FontUnderline { get; }
+        FieldLayout Layout { get; }
     }
 
     public interface ICaptionFacet
@@ -155,7 +160,7 @@ namespace ixrinia.Fields
         void SetBuddyValue();
     }
 
-    public interface IField : IObjectAccessor, IColorsFacet
+    public interface IField : IObjectAccessor, IColorsFacet, IFontFacet
     {
         int ID { get; }
         string Name { get; }
@@ -172,12 +177,8 @@ namespace ixrinia.Fields
         bool Visible { get; }
         string CssClass { get; set; }
         string CssDisplayCategoryName { get; }
-        bool FontBold { get; }
-        bool FontItalic { get; }
-        bool FontUnderline { get; }
         FieldFormatWord FFW { get; }
         bool IsAutoEnter { get; }
-        FieldLayout Layout { get; }
         ObjectMetaInfo ObjectMetaInfo { get; }
     }
 
@@ -419,7 +420,7 @@ namespace ixrinia.Fields
     public interface IFunctionKeyField : IField
     {
         FunctionKey OutputKey { get; }
-        string SendKey { get; }
+        bool SendKey { get; }
         string Text { get; }
         string OnClick { get; }
         string CreateCssClassName(string prefix);
@@ -517,6 +518,7 @@ namespace ixrinia.Fields
         LookColor BackColor { get; }
         LookColor ForeColor { get; }
         IDataGridCell this[int index] { get; }
+        IDataGridCell this[IDataGridColumn column] { get; }
         IDataGridCell FindCellByColumnIndex(int columnIndex);
         LookColor ResolveBackColor(bool selected);
         LookColor ResolveForeColor(bool selected);

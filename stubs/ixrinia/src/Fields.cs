@@ -92,6 +92,12 @@ namespace ixrinia.ApplicationContext
             return ObjectMetaInfo.GetProperty(this, propertyName);
         }
 
+        public bool HasPropertyValue(ushort propertyCode)
+        {
+            PropertyMetaInfo property = ObjectMetaInfo.Properties.Find(p => p.PropertyCode == propertyCode);
+            return property != null && HasPropertyValue(property.Name);
+        }
+
         public object GetPropertyValue(PropertyMetaInfo property)
         {
             return property.GetValue(this);
@@ -456,7 +462,8 @@ namespace ixrinia.ApplicationContext
         }
 
         public FunctionKey OutputKey { get; }
-        public string SendKey => "{" + OutputKey + "}";
+        /// <summary>The key is sent by the field itself (no OnClick handler needed).</summary>
+        public bool SendKey { get; set; } = true;
         public string OnClick { get; set; }
 
         public string CreateCssClassName(string prefix)

@@ -48,6 +48,8 @@ namespace ixrinia.Objects
     {
         /// <summary>The property of that name (case-insensitive), or null.</summary>
         public PropertyMetaInfo this[string name] => this.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        public PropertyMetaInfo Find(string name) => this[name];
     }
 
     public class ParameterMetaInfo
@@ -119,7 +121,7 @@ namespace ixrinia.Objects
                 else if (Enum.TryParse(property.Name, out screenCode) && screenCode != ScreenPropertyCodes.None)
                     code = (int)screenCode;
                 else
-                    code = index;
+                    code = 1000 + index;
                 Properties.Add(new PropertyMetaInfo(property, code));
                 index++;
             }

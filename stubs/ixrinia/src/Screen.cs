@@ -196,6 +196,22 @@ namespace ixrinia.ApplicationContext
             return ObjectMetaInfo.GetProperty(this, propertyName);
         }
 
+        public object GetPropertyValue(PropertyMetaInfo property)
+        {
+            return property.GetValue(this);
+        }
+
+        public bool HasPropertyValue(ushort propertyCode)
+        {
+            PropertyMetaInfo property = ObjectMetaInfoRegistry.Get(this).Properties.Find(p => p.PropertyCode == propertyCode);
+            return property != null && HasPropertyValue(property.Name);
+        }
+
+        public void SetPropertyValue(PropertyMetaInfo property, object value)
+        {
+            property.SetValue(this, value);
+        }
+
         public void SetPropertyValue(string propertyName, object value)
         {
             PropertyMetaInfo property = ObjectMetaInfoRegistry.Get(this).Properties[propertyName];

@@ -238,7 +238,7 @@ namespace ixrinia.Utilities
     public static class DBCS
     {
         /// <summary>True for a double-byte character of an East Asian code page.</summary>
-        public static bool IsDBCSCharacter(char character, int ccsid)
+        public static bool IsDBCSCharacter(int ccsid, char character)
         {
             return character >= '\u1100' && (character <= '\u115F' || (character >= '\u2E80' && character <= '\uA4CF') || (character >= '\uAC00' && character <= '\uD7A3') || (character >= '\uF900' && character <= '\uFAFF') || (character >= '\uFF00' && character <= '\uFF60') || (character >= '\uFFE0' && character <= '\uFFE6'));
         }
