@@ -223,14 +223,14 @@ namespace Meldator
 
             public override Type PropertyType
             {
-                get { return Type.GetType(m_Item.TypeName) ?? typeof(string); }
+                get { return (string.IsNullOrEmpty(m_Item.TypeName) ? null : Type.GetType(m_Item.TypeName)) ?? typeof(string); }
             }
 
             public override bool CanResetValue(object component)
             {
                 if (m_Item.DefaultValue == null)
                     return false;
-                return !GetValue(component).Equals(m_Item.DefaultValue);
+                return !m_Item.DefaultValue.Equals(GetValue(component));
             }
 
             public override object GetValue(object component)
