@@ -50,6 +50,11 @@ namespace PrestoStrPcCmd
 
             PopulateTabs();
 
+            // The listener thread may report a listen error at once. With the window created
+            // first, ServerStartError hands it to this thread instead of changing the controls
+            // from the listener thread (under Mono the settings tab then stays empty).
+            CreateHandle();
+
             StartServer(Properties.Settings.Default.Port);
         }
 
@@ -73,7 +78,9 @@ namespace PrestoStrPcCmd
         private void SaveConfig()
         {
             Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
-            if (config != null)
+            // Under Mono this names another file than the one the settings are saved to, and it
+            // may not exist.
+            if ((config != null) && (File.Exists(config.FilePath)))
             {
                 // Called only from Quit, so the roaming copy is refreshed only on an explicit
                 // quit.
@@ -148,6 +155,9 @@ namespace PrestoStrPcCmd
             if (m_bQuit || !Properties.Settings.Default.MinimizeOnClose || bShuttingDown)
             {
                 m_server.Stop();
+                // Under Mono the tray icon is otherwise left to its finalizer, which fails once the
+                // window system has shut down.
+                notifyIcon1.Dispose();
             }
             else
             {
@@ -160,6 +170,13 @@ namespace PrestoStrPcCmd
 
         private void MainForm_Resize(object sender, EventArgs e)
         {
+            // Under Mono a change of ShowInTaskbar recreates the window; without a window manager
+            // the new minimized window never maps and the program hangs, so it is left alone there.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                return;
+            }
+
             if (WindowState == FormWindowState.Minimized)
             {
                 // A minimized form leaves only the tray icon visible.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 
 namespace PrestoStrPcCmd
 {
@@ -57,8 +58,7 @@ namespace PrestoStrPcCmd
                 }
 
                 m_lOrigins.Add(sOrigin);
-                Properties.Settings.Default.AllowedOrigins.Add(sOrigin);
-                Properties.Settings.Default.Save();
+                SaveSettings();
             }
         }
 
@@ -67,9 +67,18 @@ namespace PrestoStrPcCmd
             lock (_lock)
             {
                 m_lOrigins.Remove(sOrigin);
-                Properties.Settings.Default.AllowedOrigins.Remove(sOrigin);
-                Properties.Settings.Default.Save();
+                SaveSettings();
             }
+        }
+
+        private void SaveSettings()
+        {
+            // A new collection is set instead of changing the saved one in place, so that the
+            // settings see the change and Save writes it.
+            StringCollection scOrigin = new StringCollection();
+            scOrigin.AddRange(m_lOrigins.ToArray());
+            Properties.Settings.Default.AllowedOrigins = scOrigin;
+            Properties.Settings.Default.Save();
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 
 namespace PrestoStrPcCmd
 {
@@ -57,8 +58,7 @@ namespace PrestoStrPcCmd
                 }
 
                 m_lPrograms.Add(sProgram);
-                Properties.Settings.Default.AllowedPrograms.Add(sProgram);
-                Properties.Settings.Default.Save();
+                SaveSettings();
             }
         }
 
@@ -67,9 +67,18 @@ namespace PrestoStrPcCmd
             lock (_lock)
             {
                 m_lPrograms.Remove(sProgram);
-                Properties.Settings.Default.AllowedPrograms.Remove(sProgram);
-                Properties.Settings.Default.Save();
+                SaveSettings();
             }
+        }
+
+        private void SaveSettings()
+        {
+            // A new collection is set instead of changing the saved one in place, so that the
+            // settings see the change and Save writes it.
+            StringCollection scProgram = new StringCollection();
+            scProgram.AddRange(m_lPrograms.ToArray());
+            Properties.Settings.Default.AllowedPrograms = scProgram;
+            Properties.Settings.Default.Save();
         }
 
         /// <summary>

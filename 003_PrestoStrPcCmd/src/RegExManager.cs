@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Text.RegularExpressions;
 
 namespace PrestoStrPcCmd
@@ -69,8 +70,7 @@ namespace PrestoStrPcCmd
                 }
 
                 m_lRegEx.Add(sRegEx);
-                Properties.Settings.Default.AllowedRegEx.Add(sRegEx);
-                Properties.Settings.Default.Save();
+                SaveSettings();
             }
         }
 
@@ -79,9 +79,18 @@ namespace PrestoStrPcCmd
             lock (_lock)
             {
                 m_lRegEx.Remove(sRegEx);
-                Properties.Settings.Default.AllowedRegEx.Remove(sRegEx);
-                Properties.Settings.Default.Save();
+                SaveSettings();
             }
+        }
+
+        private void SaveSettings()
+        {
+            // A new collection is set instead of changing the saved one in place, so that the
+            // settings see the change and Save writes it.
+            StringCollection scRegEx = new StringCollection();
+            scRegEx.AddRange(m_lRegEx.ToArray());
+            Properties.Settings.Default.AllowedRegEx = scRegEx;
+            Properties.Settings.Default.Save();
         }
 
         /// <summary>
