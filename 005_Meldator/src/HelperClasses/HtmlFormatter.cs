@@ -16,7 +16,6 @@ namespace Meldator.HelperClasses
         public void Format(string sHtml, TextWriter Output)
         {
             HtmlDocument Document = new HtmlDocument();
-            Document.OptionWriteEmptyNodes = true;
             Document.LoadHtml(sHtml ?? string.Empty);
 
             foreach (HtmlNode Node in Document.DocumentNode.ChildNodes)
@@ -67,7 +66,7 @@ namespace Meldator.HelperClasses
             foreach (HtmlAttribute Attribute in Node.Attributes)
             {
                 sTag += " " + Attribute.OriginalName;
-                if (Attribute.Value != null)
+                if (Attribute.QuoteType != AttributeValueQuote.WithoutValue)
                 {
                     char cQuote = Attribute.QuoteType == AttributeValueQuote.SingleQuote ? '\'' : '"';
                     sTag += "=" + cQuote + Attribute.Value + cQuote;
