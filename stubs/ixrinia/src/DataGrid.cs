@@ -19,8 +19,12 @@ namespace ixrinia.ApplicationContext
         public bool Enabled { get; set; } = true;
         public bool AllowSort { get; set; }
         public DataGridAlignment Alignment { get; set; }
-        public LookColor HeadingBackColor { get; set; }
-        public LookColor HeadingForeColor { get; set; }
+        internal DataGridField Grid { get; set; }
+        private LookColor m_HeadingBackColor;
+        private LookColor m_HeadingForeColor;
+        /// <summary>The column's own heading colour, else the grid's.</summary>
+        public LookColor HeadingBackColor { get => m_HeadingBackColor ?? Grid?.HeadingBackColor; set => m_HeadingBackColor = value; }
+        public LookColor HeadingForeColor { get => m_HeadingForeColor ?? Grid?.HeadingForeColor; set => m_HeadingForeColor = value; }
         public int UnfoldedHostColumn { get; set; }
         public bool ReadOnly { get; set; }
 
@@ -223,12 +227,12 @@ namespace ixrinia.ApplicationContext
         public bool ShowColumns { get; set; } = true;
         public ShowScroll ShowVertScrollBar { get; set; } = ShowScroll.ShowAsRequired;
         public bool UseHostColors { get; set; }
-        public LookColor CaptionBackColor { get; set; }
-        public LookColor CaptionForeColor { get; set; }
-        public LookColor DataBackColor { get; set; }
-        public LookColor DataAltBackColor { get; set; }
-        public LookColor HeadingBackColor { get; set; }
-        public LookColor HeadingForeColor { get; set; }
+        public LookColor CaptionBackColor { get; set; } = new LookColor("#000080");
+        public LookColor CaptionForeColor { get; set; } = new LookColor("#FFFFFF");
+        public LookColor DataBackColor { get; set; } = new LookColor("#FFFFFF");
+        public LookColor DataAltBackColor { get; set; } = new LookColor("#F0F0F0");
+        public LookColor HeadingBackColor { get; set; } = new LookColor("#D4D0C8");
+        public LookColor HeadingForeColor { get; set; } = new LookColor("#000000");
         public int HeaderRowCount => Rows.Count(r => r.Header);
 
         private int m_ActivePage;
@@ -250,7 +254,7 @@ namespace ixrinia.ApplicationContext
 
         public DataGridColumn AddColumn(string name, string text, int width)
         {
-            var column = new DataGridColumn { Index = Columns.Count, Name = name, Text = text, Width = width };
+            var column = new DataGridColumn { Index = Columns.Count, Name = name, Text = text, Width = width, Grid = this };
             Columns.Add(column);
             return column;
         }

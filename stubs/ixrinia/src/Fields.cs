@@ -55,7 +55,7 @@ namespace ixrinia.ApplicationContext
         public bool FontBold { get; set; }
         public bool FontItalic { get; set; }
         public bool FontUnderline { get; set; }
-        public FieldFormatWord FFW { get; set; }
+        public FieldFormatWord FFW { get; set; } = new FieldFormatWord { IsFieldExitRequired = true };
         public bool IsAutoEnter => FFW != null && FFW.IsAutoEnter;
         public FieldLayout Layout { get; } = new FieldLayout();
         public string ToolTipText { get; set; }
@@ -501,7 +501,7 @@ namespace ixrinia.ApplicationContext
         public int Index { get; }
         public ITabControlField Parent { get; }
         public LookColor HoverColor { get; set; }
-        public LookColor SelectedForeColor { get; set; }
+        public LookColor SelectedForeColor { get; set; } = new LookColor(0, 0, 0);
         public LookColor TabColor { get; set; }
         public PictureAlignment PictureAlignment { get; set; }
         public PictureColor PictureColor { get; set; }
