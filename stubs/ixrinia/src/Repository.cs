@@ -172,6 +172,8 @@ namespace ixrinia.Repository
         public IRunnableManager RunnableManager { get; } = new RunnableManager();
         public WebServiceCollection WebServices { get; } = new WebServiceCollection();
         public TransactionCollection Transactions { get; } = new TransactionCollection();
+        /// <summary>The forms of the repository by name: each opening builds a new screen.</summary>
+        public Dictionary<string, Func<ApplicationContext.Screen>> Forms { get; } = new Dictionary<string, Func<ApplicationContext.Screen>>(StringComparer.OrdinalIgnoreCase);
 
         public void SetFileNames(string sharedFileName, string userFileName)
         {

@@ -247,6 +247,13 @@ namespace ixrinia.ApplicationContext
             OnSessionUpdated(entry);
         }
 
+        /// <summary>Shows a form over the screens shown; it becomes the master and active screen.</summary>
+        public void OpenForm(Screen form)
+        {
+            form.MasterForm = true;
+            ProcessScreen(form);
+        }
+
         /// <summary>The host side went away.</summary>
         public void PostDisconnect(Exception exception)
         {
@@ -419,9 +426,15 @@ namespace ixrinia.ApplicationContext
             throw new NewlookRuntimeException("File '" + fileName + "' can't be opened: the stand-in engine reads no session files.");
         }
 
+        /// <summary>Opens a form of the repository over the screens shown.</summary>
         public virtual void OpenForm(string formName, string arguments)
         {
-            throw new NewlookRuntimeException("Form '" + formName + "' is not in the repository.");
+            Func<Screen> createForm;
+            if (!(m_Repository is SidRepository repository) || !repository.Forms.TryGetValue(formName ?? string.Empty, out createForm))
+                throw new NewlookRuntimeException("Form '" + formName + "' is not in the repository.");
+            if (!(m_DisplayManager is DisplayManager displayManager))
+                throw new NewlookRuntimeException("Form '" + formName + "' can't be shown.");
+            displayManager.OpenForm(createForm());
         }
 
         public virtual int MsgBox(string sPrompt, string sTitle, int iIcons = 0, int iButtons = 0)
