@@ -16,7 +16,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Http;
-using ixrinia.CommunicationsX.RailX;
 using ixrinia.Runtime;
 using ixrinia.Repository.Interfaces;
 using WebGrease.Css.Extensions;

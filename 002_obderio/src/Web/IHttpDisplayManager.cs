@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using ixrinia.ApplicationContext;
 using ixrinia.Fields;
-using ixrinia.ResourceStrings;
 
 #endregion
 

@@ -1,5 +1,4 @@
 using ixrinia.Fields;
-using ixrinia.ResourceStrings;
 using ixrinia.ApplicationContext;
 
 namespace obderio.Web

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Autofac;
 using Autofac.Features.OwnedInstances;
 using ixrinia.Fields;
-using ixrinia.ResourceStrings;
 using ixrinia.Recognition;
 using ixrinia.ApplicationContext;
 using ixrinia.Repository;

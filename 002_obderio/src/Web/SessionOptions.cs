@@ -3,12 +3,10 @@
 using System;
 using Autofac.Features.OwnedInstances;
 using ixrinia.ApplicationContext;
-using ixrinia.CommunicationsX;
 using ixrinia.Configuration;
 using ixrinia.Fields.Interfaces;
 using ixrinia.Runtime;
 using ixrinia.Utilities;
-using ixrinia.Utilities.Fonts;
 
 #endregion
 

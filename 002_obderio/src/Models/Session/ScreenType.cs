@@ -1,6 +1,5 @@
 #region
 
-using ixrinia.ResourceStrings;
 
 #endregion
 

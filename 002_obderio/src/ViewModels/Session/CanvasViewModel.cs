@@ -7,7 +7,6 @@ using obderio.Web.Extensions;
 using obderio.ViewModels.Session.Controls;
 using ixrinia.Fields;
 using ixrinia.Fields.Interfaces;
-using ixrinia.Recognition.Interaction.Events;
 using ixrinia.Utilities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

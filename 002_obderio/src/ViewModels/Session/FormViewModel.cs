@@ -11,7 +11,6 @@ using obderio.ViewModels.Session.Controls;
 using obderio.ViewModels;
 using ixrinia.Fields;
 using ixrinia.Fields.Interfaces;
-using ixrinia.Recognition.Interaction.Events;
 using ixrinia.Utilities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

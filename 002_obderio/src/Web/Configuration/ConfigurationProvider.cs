@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using System.IO.Pipes;
 using System.Xml;
-using EmbeddedServer;
+using static obderio.EmbeddedServer;
 
 namespace obderio.Web.Configuration
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Web.UI;
 using ixrinia.Fields;
-using ixrinia.Utilties;
 using ixrinia.Utilities;
 using obderio.Web.Configuration;
 using obderio.Web.Extensions;

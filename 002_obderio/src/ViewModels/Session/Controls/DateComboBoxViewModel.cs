@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.Mvc;
 using ixrinia.Fields;
 using ixrinia.Utilities;
-using ixrinia.Utilties;
 using obderio.Web.Configuration;
 using obderio.Web.Extensions;
 using obderio.Web.Helpers;

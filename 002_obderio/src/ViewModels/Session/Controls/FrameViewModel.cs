@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI;
 using ixrinia.Fields;
 using ixrinia.Utilities;
-using ixrinia.Utilties;
 using obderio.Web.Configuration;
 using obderio.Web.Extensions;
 using obderio.Web.Helpers;

@@ -22,6 +22,8 @@ namespace obderio.ViewModels.Session.Controls
         /// </summary>
         public bool BuddyHandlerInstalled => !string.IsNullOrWhiteSpace(FieldAsBuddy.BuddyControl);
 
+        private IBuddyFacet FieldAsBuddy => Field;
+
         /// <summary>Gets Option Button (radio button) attributes (e.g. checked, selected, etc.).</summary>
         public AttributeCollection OptionAttributes { get; private set; }
 
