@@ -259,8 +259,8 @@ namespace ixrinia.Runtime
                 }
                 catch (Exception exception)
                 {
-                    if (OnError(context, new RuntimeError(exception.Message, exception.HResult, runnable.Name, qualifier, Math.Max(0, line))) == ErrorAction.Exit)
-                        RuntimeManager.ExitRequired = true;
+                    // The runnable has stopped at the error either way: Continue and Exit both return here.
+                    OnError(context, new RuntimeError(exception.Message, exception.HResult, runnable.Name, qualifier, Math.Max(0, line)));
                 }
             }
         }

@@ -260,12 +260,13 @@ namespace ixrinia.ApplicationContext
             OnSessionDisconnected(ExceptionDispatchInfo.Capture(exception));
         }
 
-        /// <summary>Shows the queued host screens, waiting up to WaitForScreenInMilliseconds for one when a key is pending on the host screen.</summary>
+        /// <summary>
+        /// Shows the host screens queued so far. With no host connected nothing else can arrive, so it
+        /// does not wait the WaitForScreenInMilliseconds a host would be given.
+        /// </summary>
         public void WaitForScreen()
         {
             IList<HostScreenDataQueueEntry> entries;
-            if (m_HostScreenDataQueue.Count == 0 && WaitForScreenInMilliseconds > 0 && (BaseScreen as Screen)?.InputKeys.Count > 0)
-                m_HostScreenDataQueue.OutputAvailableAsync().Wait(WaitForScreenInMilliseconds);
             if (m_HostScreenDataQueue.TryReceiveAll(out entries))
             {
                 foreach (HostScreenDataQueueEntry entry in entries)
