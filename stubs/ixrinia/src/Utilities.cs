@@ -199,12 +199,25 @@ namespace ixrinia.Utilities
 
         public static string Trace(string format, object arg0)
         {
-            return Trace(string.Format(format, arg0));
+            return Trace(Format(format, arg0));
         }
 
         public static string Trace(string format, object arg0, object arg1)
         {
-            return Trace(string.Format(format, arg0, arg1));
+            return Trace(Format(format, arg0, arg1));
+        }
+
+        /// <summary>A text that is no format (braces of a message) is written as it is, followed by the arguments.</summary>
+        private static string Format(string format, params object[] args)
+        {
+            try
+            {
+                return string.Format(format, args);
+            }
+            catch (FormatException)
+            {
+                return format + " " + string.Join(" ", args);
+            }
         }
     }
 

@@ -186,8 +186,14 @@ namespace ixrinia.Runtime
             string text = value as string;
             if (target == typeof(string))
                 return Value.From(value).ToString();
+            if (target == typeof(bool) && text != null)
+            {
+                // A posted check box may carry "true,false": the first part is the box's state.
+                string first = text.Split(',')[0].Trim();
+                return first == "1" || string.Equals(first, "on", StringComparison.OrdinalIgnoreCase) || string.Equals(first, "true", StringComparison.OrdinalIgnoreCase);
+            }
             if (target == typeof(bool))
-                return text != null ? (text == "1" || string.Equals(text, "on", StringComparison.OrdinalIgnoreCase) || string.Equals(text, "true", StringComparison.OrdinalIgnoreCase)) : Value.From(value).ToBoolean();
+                return Value.From(value).ToBoolean();
             if (target.IsEnum)
                 return ToEnum(target, value);
             if (target == typeof(LookColor))
