@@ -402,17 +402,11 @@ namespace ixrinia.ApplicationContext
     public class ProgressBarField : Field, IProgressBarField
     {
         public ProgressBarField() : base(ControlType.ProgressBar) { }
-        public int Min { get; set; }
-        public int Max { get; set; } = 100;
-        public int Value { get; set; }
     }
 
     public class TrackBarField : Field, ITrackBarField
     {
         public TrackBarField() : base(ControlType.TrackBar) { }
-        public int Min { get; set; }
-        public int Max { get; set; } = 10;
-        public int Value { get; set; }
     }
 
     public class UpDownField : Field, IUpDownField
@@ -432,25 +426,21 @@ namespace ixrinia.ApplicationContext
     public class IframeField : Field, IIframeField
     {
         public IframeField() : base(ControlType.Iframe) { }
-        public string Url { get; set; }
     }
 
     public class GoogleMapField : Field, IGoogleMapField
     {
         public GoogleMapField() : base(ControlType.GoogleMap) { }
-        public string Address { get; set; }
     }
 
     public class GoogleBarChartField : Field, IGoogleBarChartField
     {
         public GoogleBarChartField() : base(ControlType.GoogleBarChart) { }
-        public string Data { get; set; }
     }
 
     public class GooglePieChartField : Field, IGooglePieChartField
     {
         public GooglePieChartField() : base(ControlType.GooglePieChart) { }
-        public string Data { get; set; }
     }
 
     /// <summary>A function key shown on the screen; clicking it sends its key.</summary>

@@ -156,14 +156,13 @@ namespace ixrinia.Runtime
                     return Value.Raw(value);
                 case uint u:
                     return Value.Raw((long)u);
+                case Newtonsoft.Json.Linq.JValue jsonValue:
+                    return ToValue(jsonValue.Value);
                 case IDictionary _:
                     return Value.Raw(value);
                 case IEnumerable enumerable:
                     return Value.Raw(enumerable.Cast<object>().Select(ToValue).ToArray());
                 default:
-                    // Newtonsoft's JValue and the like carry their value in a Value property.
-                    if (value.GetType().FullName == "Newtonsoft.Json.Linq.JValue")
-                        return ToValue(value.GetType().GetProperty("Value").GetValue(value, null));
                     return Value.Raw(value);
             }
         }
