@@ -1,12 +1,18 @@
-// Replaces the embeddable web server library that EmbeddedServer hosts the web app in.
-// For now it only holds what EmbeddedServer hands it; serving the app comes with the hosting work.
+// Replaces the embeddable web server library that EmbeddedServer hosts the web app in: an HTTP
+// listener on the given address and port hands each request to ASP.NET, hosted in its own
+// application domain over the web root (whose bin folder must hold this assembly).
 using System;
 using System.Net;
+using System.Threading;
+using System.Web.Hosting;
 
 namespace CassiniDev
 {
     public class Server
     {
+        private HttpListener m_Listener;
+        private Host m_Host;
+
         public Server(int port, string virtualPath, string physicalPath, IPAddress ipAddress, string hostName)
         {
             Port = port;
@@ -28,11 +34,42 @@ namespace CassiniDev
 
         public void Start()
         {
-            throw new NotImplementedException("Hosting the web app is not part of this stand-in yet.");
+            m_Host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), VirtualPath, PhysicalPath);
+
+            var address = IPAddress.Equals(IPAddress.Any) ? "+" : IPAddress.ToString();
+            m_Listener = new HttpListener();
+            m_Listener.Prefixes.Add("http://" + address + ":" + Port + VirtualPath.TrimEnd('/') + "/");
+            m_Listener.Start();
+
+            var listener = m_Listener;
+            var host = m_Host;
+            new Thread(() => Listen(listener, host)) { IsBackground = true, Name = "Web server " + Port }.Start();
         }
 
         public void ShutDown()
         {
+            m_Listener?.Close();
+            m_Listener = null;
+            m_Host?.Unload();
+            m_Host = null;
+        }
+
+        private static void Listen(HttpListener listener, Host host)
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = listener.GetContext();
+                }
+                catch (Exception) when (!listener.IsListening)
+                {
+                    // Closed by ShutDown.
+                    return;
+                }
+                ThreadPool.QueueUserWorkItem(state => host.ProcessRequest(new Connection(context)));
+            }
         }
     }
 }
