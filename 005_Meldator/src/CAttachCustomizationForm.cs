@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Meldator.Forms;
+using WebViewManager;
 
 namespace Meldator
 {

@@ -184,7 +184,7 @@ namespace Meldator
 		private void RestoreFormSetting()
 		{
 			string sKeyPath = CSystemConstant.KEYPATH_CODE_SNIPPETS;
-			CUtilityApi.RestoreFormSetting(this, sKeyPath);
+			CUtilityApi.RestoreFormSetting(this, sKeyPath, false);
 		}
 
 		#endregion Private Methods

@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 
 using Meldator;
 using Microsoft.Win32;
+using WebViewManager;
 
 namespace Meldator
 {
@@ -499,7 +500,7 @@ namespace Meldator
             // stored is kept.
             jsonString.AddIfNotSet("", "vcol", "-1000");
             jsonString.AddIfNotSet("", "vrow", "-1000");
-            string JSONRepresentation = jsonString.Value;
+            string JSONRepresentation = jsonString.ToString();
             await CPrestoWebBrowser.InvokePrestoScript("setproperties", new object[] { JSONRepresentation });
         }
 

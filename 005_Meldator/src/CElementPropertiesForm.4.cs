@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using Meldator.HelperClasses;
+using WebViewManager;
 
 namespace Meldator
 {
@@ -305,7 +306,7 @@ namespace Meldator
 				return;
 			}
 
-			string[] sAttrList = jsTheElement.GetAttributes();
+			System.Collections.ArrayList sAttrList = jsTheElement.GetAttributes();
 			foreach (string sAttr in sAttrList)
 			{
 				await AddOrUpdateTransformationListEntry(sIdentifier, sAttr, bNewItem);

@@ -13,6 +13,7 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
+using WebViewManager;
 
 namespace Meldator
 {
@@ -442,7 +443,7 @@ namespace Meldator
 			// The confirmation appears only when Right formatting is involved on either side,
 			// transformations exist and the value actually changed. Answering No reverts both the
 			// preview and the current config.
-			if (PreviewConfig.AutoFormatOpt == Enums.EAutoFormatting.Right || m_OriginalPageConfig.AutoFormatOpt == Enums.EAutoFormatting.Right)
+			if (PreviewConfig.AutoFormatOpt == HelperClasses.Enums.EAutoFormatting.Right || m_OriginalPageConfig.AutoFormatOpt == HelperClasses.Enums.EAutoFormatting.Right)
 			{
 				if (m_JSONDocStore.Count > 0 && PreviewConfig.AutoFormatOpt != m_OriginalPageConfig.AutoFormatOpt)
 				{
@@ -577,7 +578,7 @@ namespace Meldator
 			// A window change switches automatic table formatting to None.
 			if (m_bWindowSettingsChanged)
 			{	
-				m_CurrentPageConfig.AutoTableOpt = Enums.EAutoFormatOpt.None;
+				m_CurrentPageConfig.AutoTableOpt = HelperClasses.Enums.EAutoFormatOpt.None;
 			}
 
 			await SaveOptions(sXmltableDetails, sXmlwindowDetails);

@@ -610,7 +610,7 @@ namespace Meldator
 
 		public delegate void SaveTransformationsEventHanlder(object sender, EventArgs e);
 
-		private async Task BuildPageOptionsGridAsync()
+		private async Task LoadPagePropertiesGrid()
 		{
 			// The handler is detached while the checkbox is set from the loaded config, so
 			// restoring the saved state does not fire the user-change handler; it is reattached
@@ -671,13 +671,13 @@ namespace Meldator
 				// unlocked, so a lock from a previous page does not carry over to a reused config.
 				if (currentPageAsync != null && currentPageAsync.Options.IsOa)
 				{
-					m_CurrentPageConfig.SetNodeReadOnly("AutoTableOpt", bReadOnly: true);
-					m_CurrentPageConfig.SetNodeReadOnly("AutoWindowOpt", bReadOnly: true);
+					m_CurrentPageConfig.SetNodeReadOnly("AutoTableOpt", bDisable: true);
+					m_CurrentPageConfig.SetNodeReadOnly("AutoWindowOpt", bDisable: true);
 				}
 				else
 				{
-					m_CurrentPageConfig.SetNodeReadOnly("AutoTableOpt", bReadOnly: false);
-					m_CurrentPageConfig.SetNodeReadOnly("AutoWindowOpt", bReadOnly: false);
+					m_CurrentPageConfig.SetNodeReadOnly("AutoTableOpt", bDisable: false);
+					m_CurrentPageConfig.SetNodeReadOnly("AutoWindowOpt", bDisable: false);
 				}
 			}
 			else

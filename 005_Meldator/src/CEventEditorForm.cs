@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using DotNetMagic.Common;
 
 // General purpose editor to edit string properties that may be multi-line
 //

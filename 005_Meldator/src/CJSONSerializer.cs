@@ -2,7 +2,6 @@ using System;
 using System.Web.Script.Serialization;
 
 
-using DotNetMagic.Common;
 
 namespace Meldator
 {
@@ -16,6 +15,15 @@ namespace Meldator
     //-------------------------------------------------------------------------
     public static class CJSONSerializer
     {
+        /// <summary>
+        /// Recursion limits for ToJSON by kind of object: a data query nests its parameter list
+        /// and each parameter's fields.
+        /// </summary>
+        public enum ESerialization
+        {
+            DataQuery = 10
+        }
+
         /// <summary>
         /// Uses the serializer's default recursion limit.
         /// </summary>

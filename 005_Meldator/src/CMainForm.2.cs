@@ -9,10 +9,10 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Meldator.Api;
 using Meldator.HelperClasses;
-using Meldator.Interfaces;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Docking;
 using Newtonsoft.Json;
+using WebViewManager;
 
 namespace Meldator
 {
@@ -74,7 +74,7 @@ namespace Meldator
             LoadSkinFileList();
         }
 
-        private async void HandleCustomizationDeleted(Forms.ECustomizationType Type, int nCustomization)
+        private async void HandleCustomizationDeleted(ECustomizationType Type, int nCustomization)
         {
             await SoftRefreshPanel();
             CloseTab(CPrestoConv.Instance.Target.sName, Type, nCustomization, false, false, false);
@@ -162,9 +162,9 @@ namespace Meldator
 
             //Register Events for form methods that are being called from Presto
             m_Forms.PageOptions.ShowBrowserTabInMainForm = new CPageOptionsForm.ShowBrowserTab(ShowActivePanelTab);
-            m_Forms.ElementProperties.EnableUndoToolStripButton = new Meldator.Forms.CElementPropertiesForm.EnableUndoIcon(EnableUndoToolStripMenuItem);
-            m_Forms.ElementProperties.EnableRedoToolStripButton = new Meldator.Forms.CElementPropertiesForm.EnableRedoIcon(EnableRedoToolStripMenuItem);
-            m_Forms.ElementProperties.EnablePreviewEvent = (Forms.CElementPropertiesForm.EnabledPreview)VisualEditorPreviewing;
+            m_Forms.ElementProperties.EnableUndoToolStripButton = new CElementPropertiesForm.EnableUndoIcon(EnableUndoToolStripMenuItem);
+            m_Forms.ElementProperties.EnableRedoToolStripButton = new CElementPropertiesForm.EnableRedoIcon(EnableRedoToolStripMenuItem);
+            m_Forms.ElementProperties.EnablePreviewEvent = (CElementPropertiesForm.EnabledPreview)VisualEditorPreviewing;
 
             // Remove VE context if Version < 1.8
             ResetVEContextIfLoadedConfigVersionLessThan18();
@@ -408,7 +408,7 @@ namespace Meldator
                 DialogResult result;
                 // With DisplayIncludeContents set, the user can untick contents so only the list
                 // of customizations is exported; otherwise bIncludeContents stays true.
-                if (Meldator.HelperClasses.CIdeConfigManager.LoadedConfig.DisplayIncludeContents)
+                if (CIdeConfigManager.LoadedConfig.DisplayIncludeContents)
                 {
                     result = HelperClasses.CMessageBoxCheckbox.Show(sVerificationMessageText, "Export",
                                                                                                       "Include contents of customization files",
@@ -641,7 +641,7 @@ namespace Meldator
         {
             // Nothing happens while the browser is busy or when no handler is attached to
             // EndBrowserSession.
-            if (EndBrowserSession != null && !Meldator.HelperClasses.CPrestoWebBrowser.IsBusy)
+            if (EndBrowserSession != null && !CPrestoWebBrowser.IsBusy)
             {
                 EndBrowserSession();
 
@@ -703,7 +703,7 @@ namespace Meldator
 
             // A failed connection still marks the session as not loaded, so the rest of the form
             // shows the disconnected state.
-            if (CPrestoConv.Instance.Status != CPrestoConv.EReturnCodes.PRESTO_SUCCESS)
+            if (CPrestoConv.Instance.Status != EPrestoConvStatus.ACTIVE)
             {//Cannot connect to Dataserver
                 await SetSessionLoaded(false);
             }

@@ -2,7 +2,6 @@ using Meldator.Forms;
 using Meldator.HelperClasses;
 using Meldator.Properties;
 using Crownwood.DotNetMagic.Docking;
-using DotNetMagic.Common.Enums;
 using Microsoft.Web.WebView2.WinForms;
 using Microsoft.Win32;
 using System;
@@ -45,7 +44,7 @@ namespace Meldator
             // If the conversation is not OK, this goes back through login and connect. When that
             // succeeds, ConnectToTargetComplete calls ShowHomeUrl again, so this call still
             // returns false.
-            if (CPrestoConv.Instance.Status != EPrestoConvStatus.OK)
+            if (CPrestoConv.Instance.Status != EPrestoConvStatus.ACTIVE)
             {
                 await InitializeConnection();
                 return false;
@@ -92,7 +91,7 @@ namespace Meldator
 
                 // This is checked again because the awaits above give other handlers a chance to
                 // change the conversation status first.
-                if (CPrestoConv.Instance.Status == EPrestoConvStatus.OK)
+                if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
                 {
                     ShowLoadingDialog();
 
@@ -485,7 +484,7 @@ namespace Meldator
                 CPrestoConnection pNewConn = editConnection.pLastModifiedConn;
                 if (pNewConn != null)
                 {
-                    if (CPrestoConv.Instance.Status == EPrestoConvStatus.OK)
+                    if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
                     {
                         // If the edited connection equals the current one and is still the
                         // default, the session is kept and the home page is reloaded. Otherwise
@@ -753,7 +752,7 @@ namespace Meldator
                 HideLoadingDialog();
                 return;
             }
-            else if (CPrestoConv.Instance.sLastCommError != "" && CPrestoConv.Instance.Status != EPrestoConvStatus.OK && CPrestoConv.Instance.Status != EPrestoConvStatus.LEVELCHECK)
+            else if (CPrestoConv.Instance.sLastCommError != "" && CPrestoConv.Instance.Status != EPrestoConvStatus.ACTIVE && CPrestoConv.Instance.Status != EPrestoConvStatus.LEVELCHECK)
             {
                 Cursor = Cursors.Default;
                 HideLoadingDialog();
@@ -764,7 +763,7 @@ namespace Meldator
                 Cursor = Cursors.Default;
                 return;
             }
-            else if (CPrestoConv.Instance.Status == EPrestoConvStatus.OK)
+            else if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
             {
                 // Only a successful connection becomes the saved default.
                 CConnectionList.Connections.DefaultConnection = CPrestoConv.Instance.Target.UniqueId;
@@ -921,7 +920,7 @@ namespace Meldator
 
         public bool ShowPage(CPrestoIfsFile PageToShow)
         {
-            if (CPrestoConv.Instance.Status != EPrestoConvStatus.OK)
+            if (CPrestoConv.Instance.Status != EPrestoConvStatus.ACTIVE)
                 return false;
 
             CScintillaDocTab Page = null;

@@ -1,25 +1,7 @@
-using Meldator.Controller;
-using Meldator.Controller.WebView2;
-using Meldator.Controls;
-using Meldator.Core;
-using Meldator.Core.Server;
-using Meldator.Core.Specs;
-using Meldator.Dialogs;
-using Meldator.Dialogs.Error;
 using Meldator.Forms;
-using Meldator.Forms.TabPages.TabPanels;
-using Meldator.Forms.TabPages.TabPanels.JavaScriptContent;
-using Meldator.Forms.TabPages.TabPanels.TemplatedPages;
-using Meldator.Globalization;
 using Meldator.HelperClasses;
-using Meldator.Macro;
-using Meldator.PanelNavigatorComponents;
 using Meldator.SettingsForms;
-using Meldator.Utilities;
-using Meldator.Utilities.Commands;
-using Meldator.Utilities.Extensions;
 using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.Core.DevToolsProtocolExtension;
 using Newtonsoft.Json.Linq;
 
 using System;
@@ -30,6 +12,7 @@ using System.Security.Permissions;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using WebViewManager;
 
 
 namespace Meldator
@@ -645,7 +628,7 @@ namespace Meldator
     {
       string sTitle = "Presto " + CUtilityApi.sVersionShort;
 
-      if (CPrestoConv.Instance.Status == EConvStatus.ConvRunning)
+      if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
       {
         // Example title when running: "Presto 5 - Dev (host) - Main - (Debug) - key", with each
         // optional part added only when present.

@@ -1,4 +1,3 @@
-using SplashScreen;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,18 +9,17 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Xml;
-using HTMLEditor;
 using Meldator.HelperClasses;
-using ESDI.PrestoWizard;
 using Meldator.Properties;
 using Microsoft.Win32;
 using System.IO.Ports;
 using HtmlAgilityPack;
 using System.Reflection;
 using System.Web.Script.Serialization;
-using ExternalScintilla;
 using System.Linq;
 using System.Drawing;
+using WebViewManager;
+using Meldator.SettingsForms;
 
 
 namespace Meldator
@@ -40,14 +38,14 @@ namespace Meldator
 			// Ignore reselecting the connection that is already live; without this check, picking
 			// the same entry would end the session and reconnect for nothing.
 			if (CConnectionList.CurrentConnection == (connectionToolStripComboBox.SelectedItem as CComboBoxItem).Tag as CPrestoConnection
-				&& CPrestoConv.Instance.PreviousStatus == CPrestoConv.CONV_STATUS.CONNECTED)
+				&& CPrestoConv.Instance.PreviousStatus == EPrestoConvStatus.ACTIVE)
 			{
 				return;
 			}
 
 			// Ask only when something would be lost: a live session, or tabs beyond the two fixed
 			// pages.
-			if (CPrestoConv.Instance.PreviousStatus == CPrestoConv.CONV_STATUS.CONNECTED || tabControlMain.TabPages.Count > 2)
+			if (CPrestoConv.Instance.PreviousStatus == EPrestoConvStatus.ACTIVE || tabControlMain.TabPages.Count > 2)
 			{
 				if (await MessageBoxAsync.Show(this.Handle, "Current Session will be ended and any opened tabs will be closed before we switch to another environment."
 					+ "\n\nDo you want to continue?", "Presto", MessageBoxButtons.YesNo, MessageBoxIcon.None) == DialogResult.No)
@@ -91,7 +89,7 @@ namespace Meldator
 			// events closing the tabs raises.
 			TabChanged -= ContinueWithConnectionSwitch;
 
-			if (CPrestoConv.Instance.PreviousStatus == CPrestoConv.CONV_STATUS.CONNECTED)
+			if (CPrestoConv.Instance.PreviousStatus == EPrestoConvStatus.ACTIVE)
 			{
 				if (ClosePages != null)
 				{
@@ -117,7 +115,7 @@ namespace Meldator
 		{
 			// Without a connection, connect instead. InitializeConnection is expected to reload
 			// the options itself, so nothing more happens here.
-			if(CPrestoConv.Instance.Status != CPrestoConv.CONV_STATUS.CONNECTED)
+			if(CPrestoConv.Instance.Status != EPrestoConvStatus.ACTIVE)
 			{
 				await InitializeConnection();
 				return;
@@ -535,7 +533,7 @@ namespace Meldator
 
 		private void OpenFileInMru(object sender, EventArgs e)
 		{
-			if (CPrestoConv.Instance.Status != CPrestoConv.CONV_STATUS.CONNECTED)
+			if (CPrestoConv.Instance.Status != EPrestoConvStatus.ACTIVE)
 			{
 				MessageBox.Show("You are not connected to a server.  Please connect to a configured environment and try your request again", "Presto");
 				return;
@@ -736,7 +734,7 @@ namespace Meldator
 
 		public void DeleteCustomHtml(int nHtmlId)
 		{
-			if (CPrestoConv.Instance.Status == CPrestoConv.CONV_STATUS.CONNECTED)
+			if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
 			{
 				CPrestoConv.Instance.DeleteCustomHtml(nHtmlId);
 			}
@@ -747,7 +745,7 @@ namespace Meldator
 			// Both values must parse as Int16. Text that does not parse, or lies outside
 			// -32768..32767, throws before any connection check.
 			Identity pageId = new Identity(Int16.Parse(key), Int16.Parse(sequence), string.Empty, this.PageMode);
-			if (CPrestoConv.Instance.Status == CPrestoConv.CONV_STATUS.CONNECTED)
+			if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
 			{
 				CPrestoConv.Instance.DeleteIdentity(pageId);
 			}
@@ -1035,6 +1033,20 @@ namespace Meldator
 				EnableVEToolbars(true);
 				m_Forms.Palette.EnablePalette();
 				await m_Forms.ElementProperties.OnSetOnVisualEditor();
+			}
+		}
+
+		private async Task ToggleEdit()
+		{
+			// Switches the page script between editing and browsing; turning editing on reloads the
+			// element list.
+			if (m_bInDesignMode)
+			{
+				await OnTurnVisualEditorOff();
+			}
+			else
+			{
+				await OnTurnVisualEditorOn(true);
 			}
 		}
 

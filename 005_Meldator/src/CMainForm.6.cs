@@ -8,6 +8,7 @@ namespace Meldator
     using System.Drawing;
     using System.Threading.Tasks;
     using System.Windows.Forms;
+    using WebViewManager;
     using HtmlAgilityPack;
     using System.Text;
     using System.Linq;
@@ -376,7 +377,7 @@ namespace Meldator
 
         public void LoadSkinFileList()
         {
-            if (CPrestoConv.Instance.Status == CPrestoConv.enPrestoStatus.kConversing)
+            if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
             {
                 CEnvConfiguration Config = new CEnvConfiguration();
                 // The fixed command items are added back after the clear, so the file entries
@@ -698,7 +699,7 @@ namespace Meldator
             {
                 // The tab is closed with a modified check before the server file is deleted, so
                 // unsaved edits are offered for saving first.
-                this.CloseTab(DocTab, bCheckModified: true);
+                this.CloseTab(DocTab, bResetToActive: false, bForceClose: false);
                 CPrestoConv.Instance.DeleteIfsFile(DocTab.FilePath);
 
                 if (DocTab.FilePath.Contains("skins"))
@@ -714,7 +715,7 @@ namespace Meldator
 
         private void LoadUserResourceFileList()
         {
-            if (CPrestoConv.Instance.Status == CPrestoConv.enPrestoStatus.kConversing)
+            if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
             {
                 userResourcesToolStripMenuItem.DropDownItems.Clear();
                 userResourcesToolStripMenuItem.DropDownItems.Add(customPaletteToolStripMenuItem);

@@ -1,4 +1,3 @@
-using PrestoIDE.Interface;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -9,33 +8,20 @@ using System.Web;
 using System.Windows.Forms;
 using System.Xml.Schema;
 using System.Xml.XPath;
-using Meldator.Controls;
-using Meldator.Controls.Timeline;
-using Meldator.Dialogs;
 using Meldator.Forms;
 using Meldator.HelperClasses;
-using Meldator.Logs;
-using Meldator.Macros;
-using Meldator.Presto.Authorization;
-using Meldator.Presto.Customizations;
 using Meldator.Properties;
 using Meldator.SettingsForms;
-using Meldator.SQLQueryTool;
-using Meldator.Timeline.Core.HistoryManagement;
-using Meldator.Timeline.Interface;
 using HtmlAgilityPack;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ScintillaNET;
-using Zoom;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window.MaxCaption;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window.MinCaption;
-using Meldator.Controls.Extensions;
-using Meldator.Intellisense;
+using WebViewManager;
 
 namespace Meldator
 {
@@ -381,7 +367,7 @@ namespace Meldator
         {
             // The mismatch check ignores case, applies only while logged in, and skips an empty
             // reply. A mismatch ends the session both in the page script and in the IDE.
-            if (CPrestoConv.Instance.Status == CPrestoConv.CPrestoConvenience.PRESTO_STATUS.LOGGEDIN &&
+            if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE &&
                 sPrestoLibrary.Length > 0 &&
                 sPrestoLibrary.ToLower() != CPrestoConv.Instance.Target.sLibrary.ToLower())
             {
@@ -497,7 +483,7 @@ namespace Meldator
             SetCustomizationControlsEnabled(false);
             tabControlMain.SelectedTab = tabPageActivePage;
 
-            if (CPrestoConv.Instance.Status == CPrestoConv.CPrestoConvenience.PRESTO_STATUS.LOGGEDIN)
+            if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
             {
                 EnableDeviceToolbar(true);
             }
@@ -698,7 +684,7 @@ namespace Meldator
 
                         // This branch has no effect, because the button is enabled right after it
                         // whatever the status.
-                        if (CPrestoConv.Instance.Status == CPrestoConv.CPrestoConvenience.PRESTO_STATUS.LOGGEDIN)
+                        if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
                         {
                             this.toolStripButton_RefreshPanel.Enabled = false;
                         }

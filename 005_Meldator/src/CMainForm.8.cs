@@ -325,7 +325,7 @@ namespace Meldator
 			}
 
 			// Settings run offline whenever the connection did not start successfully.
-			if (CPrestoConv.Instance.Status == CConvStartupStatus.Success)
+			if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
 				m_bIsOfflineSettings = false;
 			else
 				m_bIsOfflineSettings = true;

@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Web.Script.Serialization;
 using System.Windows.Forms;
+using WebViewManager;
 
 namespace Meldator
 {

@@ -78,7 +78,7 @@ namespace Meldator
 
     private void LoadSqlList()
     {
-      CPrestoConv Presto = CPrestoConv.Instance;
+      IPrestoConv Presto = CPrestoConv.Instance;
 
       List<CDynamicSqlQuery> QueryList = Presto.ListDynamicSql();
       foreach (CDynamicSqlQuery Query in QueryList)
@@ -97,7 +97,7 @@ namespace Meldator
     /// </summary>
     private void buttonAdd_Click(object sender, System.EventArgs e)
     {
-      CPrestoConv Presto = CPrestoConv.Instance;
+      IPrestoConv Presto = CPrestoConv.Instance;
 
       using (CEditSqlString NewQuery = new CEditSqlString(null, this))
       {
@@ -140,7 +140,7 @@ namespace Meldator
 
     private void buttonEdit_Click(object sender, System.EventArgs e)
     {
-      CPrestoConv Presto = CPrestoConv.Instance;
+      IPrestoConv Presto = CPrestoConv.Instance;
       if (QueryListView.SelectedItems.Count > 0)
       {
         CDynamicSqlQuery OriginalQuery = QueryListView.SelectedItems[0].Tag as CDynamicSqlQuery;
@@ -186,7 +186,7 @@ namespace Meldator
 
     private void buttonDelete_Click(object sender, System.EventArgs e)
     {
-      CPrestoConv Presto = CPrestoConv.Instance;
+      IPrestoConv Presto = CPrestoConv.Instance;
       if (QueryListView.SelectedItems.Count > 0)
       {
         CDynamicSqlQuery Query = QueryListView.SelectedItems[0].Tag as CDynamicSqlQuery;
@@ -215,7 +215,7 @@ namespace Meldator
 
     private void buttonCopy_Click(object sender, System.EventArgs e)
     {
-      CPrestoConv Presto = CPrestoConv.Instance;
+      IPrestoConv Presto = CPrestoConv.Instance;
       // Reads the first selected item without checking the count; this relies on Copy being
       // enabled only when exactly one row is selected.
       CDynamicSqlQuery Query = QueryListView.SelectedItems[0].Tag as CDynamicSqlQuery;

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Threading.Tasks;
 using Meldator;
 using Meldator.HelperClasses;
+using WebViewManager;
 
 namespace Meldator
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Web.Script.Serialization;
-using HtmlEditControl;
 
 using Meldator.Api;
 using System.Xml.Serialization;
@@ -142,7 +141,7 @@ namespace Meldator
         {
             m_PreviousStatus = EPrestoConvStatus.INACTIVE;
             if (m_pLog != null) {
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "Closing Connection");
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, "Closing Connection");
                 m_pLog.CloseLog();
             }
         }
@@ -153,10 +152,10 @@ namespace Meldator
         /// </summary>
         public void ConnectToTarget(CPrestoConnection pConnection, bool bShowMsgs, bool bLogAllMsgs, int nTimeOut)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "ConnectToTarget: " + pConnection?.sName);
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "ConnectToTarget: " + pConnection?.sName);
             if (Status == EPrestoConvStatus.ACTIVE && Target == pConnection)
             {
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "Already Connected");
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, "Already Connected");
                 return;
             }
             m_bDisplayMsgs = bShowMsgs;
@@ -184,18 +183,18 @@ namespace Meldator
         /// </summary>
         public void Connection()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "Connection");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "Connection");
             if (Target == null)
             {
                 Status = EPrestoConvStatus.CONN_ERROR;
-                LogMessage(Exodus.eCommMsgType.CT_CONNECTIONERROR, "No Target for connection");
+                LogMessage(eCommMsgType.CT_CONNECTIONERROR, "No Target for connection");
                 return;
             }
 
             m_sProfile = m_pPrestoTarget.sProfile;
             m_sPassword = m_pPrestoTarget.sPassword;
             m_sName = m_pPrestoTarget.sName;
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "URL: " + m_pPrestoTarget.ContentsURL + ", User: " + m_sProfile);
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "URL: " + m_pPrestoTarget.ContentsURL + ", User: " + m_sProfile);
 
             // CPrestoApi.Instance is process-wide, so these calls replace the URL and credentials
             // for every later request. TestConnection changes the same state.
@@ -230,8 +229,8 @@ namespace Meldator
 
         public EPrestoConvStatus TestConnection(CPrestoConnection pTestConnection)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "TestConnection: " + pTestConnection.sName);
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "URL: " + pTestConnection.ContentsURL + ", User: " + pTestConnection.sProfile);
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "TestConnection: " + pTestConnection.sName);
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "URL: " + pTestConnection.ContentsURL + ", User: " + pTestConnection.sProfile);
             CPrestoApi.Instance.SetPrestoUrl(pTestConnection.ContentsURL);
             CPrestoApi.Instance.SetCredentials(pTestConnection.sProfile, pTestConnection.sPassword, pTestConnection.sName);
             CPrestoApi.Instance.SetTimeoutInSeconds(CIdeConfigManager.LoadedConfig.ApiTimeout);
@@ -242,7 +241,7 @@ namespace Meldator
 
         public string GetConfigOptions()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetConfigOptions");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetConfigOptions");
             string sResults = string.Empty;                             // return result
 
             // "config.bws" is the server-side config file name. SaveConfig writes to the same
@@ -252,21 +251,21 @@ namespace Meldator
             // null return means the config was not fetched.
             m_sLastCommError = CPrestoApi.Instance.LastError;
             if (!string.IsNullOrEmpty(CPrestoApi.Instance.LastError)) {
-                LogMessage(Exodus.eCommMsgType.CT_CONNECTIONERROR, "Api Error: " + CPrestoApi.Instance.LastError);
+                LogMessage(eCommMsgType.CT_CONNECTIONERROR, "Api Error: " + CPrestoApi.Instance.LastError);
             }
             if (Options == null)
             {
-                LogMessage(Exodus.eCommMsgType.CT_GENERALERROR, "Config file not returned");
+                LogMessage(eCommMsgType.CT_GENERALERROR, "Config file not returned");
                 return null;
             }
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "Config:\n" + Options.Content);
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "Config:\n" + Options.Content);
             return Options.Content;
         }
 
         public string GetScreenFields(CPageID Panel)
         {
 
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetScreenFields: Key({Panel.nKey}), Seq({Panel.nSequence}), Type({Panel.sType}");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetScreenFields: Key({Panel.nKey}), Seq({Panel.nSequence}), Type({Panel.sType}");
 
             // return result
             string sScreenFields = CPrestoApi.Instance.GetScreenFields(Panel);
@@ -282,7 +281,7 @@ namespace Meldator
 
         public void SetScreenFields(CPageID Panel, string sScreenFields)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"SetScreenFields: Key({Panel.nKey}), Seq({Panel.nSequence}), Type({Panel.sType}, Fields({sScreenFields})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"SetScreenFields: Key({Panel.nKey}), Seq({Panel.nSequence}), Type({Panel.sType}, Fields({sScreenFields})");
             CPrestoApi.Instance.UpdateScreenFields(Panel, sScreenFields);
 
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -298,35 +297,35 @@ namespace Meldator
         /// </summary>
         public void GetPanelInfo(CPageID Panel, ref CPanelWindowSettings WindowSettings, ref CPanelTableSettings TableSettings, ref string sScreenFields)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetPanelInfo: Key({Panel.nKey}), Seq({Panel.nSequence}), Type({Panel.sType})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetPanelInfo: Key({Panel.nKey}), Seq({Panel.nSequence}), Type({Panel.sType})");
             
             // return results
             CPrestoApi.Instance.GetPnlInfo(Panel, ref WindowSettings, ref TableSettings, ref sScreenFields);
             if (WindowSettings != null)
             {
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"WindowSettings: StartRow({WindowSettings.startrow}), EndRow({WindowSettings.endrow}), StartCol({WindowSettings.startcol}), EndCol({WindowSettings.endcol})");
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, $"WindowSettings: StartRow({WindowSettings.startrow}), EndRow({WindowSettings.endrow}), StartCol({WindowSettings.startcol}), EndCol({WindowSettings.endcol})");
             }
             if(TableSettings != null)
             {
                 // string.Join would throw if CellOffsets were null, so TableSettings is expected
                 // to always carry an offsets collection.
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"TableSettings: StartRow({TableSettings.startrow}), EndRow({TableSettings.endrow}), Columns({string.Join(",", TableSettings.CellOffsets)}), EndCol({TableSettings.endcol}), AltRows({TableSettings.altrows}), Header({TableSettings.header})");
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, $"TableSettings: StartRow({TableSettings.startrow}), EndRow({TableSettings.endrow}), Columns({string.Join(",", TableSettings.CellOffsets)}), EndCol({TableSettings.endcol}), AltRows({TableSettings.altrows}), Header({TableSettings.header})");
             }
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"Fields: {sScreenFields}");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"Fields: {sScreenFields}");
             m_sLastCommError = CPrestoApi.Instance.LastError;
             LogAndShowCommError();
         }
 
         public CPanelWindowSettings GetPanelWindowSettings(CPageID Panel)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetPanelWindowSettings: Key({Panel.nKey}), Seq({Panel.nSequence}), Type({Panel.sType})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetPanelWindowSettings: Key({Panel.nKey}), Seq({Panel.nSequence}), Type({Panel.sType})");
 
             // return results
             CPanelWindowSettings WindowSettings = null;
             WindowSettings = CPrestoApi.Instance.GetPanelWindowSettings(Panel);
             if (WindowSettings != null)
             {
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"WindowSettings: StartRow({WindowSettings.startrow}), EndRow({WindowSettings.endrow}), StartCol({WindowSettings.startcol}), EndCol({WindowSettings.endcol})");
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, $"WindowSettings: StartRow({WindowSettings.startrow}), EndRow({WindowSettings.endrow}), StartCol({WindowSettings.startcol}), EndCol({WindowSettings.endcol})");
             }
 
             // Check for errors
@@ -338,14 +337,14 @@ namespace Meldator
 
         public  CPanelTableSettings GetPanelTableSettings(CPageID Panel)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetPanelTableSettings: Key({Panel.nKey}), Seq({Panel.nSequence}), Type({Panel.sType})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetPanelTableSettings: Key({Panel.nKey}), Seq({Panel.nSequence}), Type({Panel.sType})");
 
             // return results
             CPanelTableSettings TableSettings = new CPanelTableSettings();
             TableSettings = CPrestoApi.Instance.GetPanelTableSettings(Panel);
             if (TableSettings != null)
             {
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"TableSettings: StartRow({TableSettings.startrow}), EndRow({TableSettings.endrow}), Columns({string.Join(",", TableSettings.CellOffsets)}), EndCol({TableSettings.endcol}), AltRows({TableSettings.altrows}), Header({TableSettings.header})");
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, $"TableSettings: StartRow({TableSettings.startrow}), EndRow({TableSettings.endrow}), Columns({string.Join(",", TableSettings.CellOffsets)}), EndCol({TableSettings.endcol}), AltRows({TableSettings.altrows}), Header({TableSettings.header})");
 
             }
 
@@ -358,7 +357,7 @@ namespace Meldator
 
         public PanelOptions GetPanelOptions(CPageID PageId)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetPanelOptions: Key({PageId.nKey}), Seq({PageId.nSequence}), Type({PageId.sType})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetPanelOptions: Key({PageId.nKey}), Seq({PageId.nSequence}), Type({PageId.sType})");
 
 
             // return results
@@ -376,7 +375,7 @@ namespace Meldator
 
         public bool CopyCustomHtml(int nPageNumber, string sPanelKey, string sScreenSeq, string sType)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"CopyCustomHtml: Key({sPanelKey}), Seq({sScreenSeq}), Type({sType}), HtmlId({nPageNumber})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"CopyCustomHtml: Key({sPanelKey}), Seq({sScreenSeq}), Type({sType}), HtmlId({nPageNumber})");
 
             // return results
             bool bResults = CPrestoApi.Instance.CopyHtmlCustomization(nPageNumber, sPanelKey, sScreenSeq, sType);
@@ -391,7 +390,7 @@ namespace Meldator
 
         public bool DeleteCustomHtml(int nHtmlId)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"DeleteCustomHtml: nHtmlId({nHtmlId})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"DeleteCustomHtml: nHtmlId({nHtmlId})");
 
             // return results
             bool bResults = CPrestoApi.Instance.DeleteCustomPagesById(nHtmlId);
@@ -406,12 +405,12 @@ namespace Meldator
 
         public int RemoveCustomization(ECustomizationType eType, int nCustomId, CPageID Page, string sScreenType)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"RemoveCustomization: Key({Page.nKey}), Seq({Page.nSequence}), PageType({Page.sType}), CustomizationId({nCustomId}), CustomizationType({eType.ToString()}), ScreenType({sScreenType})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"RemoveCustomization: Key({Page.nKey}), Seq({Page.nSequence}), PageType({Page.sType}), CustomizationId({nCustomId}), CustomizationType({eType.ToString()}), ScreenType({sScreenType})");
 
             // return results
             int nResults = 0;
             nResults = CPrestoApi.Instance.DetachCustomization(eType, nCustomId, Page, sScreenType);
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "Number of places customization still in use: " + nResults.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "Number of places customization still in use: " + nResults.ToString());
 
             // Check for errors
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -424,7 +423,7 @@ namespace Meldator
 
         public List<string> GetSkinList()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetSkinList");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetSkinList");
 
             // return results
             List<string> SkinList = CPrestoApi.Instance.GetSkinsList();
@@ -439,7 +438,7 @@ namespace Meldator
 
         public List<CDynamicSqlQuery> ListDynamicSql()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "ListDynamicSql");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "ListDynamicSql");
 
             // return results
             List<CDynamicSqlQuery>  QueryList = new List<CDynamicSqlQuery>();
@@ -458,7 +457,7 @@ namespace Meldator
 
         public bool AddDynamicSql(CDynamicSqlQuery DynamicSqlQuery)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "AddDynamicSql: " + DynamicSqlQuery.Name);
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "AddDynamicSql: " + DynamicSqlQuery.Name);
 
             // return results
             bool bResults = CPrestoApi.Instance.AddSqlQuery(DynamicSqlQuery);
@@ -473,7 +472,7 @@ namespace Meldator
 
         public bool UpdateDynamicSql(CDynamicSqlQuery DynamicSqlQuery)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "UpdateDynamicSql: " + DynamicSqlQuery.Name);
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "UpdateDynamicSql: " + DynamicSqlQuery.Name);
             // return results
             bool bResults = CPrestoApi.Instance.UpdateSqlQuery(DynamicSqlQuery);
                 
@@ -488,7 +487,7 @@ namespace Meldator
 
         public bool DeleteDynamicSql(CDynamicSqlQuery DynamicSqlQuery)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "DeleteDynamicSql: " + DynamicSqlQuery.Name);
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "DeleteDynamicSql: " + DynamicSqlQuery.Name);
             
             // return results
             bool bResults = CPrestoApi.Instance.DeleteSqlQuery(DynamicSqlQuery);
@@ -504,7 +503,7 @@ namespace Meldator
 
         public bool SaveConfig(string sOption)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "SaveConfig");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "SaveConfig");
             // return results
             bool bResults = CPrestoApi.Instance.UpdateConfig("config.bws", sOption);
     
@@ -518,11 +517,11 @@ namespace Meldator
 
         public bool UpdatePageDescription(int nHtmlId, string sDescription)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"UpdatePageDescription: HtmlId({nHtmlId}), Description({sDescription})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"UpdatePageDescription: HtmlId({nHtmlId}), Description({sDescription})");
 
             // The server takes name validity as the strings "1" or "0" rather than a bool.
             bool bIsNameValid = UiHelpers.IsValidName(sDescription);
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "IsValidName: " + bIsNameValid.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "IsValidName: " + bIsNameValid.ToString());
 
             // return results
             bool bResults = CPrestoApi.Instance.UpdateCustomPage(nHtmlId, sDescription.PadRight(250), (bIsNameValid ? "1" : "0"));
@@ -537,7 +536,7 @@ namespace Meldator
 
         public bool RebuildHash()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "RebuildHash");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "RebuildHash");
 
             // return results
             bool bResults = CPrestoApi.Instance.RebuildHash();
@@ -552,7 +551,7 @@ namespace Meldator
 
         public string GetLicenseKey()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetLicenseKey");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetLicenseKey");
 
             // return results
             string LicenseKey = CPrestoApi.Instance.GetLicenseKey();
@@ -567,12 +566,12 @@ namespace Meldator
 
         public LicenseKeyState CheckKey()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "CheckKey");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "CheckKey");
 
             // return results
             LicenseKeyState Valid = LicenseKeyState.UNKNOWN;
             Valid = CPrestoApi.Instance.CheckKey();
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "License Key State: " + Valid.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "License Key State: " + Valid.ToString());
 
 
             // Check for errors
@@ -588,11 +587,11 @@ namespace Meldator
         /// </summary>
         public int AddUpdateAutoLogin(int nAutoLogin, string sProgram, string sMenu, string sLibrary, string sDescription, string sExitPath)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"AddUpdateAutoLogin: LoginId({nAutoLogin}), Program({sProgram}), Menu({sMenu}), Library({sLibrary}), Description({sDescription}), Exit({sExitPath})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"AddUpdateAutoLogin: LoginId({nAutoLogin}), Program({sProgram}), Menu({sMenu}), Library({sLibrary}), Description({sDescription}), Exit({sExitPath})");
 
             // return results
             nAutoLogin = CPrestoApi.Instance.AddUpdateAutoLogin(nAutoLogin, sProgram, sMenu, sLibrary, sDescription, sExitPath);
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "New AutoLoginId: " + nAutoLogin.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "New AutoLoginId: " + nAutoLogin.ToString());
 
             // Check for errors
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -604,7 +603,7 @@ namespace Meldator
 
         public bool DeleteAutoLogin(int nAutoLogin)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"DeleteAutoLogin: LoginId({nAutoLogin})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"DeleteAutoLogin: LoginId({nAutoLogin})");
 
             // return results
             bool bResults = CPrestoApi.Instance.DeleteAutoLogin(nAutoLogin);
@@ -619,13 +618,13 @@ namespace Meldator
 
         public AutoLogin GetAutoLogin(int nAutoLogin)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetAutoLogin: LoginId({nAutoLogin})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetAutoLogin: LoginId({nAutoLogin})");
 
             // return results
             AutoLogin Login = new AutoLogin();
             Login.Id = nAutoLogin;
             Login = CPrestoApi.Instance.GetAutoLogin(nAutoLogin);
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"Login Info: LoginId({Login.Id}), Program({Login.Program}), Menu({Login.Menu}), Library({Login.Library}), Description({Login.Description}), Exit({Login.Url})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"Login Info: LoginId({Login.Id}), Program({Login.Program}), Menu({Login.Menu}), Library({Login.Library}), Description({Login.Description}), Exit({Login.Url})");
 
             // Check for errors
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -637,7 +636,7 @@ namespace Meldator
 
         public List<AutoLoginLink> GetAutoLoginList()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetAutoLoginList");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetAutoLoginList");
 
             // return results
             List<AutoLoginLink> AutoLoginList = new List<AutoLoginLink>();
@@ -653,11 +652,11 @@ namespace Meldator
 
         public int AddExitPoint(int nAutoLogin, CPageID ExitPage, string sDesc)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"AddExitPoint: LoginId({nAutoLogin}), Description({sDesc}), PageKey({ExitPage.nKey}), PageSeq({ExitPage.nSequence})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"AddExitPoint: LoginId({nAutoLogin}), Description({sDesc}), PageKey({ExitPage.nKey}), PageSeq({ExitPage.nSequence})");
 
             // return results
             int nExitPoint = CPrestoApi.Instance.AddExitPoint(nAutoLogin, ExitPage, sDesc);
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "ExitId: " + nExitPoint.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "ExitId: " + nExitPoint.ToString());
 
             // Check for errors
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -669,7 +668,7 @@ namespace Meldator
 
         public bool DeleteExitPoint(int nAutoLogin, int nExitPoint)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"DeleteExitPoint: LoginId({nAutoLogin}), ExitId({nExitPoint})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"DeleteExitPoint: LoginId({nAutoLogin}), ExitId({nExitPoint})");
 
 
             // return results
@@ -686,7 +685,7 @@ namespace Meldator
 
         public List<AutoLoginExitPoint> GetExitList(int nAutoLogin)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetExitList: LoginId({nAutoLogin})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetExitList: LoginId({nAutoLogin})");
 
             // return results
             List<AutoLoginExitPoint> ExitPointLink = new List<AutoLoginExitPoint>();
@@ -702,7 +701,7 @@ namespace Meldator
 
         public List<CustomizationLink> GetCustomizationList(ECustomizationType eType)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetCustomizationList: CustomizationType(" + eType.ToString() + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetCustomizationList: CustomizationType(" + eType.ToString() + ")");
 
             // return results
             List<CustomizationLink> CustomizationList = new List<CustomizationLink>();
@@ -718,7 +717,7 @@ namespace Meldator
 
         public List<CustomizationLink> GetCustomizedPages(EPageListType PageListType, string sSearchString, bool bGetUncustomized)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetCustomizedPages: ListType(" + PageListType.ToString() + "), SearchString(" + sSearchString + "), GetUncustomized(" + bGetUncustomized.ToString() + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetCustomizedPages: ListType(" + PageListType.ToString() + "), SearchString(" + sSearchString + "), GetUncustomized(" + bGetUncustomized.ToString() + ")");
 
             // Only the SCREENS list type is supported. Any other value throws before contacting
             // the server. sSearchString and bGetUncustomized are only logged.
@@ -742,7 +741,7 @@ namespace Meldator
 
         public List<CustomizationLink> GetAllPanelCustomizations(bool bGetUncustomized)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetAllPanelCustomizations: GetUncustomized(" + bGetUncustomized.ToString() + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetAllPanelCustomizations: GetUncustomized(" + bGetUncustomized.ToString() + ")");
 
             // return results
             List<CustomizationLink> Panels = new List<CustomizationLink>();
@@ -760,7 +759,7 @@ namespace Meldator
 
         public bool DeleteHash(int nKey)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"DeleteHash: Key({nKey})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"DeleteHash: Key({nKey})");
 
             // return results
             bool bResults = CPrestoApi.Instance.DeleteHash(nKey);
@@ -775,7 +774,7 @@ namespace Meldator
 
         public bool DeletePanel(string sKey, string sSeq)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "DeletePanel: Key(" + sKey + "), Seq(" + sSeq + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "DeletePanel: Key(" + sKey + "), Seq(" + sSeq + ")");
             bool bResults = CPrestoApi.Instance.DeletePanel(sKey, sSeq);
 
             // Check for errors
@@ -787,7 +786,7 @@ namespace Meldator
 
         public bool AttachTransformation(int nTransformation, string sPanelKey, string sScreenSeq, string sType)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"AttachTransformation: TransformationId({nTransformation}), PageKey({sPanelKey}), PageSeq({sScreenSeq}), Type({sType})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"AttachTransformation: TransformationId({nTransformation}), PageKey({sPanelKey}), PageSeq({sScreenSeq}), Type({sType})");
 
             bool bResults = CPrestoApi.Instance.AttachTransformationById(nTransformation, sPanelKey, sScreenSeq, sType);
 
@@ -802,12 +801,12 @@ namespace Meldator
         public int SaveTransformation(int nTransformation, string sDescription, string sContent, string sType)
         {
 
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"SaveTransformation: TransformationId({nTransformation}), Description({sDescription}), Type({sType})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"SaveTransformation: TransformationId({nTransformation}), Description({sDescription}), Type({sType})");
             bool bIsNameValid = UiHelpers.IsValidName(sDescription);
 
             // return result
             int nNewTransformation = CPrestoApi.Instance.SaveTransformation(nTransformation, AppendTypeToString(sType, sDescription).PadRight(250), bIsNameValid, sContent);
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "New Transformation Id: " + nNewTransformation.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "New Transformation Id: " + nNewTransformation.ToString());
 
             // Check for errors
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -820,9 +819,9 @@ namespace Meldator
         public bool UpdateTransformationDetails(int nTransformation,  string sDescription)
         {
 
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"UpdateTransformationDetails: TransformationId({nTransformation}), Description({sDescription})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"UpdateTransformationDetails: TransformationId({nTransformation}), Description({sDescription})");
             bool bIsNameValid = UiHelpers.IsValidName(sDescription);
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "IsNameValid: " + bIsNameValid.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "IsNameValid: " + bIsNameValid.ToString());
 
             // return result
             bool bResults = CPrestoApi.Instance.RenameTransformation(nTransformation, sDescription.PadRight(250), (bIsNameValid ? "1" : "0"));
@@ -837,7 +836,7 @@ namespace Meldator
 
         public bool DeleteTransformation(int nTransformationId)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"DeleteTransformation: TransformationId({nTransformationId})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"DeleteTransformation: TransformationId({nTransformationId})");
 
             // return results
             bool bResults = true;
@@ -855,7 +854,7 @@ namespace Meldator
 
         public bool SetCustomizationState(CPageID Page, string sEnabled, string sType)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"SetCustomizationState: PageKey({Page.nKey}), PageSeq({Page.nSequence}), Enabled({sEnabled}), Type({sType})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"SetCustomizationState: PageKey({Page.nKey}), PageSeq({Page.nSequence}), Enabled({sEnabled}), Type({sType})");
 
             // return result
             bool bResults = CPrestoApi.Instance.EnableCustomization(Page, sEnabled, sType);
@@ -870,7 +869,7 @@ namespace Meldator
 
         public string DeleteIdentifier(Identity Ident, string sIdentifierName)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"DeleteIdentifier: IdentityId({Ident.Id}), IdentifierName({sIdentifierName})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"DeleteIdentifier: IdentityId({Ident.Id}), IdentifierName({sIdentifierName})");
 
             // return result
             string sNewChar = string.Empty;
@@ -886,7 +885,7 @@ namespace Meldator
 
         public bool DeleteIdentity(Identity Ident)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"DeleteIdentity: IdentityId({Ident.Id})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"DeleteIdentity: IdentityId({Ident.Id})");
 
             // return results
             bool bResults = CPrestoApi.Instance.DeleteIdentity(Ident);
@@ -901,9 +900,9 @@ namespace Meldator
 
         public bool SaveIdentifier(Identity Parent, Identifier Ident)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"SaveIdentifier: IdentityId({Parent.Id})");
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"Identifier: Name({Ident?.sName}), StartColumn({Ident?.nStartColumn}), StartRow({Ident?.nStartRow}), Width({Ident?.nWidth}), Height({Ident?.nHeight}), IsNew({Ident?.bNew})");
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "Identifier Content: " + Ident?.sContent);
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"SaveIdentifier: IdentityId({Parent.Id})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"Identifier: Name({Ident?.sName}), StartColumn({Ident?.nStartColumn}), StartRow({Ident?.nStartRow}), Width({Ident?.nWidth}), Height({Ident?.nHeight}), IsNew({Ident?.bNew})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "Identifier Content: " + Ident?.sContent);
             
             // Check to make sure all the data is valid
             if (Ident == null || 
@@ -913,7 +912,7 @@ namespace Meldator
                 Ident.sContent == null || 
                 Parent.Id.nSequence == 0)
             {
-                LogMessage(Exodus.eCommMsgType.CT_GENERALWARNING, "Bogus Identifier Data. Do not send.");
+                LogMessage(eCommMsgType.CT_GENERALWARNING, "Bogus Identifier Data. Do not send.");
                 return false;
             }
 
@@ -931,11 +930,11 @@ namespace Meldator
 
         public void CreateIdentity(Identity Ident, string sScreenSize, string sRawScreen, string sOptions, string sTableOptions, string sScreenFields)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"CreateIdentity: Id({Ident.Id}), Description({Ident.Description})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"CreateIdentity: Id({Ident.Id}), Description({Ident.Description})");
 
             // return result
             int nScreenSequence = CPrestoApi.Instance.CreateIdentity(Ident, sScreenSize, sRawScreen, sOptions, sTableOptions, sScreenFields);
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "New Identity Id: " + nScreenSequence.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "New Identity Id: " + nScreenSequence.ToString());
 
             // Check for errors
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -974,13 +973,13 @@ namespace Meldator
         /// </summary>
         public int AddHtml(string sHtmlText, int nKey, ref int nSequence, string sScreenSize, string sRawScreen, string sType, string sCustomizationName)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"AddHtml: PageKey({nKey}), PageSeq({nSequence}), ScreenSize({sScreenSize}), Type({sType}), CustomizationName({sCustomizationName})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"AddHtml: PageKey({nKey}), PageSeq({nSequence}), ScreenSize({sScreenSize}), Type({sType}), CustomizationName({sCustomizationName})");
 
 
             // return result
             int nHtmlId = 0;
             nHtmlId = CPrestoApi.Instance.AddCustomPage(nKey, ref nSequence, sScreenSize, sRawScreen, sType, AppendTypeToString(sType, sCustomizationName).PadRight(250), sHtmlText);
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "New Html Id:" + nHtmlId.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "New Html Id:" + nHtmlId.ToString());
 
             // Check for errors
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -998,7 +997,7 @@ namespace Meldator
 
         public bool SaveScreen(int nHtmlId, string sHtml)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"SaveScreen: HtmlId({nHtmlId})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"SaveScreen: HtmlId({nHtmlId})");
 
             // return results
             bool bResults = CPrestoApi.Instance.SaveCustomHtml(nHtmlId, sHtml);
@@ -1015,7 +1014,7 @@ namespace Meldator
         }
         public bool SaveScreenJS(string sJS, int nJsId)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"SaveScreenJS: JsId({nJsId})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"SaveScreenJS: JsId({nJsId})");
 
             // return results
             bool bResults = CPrestoApi.Instance.SaveCustomJs(nJsId, sJS);
@@ -1030,11 +1029,11 @@ namespace Meldator
 
         public int AddScreenJS(CPageID Page, string sType, string sCustomizationName)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"AddScreenJS: PageKey({Page.nKey}), PageSeq({Page.nSequence}), Type({sType}), CustomizationName({sCustomizationName})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"AddScreenJS: PageKey({Page.nKey}), PageSeq({Page.nSequence}), Type({sType}), CustomizationName({sCustomizationName})");
 
             // return results
             int nJsId = CPrestoApi.Instance.AddCustomJs(Page, sType, AppendTypeToString(sType, sCustomizationName).PadRight(250));
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "New JS Id: " + nJsId.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "New JS Id: " + nJsId.ToString());
 
             // Check for errors
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -1046,7 +1045,7 @@ namespace Meldator
 
         public bool UpdateScreenJSDesc(int nJsId, string sDescription)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"UpdateScreenJSDesc: JsId({nJsId}), Description({sDescription})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"UpdateScreenJSDesc: JsId({nJsId}), Description({sDescription})");
 
 
             // return results
@@ -1062,7 +1061,7 @@ namespace Meldator
 
         public bool DeleteScreenJS(int nJsId)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"DeleteScreenJS: JsId({nJsId})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"DeleteScreenJS: JsId({nJsId})");
 
             // return results
             bool bResults = CPrestoApi.Instance.DeleteJs(nJsId);
@@ -1078,7 +1077,7 @@ namespace Meldator
         public bool AttachCustomJS(int nJsId, string sPanelKey, string sScreenSeq, string sType)
         {
 
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"AttachCustomJS: JsId({nJsId}), PageKey({sPanelKey}), PageSeq({sScreenSeq}), Type({sType})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"AttachCustomJS: JsId({nJsId}), PageKey({sPanelKey}), PageSeq({sScreenSeq}), Type({sType})");
 
             // return results
             bool bResults = CPrestoApi.Instance.AttachJs(nJsId, sPanelKey, sScreenSeq, sType);
@@ -1093,7 +1092,7 @@ namespace Meldator
 
         public void UpdatePanelDescription(string sUniqueKey, string sSequence, string sDescription)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "UpdatePanelDescription: PageKey(" + sUniqueKey + "), PageSeq(" + sSequence + "), Description(" + sDescription + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "UpdatePanelDescription: PageKey(" + sUniqueKey + "), PageSeq(" + sSequence + "), Description(" + sDescription + ")");
 
             // no results
             CPrestoApi.Instance.UpdatePanelDescription(sUniqueKey, sSequence, sDescription.PadRight(256));
@@ -1105,7 +1104,7 @@ namespace Meldator
 
         public bool SavePanelOption(CPageID Page, string sConfig, string sTableDetail, string sWindowDetail)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"SavePanelOption: PageKey({Page.nKey}), PageSeq({Page.nSequence})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"SavePanelOption: PageKey({Page.nKey}), PageSeq({Page.nSequence})");
 
 
             // return results
@@ -1121,7 +1120,7 @@ namespace Meldator
 
         public bool DeleteCustomTableWindow(CPageID Page, string sDltType)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"DeleteCustomTableWindow: PageKey({Page.nKey}), PageSeq({Page.nSequence}), Type({sDltType})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"DeleteCustomTableWindow: PageKey({Page.nKey}), PageSeq({Page.nSequence}), Type({sDltType})");
 
             // return results
             bool bResults = CPrestoApi.Instance.DeleteCustomTableWindow(Page, sDltType);
@@ -1136,7 +1135,7 @@ namespace Meldator
 
         public bool ResetPanelOption(CPageID Page)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"ResetPanelOption: PageKey({Page.nKey}), PageSeq({Page.nSequence})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"ResetPanelOption: PageKey({Page.nKey}), PageSeq({Page.nSequence})");
 
             // return results
             bool bResults = CPrestoApi.Instance.ResetPanelOption(Page);
@@ -1151,7 +1150,7 @@ namespace Meldator
 
         public CTransformation  GetPanelTransformations(CPageID Page, int nTransformationId)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetPanelTransformations: PageKey({Page?.nKey}), PageSeq({Page?.nSequence}), TransformationId({nTransformationId})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetPanelTransformations: PageKey({Page?.nKey}), PageSeq({Page?.nSequence}), TransformationId({nTransformationId})");
 
             // return results
             CTransformation Transformation = new CTransformation();
@@ -1159,7 +1158,7 @@ namespace Meldator
             // otherwise unused, because lookup is by transformation id only.
             if (Page == null) 
             { 
-                LogMessage(Exodus.eCommMsgType.CT_GENERALERROR, "Page is null. Cannot Get Transformations.");
+                LogMessage(eCommMsgType.CT_GENERALERROR, "Page is null. Cannot Get Transformations.");
                 return Transformation;
             }
 
@@ -1174,7 +1173,7 @@ namespace Meldator
 
         public bool SaveImage(byte[] pImageData, string sFileName)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "SaveImage: FileName(" + sFileName + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "SaveImage: FileName(" + sFileName + ")");
             // Images are always stored under /customimages/. sFileName is appended as given, with
             // no separator handling.
             sFileName = "/customimages/" + sFileName;
@@ -1189,7 +1188,7 @@ namespace Meldator
         public List<Identifier> GetScreenIdentifierList(CPageID Page)
         {
 
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetScreenIdentifierList: PageKey({Page.nKey}), PageSeq({Page.nSequence})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetScreenIdentifierList: PageKey({Page.nKey}), PageSeq({Page.nSequence})");
             // return results
             List<Identifier> IdentifierList = new List<Identifier>();
             IdentifierList =  CPrestoApi.Instance.GetIdentifierList(Page);
@@ -1204,7 +1203,7 @@ namespace Meldator
 
         public List<Identity> GetScreenIdentityList(int nKey)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetScreenIdentityList: Key({nKey})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetScreenIdentityList: Key({nKey})");
 
             // return results
             List<Identity> IdentityList = new List<Identity>();
@@ -1220,7 +1219,7 @@ namespace Meldator
 
         public CPrestoIfsFile GetIfsFile(string sPath)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetIfsFile: Path(" + sPath + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetIfsFile: Path(" + sPath + ")");
 
             // return results
             CPrestoIfsFile IfsFile = CPrestoApi.Instance.GetIfsFile(sPath);
@@ -1235,7 +1234,7 @@ namespace Meldator
 
         public bool UpdateIfsFile(string sPath, string sData)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "UpdateIfsFile: Path(" + sPath + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "UpdateIfsFile: Path(" + sPath + ")");
 
             // return result
             bool bResults = CPrestoApi.Instance.UpdateIfsFile(sPath, sData, 0, 1208);
@@ -1252,7 +1251,7 @@ namespace Meldator
         {
             // Transform the byte[] into a string
             
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "UpdateIfsBinaryFile: Path(" + sPath + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "UpdateIfsBinaryFile: Path(" + sPath + ")");
 
             // return result
             bool bResults = CPrestoApi.Instance.UpdateIfsFile(sPath, System.Convert.ToBase64String(Data, 0, Data.Length), 0, 0);
@@ -1267,7 +1266,7 @@ namespace Meldator
 
         public bool UpdateIfsFileWithBackups(string sPath, int nBackups, string sData)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"UpdateIfsFileWithBackups: Path({sPath}), NumBackups({nBackups})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"UpdateIfsFileWithBackups: Path({sPath}), NumBackups({nBackups})");
 
             // return results
             bool bResults = CPrestoApi.Instance.UpdateIfsFile(sPath, sData, nBackups, 1208);
@@ -1282,7 +1281,7 @@ namespace Meldator
 
         public bool DeleteIfsFile(string sPath)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "DeleteIfsFile: Path(" + sPath + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "DeleteIfsFile: Path(" + sPath + ")");
 
             //return results
             bool bResults = CPrestoApi.Instance.DeleteIfsFile(sPath);
@@ -1297,7 +1296,7 @@ namespace Meldator
 
         public List<string> ListIfsDirectory(string sPath)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "ListIfsDirectory: Path(" + sPath + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "ListIfsDirectory: Path(" + sPath + ")");
 
             // return results
             List<string> Dir = new List<string>();
@@ -1313,7 +1312,7 @@ namespace Meldator
 
         public bool CopyIfsDirectory(string sOldPath, string sNewPath)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "CopyIfsDirectory: OldPath(" + sOldPath + "), NewPath(" + sNewPath + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "CopyIfsDirectory: OldPath(" + sOldPath + "), NewPath(" + sNewPath + ")");
 
             // return results
             bool bResults = CPrestoApi.Instance.CopyIfsFile(sOldPath, sNewPath);
@@ -1328,7 +1327,7 @@ namespace Meldator
 
         public CMacro GetMacro(string sMacroName)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetMacro: Name(" + sMacroName + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetMacro: Name(" + sMacroName + ")");
 
             // return results
             CMacro Macro = CPrestoApi.Instance.GetMacro(sMacroName);
@@ -1343,7 +1342,7 @@ namespace Meldator
 
         public bool SaveMacro(CMacro Macro)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "SaveMacro: Name(" + Macro.sName + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "SaveMacro: Name(" + Macro.sName + ")");
         
             // return results
             bool bResults = CPrestoApi.Instance.UpdateMacro(Macro.sName, Macro.sContent, 0);
@@ -1359,7 +1358,7 @@ namespace Meldator
 
         public List<MacroLink> GetMacroList()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetMacroList");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetMacroList");
 
             // return results
             List<MacroLink> MacroList = new List<MacroLink>();
@@ -1375,7 +1374,7 @@ namespace Meldator
 
         public bool DeleteMacro(string sMacroName)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "DeleteMacro: Name(" + sMacroName + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "DeleteMacro: Name(" + sMacroName + ")");
 
 
             // return results
@@ -1391,7 +1390,7 @@ namespace Meldator
 
         public ChangeManagementStatus ExecChgMng(string sQueryString)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "ExecChgMng");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "ExecChgMng");
 
             ChangeManagementStatus Status = new ChangeManagementStatus();
             // Without a target, only the error text is set and a default status is returned, so
@@ -1405,17 +1404,17 @@ namespace Meldator
                 // The target's library is always appended, so every change-management request runs
                 // against the connected library.
                 sQueryString += "&library=" + Target.sLibrary;
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "QueryString: " + sQueryString);
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, "QueryString: " + sQueryString);
 
                 Status = CPrestoApi.Instance.ExecChgMng(sQueryString);
 
                 // Check for errors
                 m_sLastCommError = CPrestoApi.Instance.LastError;
 
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "Status:");
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"Code({Status.eStatusCode.ToString()}), Pages({Status.nScreensCount})");
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"Transformations({Status.nTransformationsCount}), Js({Status.nCustomJavascriptCount}), Html({Status.nCustomPagesCount}), Options({Status.nPanelOptionsCount}), Sql({Status.nStoredQueriesCount}), Macros({Status.nMacrosCount})");
-                LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "FilePath(" + Status.FilePath + ")");
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, "Status:");
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, $"Code({Status.eStatusCode.ToString()}), Pages({Status.nScreensCount})");
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, $"Transformations({Status.nTransformationsCount}), Js({Status.nCustomJavascriptCount}), Html({Status.nCustomPagesCount}), Options({Status.nPanelOptionsCount}), Sql({Status.nStoredQueriesCount}), Macros({Status.nMacrosCount})");
+                LogMessage(eCommMsgType.CT_INFORMATIONAL, "FilePath(" + Status.FilePath + ")");
 
 
             }
@@ -1440,7 +1439,7 @@ namespace Meldator
         }
         public ChangeManagementStatus   ImportTask(string sTask, string sContents)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "ImportTask: Task(" + sTask + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "ImportTask: Task(" + sTask + ")");
 
             ChangeManagementStatus Status = new ChangeManagementStatus();
             // bDebug is fixed at true, so imports always send debug=1.
@@ -1495,7 +1494,7 @@ namespace Meldator
         {
 
 
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "ExportTask: Task(" + sTask + "), IncludeContents(" + bIncludeContents.ToString() + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "ExportTask: Task(" + sTask + "), IncludeContents(" + bIncludeContents.ToString() + ")");
 
 
             int nDebugMode = 1;
@@ -1587,7 +1586,7 @@ namespace Meldator
             }
             // The temp file path is returned only for a successful real export, so the caller can
             // fetch the generated file. Validation runs leave FilePath as the server set it.
-            if (sTask == "export" && Status.eStatusCode == ChangeManagementStatusCode.OK)
+            if (sTask == "export" && Status.eStatusCode == ChangeManagementStatusCode.SUCCESS)
             {
                 Status.FilePath = sFilePath;
             }
@@ -1601,7 +1600,7 @@ namespace Meldator
 
         public void AddCustomHtmlAudit(int nKey, int nSequence, string action)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"AddCustomHtmlAudit: Key({nKey}), Seq({nSequence}), Action({action})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"AddCustomHtmlAudit: Key({nKey}), Seq({nSequence}), Action({action})");
 
             CPrestoApi.Instance.AddCustomHtmlAudit(nKey, nSequence, action);
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -1611,12 +1610,12 @@ namespace Meldator
 
         public CPrestoCustomization GetCustomization(ECustomizationType eType, int nId )
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetCustomization: Id({nId}), Type({eType.ToString()})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetCustomization: Id({nId}), Type({eType.ToString()})");
 
             CPrestoCustomization Customization = null;
             Customization = CPrestoApi.Instance.GetCustomization(eType, nId); 
 
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"Description({Customization?.Description}), IsFound({Customization?.IsFileFound}), FileName({Customization?.FileName}), LastChanged({Customization?.LastChanged})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"Description({Customization?.Description}), IsFound({Customization?.IsFileFound}), FileName({Customization?.FileName}), LastChanged({Customization?.LastChanged})");
 
 
             m_sLastCommError = CPrestoApi.Instance.LastError;
@@ -1644,7 +1643,7 @@ namespace Meldator
 
         public List<CPageID>    GetPagesUsingCustomization(ECustomizationType eType, int nId)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"GetPagesUsingCustomization: Id({nId}), Type({eType.ToString()})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"GetPagesUsingCustomization: Id({nId}), Type({eType.ToString()})");
 
             // return results
             List<CPageID> Pages = new List<CPageID>();
@@ -1661,7 +1660,7 @@ namespace Meldator
 
         public bool RenameIfsFile(string sCurrentPath, string sNewPath)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "RenameIfsFile: CurrentPath(" + sCurrentPath + "), NewPath(" + sNewPath + ")");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "RenameIfsFile: CurrentPath(" + sCurrentPath + "), NewPath(" + sNewPath + ")");
 
 
             // return results
@@ -1682,14 +1681,14 @@ namespace Meldator
 
         public int GetFeaturePromptLevel()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "GetFeaturePromptLevel");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "GetFeaturePromptLevel");
 
             // return results
             int nFeatureLevel = 2014012100;
 
 
             nFeatureLevel = (int)CPrestoApi.Instance.GetFeaturePromptLevel();
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "Feature Level: " + nFeatureLevel.ToString());
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "Feature Level: " + nFeatureLevel.ToString());
 
 
             // Check for errors
@@ -1702,7 +1701,7 @@ namespace Meldator
 
         public bool SetFeaturePromptLevel(int nLevel)
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, $"SetFeaturePromptLevel: Level({nLevel})");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, $"SetFeaturePromptLevel: Level({nLevel})");
 
 
             // return results
@@ -1725,14 +1724,14 @@ namespace Meldator
         /// </summary>
         public bool IsCorrectServerVersion()
         {
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "Check Version");
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "Check Version");
 
             // This constant must equal the exact string GetVersion returns. Changing it alters
             // which servers this client accepts.
             string BVersion = "20230905_150000";	// set constant (must match backend) 
             string sSystemVersion = "";
             sSystemVersion = CPrestoApi.Instance.GetVersion();
-            LogMessage(Exodus.eCommMsgType.CT_INFORMATIONAL, "IDE Version: " + BVersion + "; Server Version: " + sSystemVersion);
+            LogMessage(eCommMsgType.CT_INFORMATIONAL, "IDE Version: " + BVersion + "; Server Version: " + sSystemVersion);
 
             if (sSystemVersion != BVersion)
             {
@@ -1751,11 +1750,11 @@ namespace Meldator
                     // Stored in the static field, so the connect flow can show it afterwards
                     // through sLastCommError.
                     m_sLastCommError = "Incompatible Version\n\nThe Presto Server you connected to is " + x + " version than this Client (" + CUtilityApi.sVersionShort + ").\nA Presto Client can only be used to connect to a Presto Server with the same version.";
-                    LogMessage(Exodus.eCommMsgType.CT_GENERALERROR, "Incompatibile Version");
+                    LogMessage(eCommMsgType.CT_GENERALERROR, "Incompatibile Version");
                 }
                 else
                 {
-                    LogMessage(Exodus.eCommMsgType.CT_CONNECTIONERROR, CPrestoApi.Instance.LastError);
+                    LogMessage(eCommMsgType.CT_CONNECTIONERROR, CPrestoApi.Instance.LastError);
                 }
 
 
@@ -1786,7 +1785,7 @@ namespace Meldator
 
             if (!string.IsNullOrEmpty(m_sLastCommError))
             {
-                LogMessage(Exodus.eCommMsgType.CT_CONNECTIONERROR, m_sLastCommError);
+                LogMessage(eCommMsgType.CT_CONNECTIONERROR, m_sLastCommError);
                 if (bShowError)
                 {
                     ShowCommError();
@@ -1798,7 +1797,7 @@ namespace Meldator
         /// Returns true without writing anything when logging is off or there is no log. The log is
         /// opened on every write, and CloseConv closes it again.
         /// </summary>
-        protected bool LogMessage(Exodus.eCommMsgType pIncomingMsgType, string sIncMsg)
+        protected bool LogMessage(eCommMsgType pIncomingMsgType, string sIncMsg)
         {
 
             if (LogCommunication && m_pLog != null)

@@ -14,6 +14,8 @@ namespace Meldator
         public static readonly int nVersionDateStamp = int.Parse(serverVersionCode.Substring(0, 8)) * 100 + 1;
 
         public const string productName = "Presto";
+        public const string MSTR_APPLICATION_TITLE = productName;
+        public const string KEYPATH_CODE_SNIPPETS = userRootRegistry + "\\Software\\ExampleVendor\\Presto\\codesnippetform";
         public const string userRootRegistry = "HKEY_CURRENT_USER";
         public const string classesRootRegistry = "HKEY_CLASSES_ROOT";
         public const string companyInitial = "Contoso";

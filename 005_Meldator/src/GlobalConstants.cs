@@ -185,7 +185,9 @@ namespace Meldator
     GEN_ERROR,
     INIT_ERROR,
     UNAVAILABLE,
-    CANCELLED
+    CANCELLED,
+    DEVICE_ERROR,
+    SYS_ERROR
   }
 
   public enum EScreenType

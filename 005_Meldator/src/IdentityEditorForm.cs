@@ -346,7 +346,7 @@ namespace Meldator
         public async Task<bool> SaveIdentifier(string idName, int startRow, int startCol, int width, int height, string content)
         {
             // Save the identifier.
-            if (CPrestoConv.Instance.Status != CPrestoConv.EnumStatus.OK || m_SelectedIdentity == null)
+            if (CPrestoConv.Instance.Status != EPrestoConvStatus.ACTIVE || m_SelectedIdentity == null)
             {
                 // There was an error logging in so just return.
                 return false;
@@ -1115,7 +1115,7 @@ namespace Meldator
                 await loadScreen();
                 pageID = m_CurrentPage.PageID;
 
-                if (CPrestoConv.Instance.Status == CPrestoConv.EnumStatus.OK)
+                if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
                 {
                     PanelOptions sOptions = m_CurrentPage.Options;
                     // A new identity gets sequence 0. AddIdentity takes this as new and adds a
@@ -1772,7 +1772,7 @@ namespace Meldator
 
         private void DeleteIdentifier(Identity Ident, Identifier SelectedIdentifier)
         {
-            if (CPrestoConv.Instance.Status != CPrestoConv.EnumStatus.OK)
+            if (CPrestoConv.Instance.Status != EPrestoConvStatus.ACTIVE)
             {
                 return;
             }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DotNetMagic.Docking;
 
 namespace Meldator
 {
@@ -154,6 +153,11 @@ namespace Meldator
     /// <summary>
     /// defines a message as being a response recieved from a communication line.
     /// </summary>
-    RECEIVE
+    RECEIVE,
+
+    /// <summary>
+    /// defines a message as one that could not be sent or received.
+    /// </summary>
+    FAILED
   }
 }

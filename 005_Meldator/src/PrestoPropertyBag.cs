@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DotNetMagic.Controls;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Xml;

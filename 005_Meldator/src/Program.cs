@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using Meldator.HelperClasses;
 using Microsoft.Web.WebView2.Core;
 using Newtonsoft.Json;
-using ScintillaNET;
+using WebViewManager;
 
 namespace Meldator
 {
@@ -30,7 +30,7 @@ namespace Meldator
             // The element is created before any property is set, because
             // SetElementProperty(string, ...) always acts on m_CurrentElement. The default size is
             // 100 by 20.
-            m_CurrentElement = new PageElement("", "", sNextID, "", m_sNewElementVisibleRow, m_sNewElementVisibleColumn, sElementType, 100, 20);
+            m_CurrentElement = new PageElement("", "", sNextID, "", m_sNewElementVisibleRow, m_sNewElementVisibleColumn, sElementType, 100, 20, "");
             // id and to_object are set before the caller's properties so that the JSON entry and
             // the object type exist when those properties are looked up.
             await SetElementProperty("id", sNextID, nUndoId);

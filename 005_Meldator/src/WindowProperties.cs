@@ -5,6 +5,7 @@ namespace Meldator
  using System.Drawing;
  using System.Threading.Tasks;
  using System.Windows.Forms;
+ using WebViewManager;
 
  public class WindowProperties : Form
  {

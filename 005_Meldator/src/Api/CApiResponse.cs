@@ -51,7 +51,7 @@ namespace Meldator.Api
 
         public string Status { get; set; }
         public ResponseCode Code { get; set; }
-        public object Data { get; set; }
+        public dynamic Data { get; set; }
         public string Message { get; set; }
 
         #endregion

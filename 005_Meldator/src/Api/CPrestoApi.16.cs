@@ -4,14 +4,10 @@ using System.Collections.Specialized;
 using System.Windows.Forms;
 using Meldator.HelperClasses;
 using System.Web;
-using static Meldator.CObjects;
-using static Meldator.HelperClasses.CCommonTasks;
 using Meldator.Api;
 using System.Media;
 using Meldator;
-using ScintillaNET;
 using Newtonsoft.Json;
-using Parser;
 using System.Security.Policy;
 using Json = Newtonsoft.Json.JsonPropertyAttribute;
 

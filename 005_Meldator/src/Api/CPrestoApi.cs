@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Specialized;
 using System.Windows.Forms;
-using DotNetMagic.Controls;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -66,7 +66,7 @@ namespace BlowfishWrapper
             if (nIndex != 0)
             {
 
-                sPlainText = sPlainText.PadRight(sPlainText.Length + (8 - nIndex));
+                sPlainText = sPlainText.PadRight(sPlainText.Length + (8 - nIndex), '\0');
 
             }
 

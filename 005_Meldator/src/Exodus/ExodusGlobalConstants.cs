@@ -85,7 +85,15 @@ namespace Exodus
 
     /// <summary> A connection to 5250 TELNET was cancelled
     /// </summary>
-    CANCELLED
+    CANCELLED,
+
+    /// <summary> The 5250 device of the session reported an error
+    /// </summary>
+    DEVICE_ERROR,
+
+    /// <summary> The remote system reported an error
+    /// </summary>
+    SYS_ERROR
   }
 
 }

@@ -162,10 +162,10 @@ namespace Meldator.Forms
       this.tabPageCustomizations = new System.Windows.Forms.TabPage();
       this.tabPageMacros = new System.Windows.Forms.TabPage();
       this.tabPageSql = new System.Windows.Forms.TabPage();
-      this.formWrapperPages = new Meldator.Forms.FormWrapperUserControl();
-      this.formWrapperCustomizations = new Meldator.Forms.FormWrapperUserControl();
-      this.formWrapperMacros = new Meldator.Forms.FormWrapperUserControl();
-      this.formWrapperQueries = new Meldator.Forms.FormWrapperUserControl();
+      this.formWrapperPages = new FormWrapperUserControl();
+      this.formWrapperCustomizations = new FormWrapperUserControl();
+      this.formWrapperMacros = new FormWrapperUserControl();
+      this.formWrapperQueries = new FormWrapperUserControl();
       this.tabControlManage.SuspendLayout();
       this.tabPagePages.SuspendLayout();
       this.tabPageCustomizations.SuspendLayout();

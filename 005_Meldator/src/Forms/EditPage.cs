@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using WebViewManager;
 
 namespace Meldator.Forms
 {

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Meldator.Forms.PageOptionsGlobalRules;
 using Meldator.Forms.PageOptionsGlobalRules.Helpers;
-using Meldator.Forms.PageOptionsGlobalRules.JsonObjects;
 using Meldator.HelperClasses;
 using Meldator.HelperClasses.Types;
 using Meldator.Properties;

@@ -1,4 +1,3 @@
-using Awl;
 using System;
 using System.Collections.Generic;
 using System.IO;

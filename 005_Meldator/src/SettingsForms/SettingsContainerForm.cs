@@ -102,7 +102,7 @@ namespace Meldator.SettingsForms
             m_ServerSettingsForm = new CServerSettingsForm();
             this.AddTab("Server", "settings", m_ServerSettingsForm);
 
-            if (CPrestoConv.Instance.Status == DotNetESDIEngineStartup.DriverStatusEnum.Connected)
+            if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
             {
                 m_PanelDetectionForm = new CPanelDetectionForm();
                 m_EnvSettingsForm = new CEnvSettingsForm(this);
@@ -113,7 +113,7 @@ namespace Meldator.SettingsForms
             IdeSettingsForm m_LocalForm = new IdeSettingsForm();
             this.AddTab("IDE Settings", "local", m_LocalForm);
 
-            if (CPrestoConv.Instance.Status == DotNetESDIEngineStartup.DriverStatusEnum.Connected)
+            if (CPrestoConv.Instance.Status == EPrestoConvStatus.ACTIVE)
             {
                 m_SkinEditorForm = new SkinEditorForm();
                 this.AddTab("Skins", "skins", m_SkinEditorForm);

@@ -125,6 +125,20 @@ namespace Meldator.Forms.PageOptionsGlobalRules
         }
 
         /// <summary>
+        /// Filter logic other than exactly "OR" or "AND": "and" in another case still combines
+        /// with AND; anything else, empty included, falls back to OR, the logic new rules start
+        /// with.
+        /// </summary>
+        private IExpression HandleCustomFilterLogic()
+        {
+            if (string.Equals(m_sFilterLogic, "AND", StringComparison.OrdinalIgnoreCase))
+            {
+                return new CAndLogicOperator(m_MatchingCriteria);
+            }
+            return new COrLogicOperator(m_MatchingCriteria);
+        }
+
+        /// <summary>
         /// Derives the file name from the rule name with spaces turned into underscores. Example:
         /// "Order Entry" gives "Order_Entry.xml".
         /// </summary>

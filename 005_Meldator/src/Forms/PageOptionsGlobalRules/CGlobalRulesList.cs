@@ -1,4 +1,3 @@
-using Meldator.Support;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
