@@ -6,7 +6,7 @@ namespace Crownwood.DotNetMagic.Docking
 {
     public class WindowContent : TabControl
     {
-        public WindowContent(Zone zone)
+        internal WindowContent(Zone zone)
         {
             ParentZone = zone;
             Dock = DockStyle.Fill;

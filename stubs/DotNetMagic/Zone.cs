@@ -6,12 +6,12 @@ namespace Crownwood.DotNetMagic.Docking
 {
     public class Zone : Panel
     {
-        public Zone(State state)
+        internal Zone(State state)
         {
             State = state;
         }
 
-        public State State { get; private set; }
+        internal State State { get; private set; }
         internal WindowContent WindowContent { get; set; }
     }
 }
