@@ -38,6 +38,9 @@ namespace Meldator
                 if (!string.IsNullOrEmpty(sSelected) && sSelected.IndexOf('\n') < 0)
                     textBoxFind.Text = sSelected;
             }
+            // Owned by the editor's window, so it stays above it.
+            if (Owner == null && TextBox != null && TextBox.FindForm() != null)
+                Owner = TextBox.FindForm();
             if (!Visible)
                 base.Show();
             Activate();
