@@ -686,8 +686,8 @@ namespace Meldator
         protected async void AfterShown(object sender, EventArgs e)
         {
 
-            // Check that the MIME-Type is set correctly for CSS
-            if (Convert.ToString(Microsoft.Win32.Registry.GetValue(CSS_REGPATH, CSS_CONTENTTYPEKEY, "")) != "text/css")
+            // Check that the MIME-Type is set correctly for CSS (a Windows registry value: Mono's registry has none)
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && Convert.ToString(Microsoft.Win32.Registry.GetValue(CSS_REGPATH, CSS_CONTENTTYPEKEY, "")) != "text/css")
             {
                 await MessageBoxAsync.Show(this.Handle, "Error: The system-wide mime type for CSS files is incorrect.\n\nPlease contact technical support for assistance.",
                     "Presto",
