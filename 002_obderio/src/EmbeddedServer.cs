@@ -301,6 +301,9 @@ namespace obderio
 
         private static PipeSecurity CreateSettingsPipeSecurity()
         {
+            // Mono has no pipe access rules; off Windows the pipe keeps its default access.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return null;
             var security = new PipeSecurity();
             // The ACL grants access only to the current Windows user, so helpers running as
             // another account cannot open the pipe.

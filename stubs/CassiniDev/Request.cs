@@ -118,6 +118,14 @@ namespace CassiniDev
 
         public override void FlushResponse(bool finalFlush)
         {
+            if (finalFlush)
+                EndOfRequest();
+        }
+
+        public override void CloseConnection()
+        {
+            // The runtime ends a request it could not start (an error page) this way.
+            EndOfRequest();
         }
 
         public override void EndOfRequest()

@@ -63,9 +63,13 @@ namespace CassiniDev
                 {
                     context = listener.GetContext();
                 }
-                catch (Exception) when (!listener.IsListening)
+                catch (HttpListenerException)
                 {
                     // Closed by ShutDown.
+                    return;
+                }
+                catch (ObjectDisposedException)
+                {
                     return;
                 }
                 ThreadPool.QueueUserWorkItem(state => host.ProcessRequest(new Connection(context)));

@@ -1,0 +1,1 @@
+<%@ Application Inherits="obderio.MvcApplication" Language="C#" %>
