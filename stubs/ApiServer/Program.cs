@@ -252,7 +252,8 @@ namespace ApiServer
                         }
                         int nHeaderEnd = sPart.IndexOf("\r\n\r\n");
                         Match Name = Regex.Match(nHeaderEnd < 0 ? "" : sPart.Substring(0, nHeaderEnd), "name=\"([^\"]*)\"");
-                        if (Name.Success)
+                        // A value the client sends both as a field and as a file part is taken once.
+                        if (Name.Success && P[Name.Groups[1].Value] == null)
                         {
                             P.Add(Name.Groups[1].Value, sPart.Substring(nHeaderEnd + 4));
                         }

@@ -30,19 +30,19 @@ namespace Meldator.Api
 					for (int i = 0; i < response.Data.Count; i++)
 					{
 						Identifier identifier = new Identifier();
-						identifier.sName = response.Data[i]["NAME"].Trim().ToString();
+						identifier.sName = response.Data[i]["NAME"].ToString().Trim();
 						// A row, column or size field that is missing or not an integer throws
 						// here and aborts the whole list.
-						identifier.nStartRow = int.Parse(response.Data[i]["ROW"].Trim().ToString());
-						identifier.nStartColumn = int.Parse(response.Data[i]["COL"].Trim().ToString());
-						identifier.nHeight = int.Parse(response.Data[i]["HEIGHT"].Trim().ToString());
-						identifier.nWidth = int.Parse(response.Data[i]["WIDTH"].Trim().ToString());
+						identifier.nStartRow = int.Parse(response.Data[i]["ROW"].ToString().Trim());
+						identifier.nStartColumn = int.Parse(response.Data[i]["COL"].ToString().Trim());
+						identifier.nHeight = int.Parse(response.Data[i]["HEIGHT"].ToString().Trim());
+						identifier.nWidth = int.Parse(response.Data[i]["WIDTH"].ToString().Trim());
 
 						string sContent = "";
 						// CONTENT is optional; without it sContent keeps the Identifier default.
 						if (response.Data[i]["CONTENT"] != null)
 						{
-							sContent = Meldator.HelperClasses.TextHelpers.HexToUtf8(response.Data[i]["CONTENT"].Trim().ToString());
+							sContent = Meldator.HelperClasses.TextHelpers.HexToUtf8(response.Data[i]["CONTENT"].ToString().Trim());
 							identifier.sContent = sContent;
 						}
 						output.Add(identifier);

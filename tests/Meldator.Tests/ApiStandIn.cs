@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Meldator.Tests
+{
+    /// <summary>
+    /// The REST API stand-in (stubs/ApiServer), built beside this test project in the same
+    /// configuration, on a free loopback port with a fresh folder; one per test class.
+    /// </summary>
+    public sealed class ApiStandIn : IDisposable
+    {
+        private readonly Process m_pProcess;
+        public readonly int nPort;
+        public readonly string sFolder = Path.Combine(Path.GetTempPath(), "ApiStandIn." + Guid.NewGuid().ToString("N"));
+
+        public ApiStandIn()
+        {
+            TcpListener pProbe = new TcpListener(IPAddress.Loopback, 0);
+            pProbe.Start();
+            nPort = ((IPEndPoint)pProbe.LocalEndpoint).Port;
+            pProbe.Stop();
+            string sTestDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+            string sConfig = Path.GetFileName(Path.GetDirectoryName(sTestDir));
+            string sExe = Path.GetFullPath(Path.Combine(sTestDir, "../../../../../stubs/ApiServer/bin", sConfig, "net48/ApiServer.exe"));
+            ProcessStartInfo pInfo = new ProcessStartInfo("mono", "\"" + sExe + "\" " + nPort + " \"" + sFolder + "\"");
+            pInfo.UseShellExecute = false;
+            pInfo.RedirectStandardOutput = true;
+            m_pProcess = Process.Start(pInfo);
+            Task<string> pLine = m_pProcess.StandardOutput.ReadLineAsync();
+            if (!pLine.Wait(20000) || pLine.Result == null || !pLine.Result.StartsWith("API stand-in listening"))
+            {
+                Dispose();
+                Assert.Fail("stand-in did not start: " + sExe);
+            }
+            // Keep reading so its request log never fills the pipe.
+            Task.Run(() => m_pProcess.StandardOutput.ReadToEnd());
+            // The test host has no entry assembly; CUtilityApi's version falls back as for a unit test.
+            typeof(CUtilityApi).GetField("m_sVersion", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "E.E");
+        }
+
+        public string Url
+        {
+            get { return "http://127.0.0.1:" + nPort + "/presto/"; }
+        }
+
+        /// <summary>
+        /// Logs in with "Use API" on through the program's own conversation, as the login does.
+        /// </summary>
+        public IPrestoConv LogIn(string sUrl = null)
+        {
+            CIdeConfigManager.LoadedConfig.UseAPI = true;
+            CIdeConfigManager.LoadedConfig.ApiTimeout = 10;
+            CPrestoConv.Instance = null;
+            CPrestoConnection pTarget = new CPrestoConnection("Stand-in", "PRESTOLIB", "127.0.0.1", nPort, "DESIGNER", "Secret1", true, sUrl ?? Url);
+            CPrestoConv.Instance.ConnectToTarget(pTarget, false, false, 10);
+            return CPrestoConv.Instance;
+        }
+
+        /// <summary>
+        /// Some API calls read the page mode off the main window. Without one started, a bare one
+        /// (its constructor not run: its start waits on the browser) stands for it until disposed.
+        /// </summary>
+        public static IDisposable MainWindow()
+        {
+            CMainForm pMain = null;
+            FieldInfo pField = typeof(CMainForm).GetField("m_Main", BindingFlags.NonPublic | BindingFlags.Static);
+            if (CMainForm.Main == null)
+            {
+                pMain = (CMainForm)FormatterServices.GetUninitializedObject(typeof(CMainForm));
+                GC.SuppressFinalize(pMain);
+                pMain.PageMode = "D";
+                pField.SetValue(null, pMain);
+            }
+            return new Undo(() => pField.SetValue(null, CMainForm.Main == pMain ? null : CMainForm.Main));
+        }
+
+        private sealed class Undo : IDisposable
+        {
+            private readonly Action m_Action;
+
+            public Undo(Action Action)
+            {
+                m_Action = Action;
+            }
+
+            public void Dispose()
+            {
+                m_Action();
+            }
+        }
+
+        public void Dispose()
+        {
+            m_pProcess.Kill();
+            m_pProcess.WaitForExit(5000);
+            m_pProcess.Dispose();
+            try
+            {
+                Directory.Delete(sFolder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+
+    /// <summary>
+    /// Answers the modal dialogs shown on this thread while it runs: records each (a message box as
+    /// "caption|text", another form by its type name) and hands it to the next step, or closes it
+    /// with OK when no step is left.
+    /// </summary>
+    public sealed class Dialogs : IDisposable
+    {
+        private readonly System.Windows.Forms.Timer m_pTimer = new System.Windows.Forms.Timer { Interval = 50 };
+        private readonly Queue<Action<Form>> m_Steps;
+        public readonly List<string> Shown = new List<string>();
+
+        public Dialogs(params Action<Form>[] Steps)
+        {
+            m_Steps = new Queue<Action<Form>>(Steps);
+            m_pTimer.Tick += (s, e) =>
+            {
+                foreach (Form pForm in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && f.Modal && f.Visible && f.DialogResult == DialogResult.None).ToList())
+                {
+                    FieldInfo pText = pForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Shown.Add(pText != null ? pForm.Text + "|" + pText.GetValue(pForm) : pForm.GetType().Name);
+                    if (m_Steps.Count > 0)
+                    {
+                        m_Steps.Dequeue()(pForm);
+                    }
+                    else
+                    {
+                        pForm.DialogResult = DialogResult.OK;
+                    }
+                }
+            };
+            m_pTimer.Start();
+        }
+
+        public static Action<Form> Answer(DialogResult eResult)
+        {
+            return f => f.DialogResult = eResult;
+        }
+
+        /// <summary>
+        /// Fills the named text boxes (name, text, name, text...) and clicks the named button.
+        /// </summary>
+        public static Action<Form> Fill(string sButton, params string[] Texts)
+        {
+            return f =>
+            {
+                for (int i = 0; i < Texts.Length; i += 2)
+                {
+                    f.Controls.Find(Texts[i], true).Single().Text = Texts[i + 1];
+                }
+                ((Button)f.Controls.Find(sButton, true).Single()).PerformClick();
+            };
+        }
+
+        public void Dispose()
+        {
+            m_pTimer.Dispose();
+        }
+    }
+}

@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Meldator;
+using Xunit;
+
+namespace Meldator.Tests
+{
+    /// <summary>
+    /// The jobs that talk to the REST API server, against the stand-in (stubs/ApiServer): each test
+    /// logs in through CPrestoConv.Instance with "Use API" on, past the licence check, and drives the
+    /// job through the program's forms and classes.
+    /// </summary>
+    [Collection("CPrestoConv")]
+    public class RestJobsTests : IClassFixture<ApiStandIn>
+    {
+        private readonly ApiStandIn m_Server;
+        private readonly IPrestoConv m_Conv;
+
+        public RestJobsTests(ApiStandIn Server)
+        {
+            m_Server = Server;
+            m_Conv = Server.LogIn();
+        }
+
+        private static T Find<T>(Control Parent, string sName) where T : Control
+        {
+            return (T)Parent.Controls.Find(sName, true).Single();
+        }
+
+        [Fact]
+        public void LogIn_IsActive_AndTheKeyIsRefusedAsExpired()
+        {
+            Assert.IsType<CRestRequest>(m_Conv);
+            Assert.Equal(EPrestoConvStatus.ACTIVE, m_Conv.Status);
+            Assert.Equal(LicenseKeyState.EXPIRED_TEMP, m_Conv.CheckKey());
+            Assert.Equal("", m_Conv.GetLicenseKey());
+            Assert.Equal("License key not found", m_Conv.sLastCommError);
+        }
+
+        [Fact]
+        public void SqlQueries_AddEditViewDelete_ThroughTheManageForm()
+        {
+            using (Forms.ManageSqlQueries Manage = new Forms.ManageSqlQueries())
+            {
+                Manage.Show();
+                ListView List = Find<ListView>(Manage, "QueryListView");
+                using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxName", "Orders", "textBoxQuery", "SELECT * FROM ORDERS WHERE ID = ?")))
+                {
+                    Find<Button>(Manage, "buttonAdd").PerformClick();
+                }
+                Manage.ReloadQueries();
+                Assert.Equal("SELECT * FROM ORDERS WHERE ID = ?", List.Items.Cast<ListViewItem>().Single(i => i.Text == "Orders").SubItems[1].Text);
+
+                List.Items[0].Selected = true;
+                using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxQuery", "SELECT NAME FROM ORDERS")))
+                {
+                    Find<Button>(Manage, "buttonEdit").PerformClick();
+                }
+                Assert.Equal("SELECT NAME FROM ORDERS", m_Conv.ListDynamicSql().Single().Query);
+
+                using (Dialogs Dialogs = new Dialogs(Dialogs.Answer(DialogResult.Yes)))
+                {
+                    Find<Button>(Manage, "buttonDelete").PerformClick();
+                    Assert.StartsWith("Presto|Warning: You are about to delete query 'Orders'", Dialogs.Shown.Single());
+                }
+                Assert.Empty(List.Items);
+                Assert.Empty(m_Conv.ListDynamicSql());
+            }
+        }
+
+        [Fact]
+        public void CustomHtmlJavaScriptAndTransformation_SavedAndReadBack()
+        {
+            int nSeq = 1;
+            int nHtml = m_Conv.AddHtml("<p>one</p>", 7, ref nSeq, "1", "RAW", "D", "Orders");
+            Assert.True(m_Conv.SaveScreen(nHtml, "<p>two</p>"));
+            Assert.Equal("<p>two</p>", m_Conv.GetIfsFile(m_Conv.GetHtml(nHtml).FilePath).Content);
+
+            int nJs = m_Conv.AddScreenJS(new CPageID(7, nSeq, "D"), "D", "Orders script");
+            Assert.True(m_Conv.SaveScreenJS("alert(1);", nJs));
+            Assert.Equal("alert(1);", m_Conv.GetIfsFile(m_Conv.GetJavascript(nJs).FilePath).Content);
+
+            int nTrans = m_Conv.SaveTransformation(0, "Orders layout", "{\"a\":1}", "D");
+            Assert.True(m_Conv.AttachTransformation(nTrans, "000000007", "00001", "D"));
+            Assert.Equal("{\"a\":1}", m_Conv.GetPanelTransformations(new CPageID(7, 1, "D"), nTrans).sJSON);
+            Assert.Equal("Orders layout", m_Conv.GetTransformation(nTrans).Description);
+        }
+
+        [Fact]
+        public void Customizations_AttachRenameListByPageAndDetach()
+        {
+            int nSeq = 1;
+            int nHtml = m_Conv.AddHtml("<p/>", 8, ref nSeq, "1", "RAW", "D", "Shared");
+            Assert.True(m_Conv.CopyCustomHtml(nHtml, "000000009", "00001", "D"));
+            Assert.Equal(new[] { 8, 9 }, m_Conv.GetPagesUsingCustomization(ECustomizationType.Html, nHtml).Select(p => p.nKey).OrderBy(n => n));
+
+            Assert.True(m_Conv.UpdatePageDescription(nHtml, "Renamed"));
+            using (ApiStandIn.MainWindow())
+            {
+                Assert.Equal("Renamed", m_Conv.GetCustomizationList(ECustomizationType.Html).Single(l => l.Id == nHtml).Description);
+            }
+
+            Assert.Equal(1, m_Conv.RemoveCustomization(ECustomizationType.Html, nHtml, new CPageID(9, 1, "D"), "D"));
+            Assert.Equal(8, m_Conv.GetPagesUsingCustomization(ECustomizationType.Html, nHtml).Single().nKey);
+        }
+
+        [Fact]
+        public void Macros_SaveListReadAndDelete()
+        {
+            Assert.True(m_Conv.SaveMacro(new CMacro("logon.xml", "<macro><step/></macro>", System.DateTime.Now)));
+            Assert.Equal("logon.xml", m_Conv.GetMacroList().Single().Name);
+            Assert.Equal("<macro><step/></macro>", m_Conv.GetMacro("logon.xml").sContent);
+            Assert.True(m_Conv.DeleteMacro("logon.xml"));
+            Assert.Empty(m_Conv.GetMacroList());
+        }
+
+        [Fact]
+        public void AutoLogins_AddEditExitPointsAndDelete()
+        {
+            int nId = m_Conv.AddUpdateAutoLogin(0, "ORDPGM", "MAIN", "ORDLIB", "Orders", "/exit");
+            Assert.True(nId > 0);
+            Assert.Equal(nId, m_Conv.AddUpdateAutoLogin(nId, "ORDPGM2", "MAIN", "ORDLIB", "Orders 2", "/exit"));
+            AutoLogin Login = m_Conv.GetAutoLogin(nId);
+            Assert.Equal("ORDPGM2", Login.Program.Trim());
+            Assert.Equal("Orders 2", m_Conv.GetAutoLoginList().Single().Description.Trim());
+
+            int nExit = m_Conv.AddExitPoint(nId, new CPageID(7, 1, "D"), "Sign off");
+            using (ApiStandIn.MainWindow())
+            {
+                Assert.Equal(7, m_Conv.GetExitList(nId).Single().Page.nKey);
+                Assert.True(m_Conv.DeleteExitPoint(nId, nExit));
+                Assert.Empty(m_Conv.GetExitList(nId));
+            }
+            Assert.True(m_Conv.DeleteAutoLogin(nId));
+            Assert.Empty(m_Conv.GetAutoLoginList());
+        }
+
+        [Fact]
+        public void Identities_AddEditAndReadTheIdentifiers()
+        {
+            Identity Ident = new Identity(5, 2, "Sign on", "D");
+            m_Conv.CreateIdentity(Ident, "1", "RAW", "", "", "");
+            using (ApiStandIn.MainWindow())
+            {
+                Assert.Equal("Sign on", m_Conv.GetScreenIdentityList(5).Single().Description);
+            }
+
+            Identifier Title = new Identifier { sName = "TITLE", nStartRow = 1, nStartColumn = 30, nWidth = 7, nHeight = 1, sContent = "Sign On" };
+            Assert.True(m_Conv.SaveIdentifier(Ident, Title));
+            Title.sContent = "Sign On Ä";
+            Assert.True(m_Conv.SaveIdentifier(Ident, Title));
+            Identifier Read = m_Conv.GetScreenIdentifierList(Ident.Id).Single();
+            Assert.Equal(new object[] { "TITLE", 1, 30, 7, 1, "Sign On Ä" }, new object[] { Read.sName, Read.nStartRow, Read.nStartColumn, Read.nWidth, Read.nHeight, Read.sContent });
+        }
+
+        [Fact]
+        public void IfsAndSkinFiles_ListOpenSaveRenameAndCloneASkin()
+        {
+            Assert.True(m_Conv.UpdateIfsFile("skins/blue/style.css", "body{}"));
+            Assert.True(m_Conv.UpdateIfsFileWithBackups("skins/blue/style.css", 2, "body{color:red}"));
+            Assert.Equal("body{color:red}", m_Conv.GetIfsFile("skins/blue/style.css").Content);
+            Assert.True(m_Conv.RenameIfsFile("skins/blue/style.css", "skins/blue/main.css"));
+            Assert.Contains("main.css", m_Conv.ListIfsDirectory("skins/blue"));
+            Assert.DoesNotContain("style.css", m_Conv.ListIfsDirectory("skins/blue"));
+
+            Assert.True(m_Conv.CopyIfsDirectory("skins/blue", "skins/green"));
+            Assert.Equal(new[] { "blue", "green" }, m_Conv.GetSkinList());
+            Assert.Equal("body{color:red}", m_Conv.GetIfsFile("skins/green/main.css").Content);
+        }
+
+        [Fact]
+        public void ErrorAnswer_ShowsTheCommunicationsError()
+        {
+            using (Dialogs Dialogs = new Dialogs())
+            {
+                Assert.False(m_Conv.DeleteMacro("missing.xml"));
+                Assert.Equal("Communications Error|File macros/missing.xml not found", Dialogs.Shown.Single());
+            }
+        }
+    }
+}
