@@ -172,4 +172,42 @@ namespace Meldator.Tests
             m_pTimer.Dispose();
         }
     }
+
+    /// <summary>
+    /// Answers every request with one status and body (the version route with its own body when
+    /// given) until disposed.
+    /// </summary>
+    public sealed class FixedServer : IDisposable
+    {
+        private readonly HttpListener m_Listener = new HttpListener();
+        public readonly string Url;
+
+        public FixedServer(string sVersion, int nStatus, string sBody)
+        {
+            TcpListener pProbe = new TcpListener(IPAddress.Loopback, 0);
+            pProbe.Start();
+            int nPort = ((IPEndPoint)pProbe.LocalEndpoint).Port;
+            pProbe.Stop();
+            Url = "http://127.0.0.1:" + nPort + "/presto/";
+            m_Listener.Prefixes.Add("http://127.0.0.1:" + nPort + "/");
+            m_Listener.Start();
+            Task.Run(() =>
+            {
+                while (m_Listener.IsListening)
+                {
+                    HttpListenerContext Context = m_Listener.GetContext();
+                    bool bVersion = sVersion != null && Context.Request.Url.AbsolutePath.EndsWith("/version");
+                    byte[] pBody = System.Text.Encoding.UTF8.GetBytes(bVersion ? sVersion : sBody);
+                    Context.Response.StatusCode = bVersion ? 200 : nStatus;
+                    Context.Response.OutputStream.Write(pBody, 0, pBody.Length);
+                    Context.Response.Close();
+                }
+            });
+        }
+
+        public void Dispose()
+        {
+            m_Listener.Close();
+        }
+    }
 }

@@ -178,5 +178,68 @@ namespace Meldator.Tests
                 Assert.Equal("Communications Error|File macros/missing.xml not found", Dialogs.Shown.Single());
             }
         }
+
+        [Fact]
+        public void ManagePages_ListEditExportAndDelete()
+        {
+            int nSeq = 1;
+            m_Conv.AddHtml("<p/>", 11, ref nSeq, "1", "RAW", "D", "Invoices");
+            m_Conv.UpdatePanelDescription("000000011", "00001", "Invoice list");
+            Assert.True(m_Conv.SetCustomizationState(new CPageID(11, 1, "D"), "0", "D"));
+            CustomizationLink Page = m_Conv.GetAllPanelCustomizations(false).Single(l => l.Page.nKey == 11);
+            Assert.Equal(new object[] { ECustomizationType.Html, "Invoice list" }, new object[] { Page.Type, Page.Description });
+
+            bool bRelated = false;
+            Assert.Equal(ChangeManagementStatusCode.SUCCESS, m_Conv.ValidateExport(new List<CPageID> { Page.Page }, new List<string>(), new List<string>(), ref bRelated).eStatusCode);
+            ChangeManagementStatus Status = m_Conv.Export(new List<CPageID> { Page.Page }, new List<string>(), new List<string>(), true, bRelated);
+            Assert.Equal(new object[] { ChangeManagementStatusCode.SUCCESS, 1, 1 }, new object[] { Status.eStatusCode, Status.nScreensCount, Status.nCustomPagesCount });
+            Assert.Contains("<description>Invoice list", m_Conv.GetIfsFile(Status.FilePath).Content);
+
+            Assert.True(m_Conv.DeletePanel("000000011", "00001"));
+            Assert.DoesNotContain(m_Conv.GetAllPanelCustomizations(true), l => l.Page.nKey == 11);
+        }
+
+        [Fact]
+        public void ServerDown_LogInFailsAndACallShowsTheConnectionError()
+        {
+            IPrestoConv Conv = m_Server.LogIn("http://127.0.0.1:1/presto/");
+            Assert.Equal(EPrestoConvStatus.CONN_ERROR, Conv.Status);
+            using (Dialogs Dialogs = new Dialogs())
+            {
+                Assert.False(Conv.DeleteMacro("logon.xml"));
+                Assert.StartsWith("Communications Error|", Dialogs.Shown.Single());
+                Assert.True(Dialogs.Shown.Single().Length > "Communications Error|".Length);
+            }
+        }
+
+        [Theory]
+        [InlineData(401, "", EPrestoConvStatus.BAD_USRPASS, "FAILEDLOGIN")]
+        [InlineData(500, "<html><body>boom</body></html>", EPrestoConvStatus.CONN_ERROR, "Internal Server Error")]
+        [InlineData(404, "{\"code\":100002,\"message\":\"No route\"}", EPrestoConvStatus.CONN_ERROR, "No route")]
+        [InlineData(502, "<html><body>Bad gateway</body></html>", EPrestoConvStatus.CONN_ERROR, "Bad gateway")]
+        [InlineData(413, "<html>too big</html>", EPrestoConvStatus.CONN_ERROR, "Request body was larger than the server's limit.")]
+        [InlineData(200, "20240101_000000", EPrestoConvStatus.CONN_ERROR, "Incompatible Version")]
+        public void LogIn_AnswerStatus_GivesTheConversationStatusAndMessage(int nStatus, string sBody, EPrestoConvStatus eStatus, string sMessage)
+        {
+            using (FixedServer Server = new FixedServer(null, nStatus, sBody))
+            {
+                IPrestoConv Conv = m_Server.LogIn(Server.Url);
+                Assert.Equal(eStatus, Conv.Status);
+                Assert.StartsWith(sMessage, Conv.sLastCommError);
+            }
+        }
+
+        [Theory]
+        [InlineData(200, "{\"data\":{\"status\":\"0\"}}", LicenseKeyState.VALID_TEMP)]
+        [InlineData(200, "{\"data\":{\"status\":2}}", LicenseKeyState.VALID_PERM)]
+        [InlineData(200, "{\"data\":{\"status\":\"9\"}}", LicenseKeyState.UNKNOWN)]
+        [InlineData(500, "{\"code\":100010,\"message\":\"down\"}", LicenseKeyState.UNKNOWN)]
+        public void CheckKey_ReadsTheKeyState(int nStatus, string sBody, LicenseKeyState eState)
+        {
+            using (FixedServer Server = new FixedServer("20230905_150000", nStatus, sBody))
+            {
+                Assert.Equal(eState, m_Server.LogIn(Server.Url).CheckKey());
+            }
+        }
     }
 }
