@@ -1,7 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Meldator;
+using Meldator.Forms;
+using Meldator.Forms.PageOptionsGlobalRules;
+using Meldator.HelperClasses;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace Meldator.Tests
@@ -12,15 +18,36 @@ namespace Meldator.Tests
     /// job through the program's forms and classes.
     /// </summary>
     [Collection("CPrestoConv")]
-    public class RestJobsTests : IClassFixture<ApiStandIn>
+    public class RestJobsTests : IClassFixture<ApiStandIn>, IDisposable
     {
         private readonly ApiStandIn m_Server;
         private readonly IPrestoConv m_Conv;
+        private readonly SynchronizationContext m_OldContext = SynchronizationContext.Current;
 
         public RestJobsTests(ApiStandIn Server)
         {
             m_Server = Server;
             m_Conv = Server.LogIn();
+            // The forms hand server calls to a worker and take the answer back on this thread.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        }
+
+        public void Dispose()
+        {
+            SynchronizationContext.SetSynchronizationContext(m_OldContext);
+        }
+
+        /// <summary>
+        /// Runs this thread's messages until the condition holds (at most 10 s).
+        /// </summary>
+        private static void Until(Func<bool> Done)
+        {
+            for (int i = 0; i < 200 && !Done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.True(Done());
         }
 
         private static T Find<T>(Control Parent, string sName) where T : Control
@@ -164,9 +191,18 @@ namespace Meldator.Tests
             Assert.Contains("main.css", m_Conv.ListIfsDirectory("skins/blue"));
             Assert.DoesNotContain("style.css", m_Conv.ListIfsDirectory("skins/blue"));
 
-            Assert.True(m_Conv.CopyIfsDirectory("skins/blue", "skins/green"));
+            // The clone dialog offers the server's skins; the main window copies the one chosen.
+            using (CCloneSkinForm Clone = new CCloneSkinForm("blue"))
+            using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxSkinName", "green")))
+            {
+                Assert.Equal(DialogResult.OK, Clone.ShowDialog());
+                Assert.True(m_Conv.CopyIfsDirectory("skins/" + Clone.BasedOnSkin, "skins/" + Clone.SkinName));
+            }
             Assert.Equal(new[] { "blue", "green" }, m_Conv.GetSkinList());
             Assert.Equal("body{color:red}", m_Conv.GetIfsFile("skins/green/main.css").Content);
+
+            Assert.True(m_Conv.UpdateIfsFile("userresources/site.js", "var a;"));
+            Assert.Equal(new[] { "site.js" }, m_Conv.ListIfsDirectory("userresources/"));
         }
 
         [Fact]
@@ -240,6 +276,78 @@ namespace Meldator.Tests
             {
                 Assert.Equal(eState, m_Server.LogIn(Server.Url).CheckKey());
             }
+        }
+
+        [Fact]
+        public void ServerLogs_ListViewRenameAndDelete_ThroughTheManageForm()
+        {
+            m_Conv.UpdateIfsFile("log/session1.log", "line 1");
+            m_Conv.UpdateIfsFile("log/PrestoCGI.log", "cgi");
+            using (ManageLogs Logs = new ManageLogs())
+            {
+                Logs.Show();
+                DataGridView Grid = Find<DataGridView>(Logs, "dataGridViewLogs");
+                Until(() => Grid.Rows.Count == 1);
+                Assert.Equal("session1", Grid.Rows[0].Cells[0].FormattedValue);
+
+                CPrestoIfsFile Viewed = null;
+                CUiDownloadHelper.GetRemoteFile(((CRemoteFile)Grid.Rows[0].DataBoundItem).RemoteFilePath, f => Viewed = f);
+                Until(() => Viewed != null);
+                Assert.Equal("line 1", Viewed.Content);
+
+                Grid.Rows[0].Selected = true;
+                using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxName", "monday")))
+                {
+                    Find<Button>(Logs, "buttonRename").PerformClick();
+                }
+                Assert.Equal("line 1", m_Conv.GetIfsFile("log/monday.log").Content);
+
+                using (Dialogs Dialogs = new Dialogs(Dialogs.Answer(DialogResult.Yes)))
+                {
+                    Find<Button>(Logs, "buttonDelete").PerformClick();
+                }
+                Until(() => Grid.Rows.Count == 0);
+                Assert.Equal(new[] { "PrestoCGI.log" }, m_Conv.ListIfsDirectory("log/"));
+            }
+        }
+
+        [Fact]
+        public void GlobalTransformations_SavedWithBackupsAndReadBack()
+        {
+            List<CGlobalTransformation> All = new List<CGlobalTransformation>
+            {
+                new CGlobalTransformation { Name = "Bold titles", Enabled = true, FindText = "Title" },
+                new CGlobalTransformation { Name = "Hide F3", Enabled = false, FindText = "F3=Exit" },
+            };
+            bool? bSaved = null;
+            CUiDownloadHelper.SaveRemoteFileWithBackups("global_transformations/global.json", 5, JsonConvert.SerializeObject(All, Formatting.Indented), b => bSaved = b);
+            Until(() => bSaved != null);
+            Assert.True(bSaved);
+
+            CPrestoIfsFile File = null;
+            CUiDownloadHelper.GetRemoteFile("global_transformations/global.json", f => File = f);
+            Until(() => File != null);
+            // As the form's LoadTransformations reads it (the form itself needs the main window).
+            List<CGlobalTransformation> Read = JsonConvert.DeserializeObject<List<CGlobalTransformation>>(File.Content);
+            Assert.Equal(new[] { "Bold titles:True:Title", "Hide F3:False:F3=Exit" }, Read.Select(t => t.Name + ":" + t.Enabled + ":" + t.FindText));
+        }
+
+        [Fact]
+        public void PageOptionGlobalRules_AddEnableDeleteSavedAndReadBack()
+        {
+            string sPath = new CEnvConfiguration(null).GlobalRulesFolderPath + "globalrules.json";
+            CGlobalRulesList Rules = new CGlobalRulesList();
+            Rules.AddRule(new CGlobalRule { Name = "Order entry" });
+            Rules.AddRule(new CGlobalRule { Name = "Old rule" });
+            Rules.ToggleRuleAt(0, true);
+            Rules.DeleteRulesAt(new List<int> { 1 });
+            Assert.True(Rules.UpdateFileNames());
+            Assert.True(m_Conv.UpdateIfsFile(sPath, JsonConvert.SerializeObject(Rules.Rules)));
+
+            CGlobalRulesList Read = new CGlobalRulesList();
+            Assert.True(Read.ReloadFromFile(m_Conv.GetIfsFile(sPath).Content));
+            CGlobalRule Rule = Read.Rules.Single();
+            Assert.Equal(new object[] { "Order entry", true, "Order_entry.xml" }, new object[] { Rule.Name, Rule.Enabled, Rule.FileName });
         }
     }
 }
