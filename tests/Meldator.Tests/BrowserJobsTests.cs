@@ -1,0 +1,270 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Meldator;
+using Meldator.Forms;
+using Microsoft.Web.WebView2.Core;
+using Xunit;
+
+namespace Meldator.Tests
+{
+    /// <summary>
+    /// The browser-driven jobs of the main window, behind the licence check: the window is the one
+    /// the start tests start, the conversation is logged in against the API stand-in, and the test
+    /// plays the page's part through the browser stand-in's page (its script answers and its
+    /// messages to the program).
+    /// </summary>
+    [Collection("CConnectionList")]
+    public class BrowserJobsTests : IClassFixture<ApiStandIn>, IDisposable
+    {
+        private static readonly string s_sExeDir = System.IO.Path.GetDirectoryName(new Uri(typeof(CMainForm).Assembly.CodeBase).LocalPath);
+        private readonly ApiStandIn m_Api;
+        private readonly CMainForm m_Main;
+        private readonly CoreWebView2Page m_Page;
+        private readonly BoxAnswerer m_Boxes = new BoxAnswerer();
+
+        public BrowserJobsTests(ApiStandIn Api)
+        {
+            m_Api = Api;
+            // The version the program reads from its own exe (the test host is no exe of it).
+            typeof(CUtilityApi).GetField("m_sVersion", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, FileVersionInfo.GetVersionInfo(typeof(CMainForm).Assembly.Location).ProductVersion);
+            m_Main = StartTests.Started();
+            LogIn();
+            m_Page = StartTests.OnUi(() => CPrestoWebBrowser.Browser.CoreWebView2.Page);
+            while (m_Boxes.Shown.TryDequeue(out string sStartBox)) { }
+            // The palette shipped beside the program's exe, which the test host is not: loaded as
+            // the start loads it when the exe is the program's own.
+            StartTests.OnUi(() => Field<CPalette>(m_Main, "m_Palette").Templates.Count > 0 || Field<CPalette>(m_Main, "m_Palette").LoadPalette(s_sExeDir + "\\Visual Editor\\palette.xml"));
+        }
+
+        public void Dispose()
+        {
+            m_Boxes.Dispose();
+        }
+
+        /// <summary>
+        /// Behind the licence check: the program's conversation logged in to the stand-in, which is
+        /// the current connection.
+        /// </summary>
+        private void LogIn()
+        {
+            IPrestoConv Conv = m_Api.LogIn();
+            Conv.Target.sServerVersion = "20230905_150000";
+            // The library the connection names is the one the server's page reports, which the
+            // page load checks.
+            using (System.Net.WebClient Client = new System.Net.WebClient())
+                Conv.Target.sLibrary = Client.DownloadString(m_Api.Url + "?task=getPrLib");
+            CConnectionList.Connections.AddConnection(Conv.Target);
+            CConnectionList.Connections.SetDefaultConnection(Conv.Target);
+            Assert.Equal(EPrestoConvStatus.ACTIVE, Conv.Status);
+        }
+
+        /// <summary>Runs an async job on the window's thread and waits (at most 20 s) for it.</summary>
+        private void Run(Func<Task> Job)
+        {
+            Task Done = StartTests.OnUi(Job);
+            Assert.True(Done.Wait(20000), "job did not finish");
+        }
+
+        private static bool WaitFor(Func<bool> Condition)
+        {
+            for (int i = 0; i < 200; i++)
+            {
+                if (StartTests.OnUi(Condition))
+                    return true;
+                Thread.Sleep(100);
+            }
+            return false;
+        }
+
+        private static T Field<T>(object Target, string sName)
+        {
+            return (T)StartTests.OnUi(() => Target.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Target));
+        }
+
+        private static Task Call(object Target, string sMethod, params object[] Args)
+        {
+            return (Task)Target.GetType().GetMethod(sMethod, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(Target, Args);
+        }
+
+        private void Answer(string sScript, string sJson)
+        {
+            StartTests.OnUi(() => m_Page.ScriptResults[sScript] = sJson);
+        }
+
+        private static string Quote(string sText)
+        {
+            return Newtonsoft.Json.JsonConvert.ToString(sText);
+        }
+
+        /// <summary>
+        /// The page loaded at the address, as the page's script reports it: it answers the scripts
+        /// the program asks on the way and calls the window's OnDoneWebPageInit.
+        /// </summary>
+        private void LoadPage(string sQuery = "layout=default", string sVersion = "5.16")
+        {
+            Answer("CheckVersion();", Quote("<ScriptVersion>" + sVersion + "</ScriptVersion>"));
+            Answer("GetPageHash();", Quote("<key>1234</key><panelseq>7</panelseq>"));
+            Answer("GetRawScreen();", Quote("ORDERS".PadRight(80) + "Customer:"));
+            Answer("GetScreenHTML();", Quote(" <div id=\"orders\">Orders</div> "));
+            Answer("GetScreenSize();", "80");
+            StartTests.OnUi(() =>
+            {
+                CPrestoWebBrowser.ClearPage();
+                m_Page.Scripts.Clear();
+                m_Page.Messages.Clear();
+                return CPrestoWebBrowser.WebViewManager.Navigate(m_Api.Url + "?" + sQuery);
+            });
+            StartTests.OnUi(() => { m_Main.OnDoneWebPageInit(); return 0; });
+            Assert.True(WaitFor(() => Field<TabControl>(m_Main, "tabControlMain").Enabled && m_Page.Scripts.Contains("SetPlatform(\"" + m_Main.PageMode + "\");")), "page init did not finish");
+        }
+
+        [Fact]
+        public void PageLoadFollowsTheBrowserPage()
+        {
+            LoadPage("layout=mobile");
+
+            CPrestoPanel Page = StartTests.OnUi(() => CPrestoWebBrowser.GetCurrentPageAsync()).Result;
+            Assert.Equal("000001234", Page.PageID.sKey);
+            Assert.Equal("00007", Page.PageID.sSequence);
+            Assert.Equal(80, Page.Options.ScreenWidth);
+            Assert.Equal("M", m_Main.PageMode);
+            // The page HTML window shows the page's screen HTML.
+            Assert.Equal("<div id=\"orders\">Orders</div>", StartTests.OnUi(() => FormProvider.Instance.PageHtml.Controls.Find("m_ScintillaTextBoxPageHTML", true).Single().Text));
+            Assert.Empty(m_Boxes.Shown);
+        }
+
+        [Theory]
+        [InlineData("<ScriptVersion>5.16</ScriptVersion>", null)]
+        [InlineData("<ScriptVersion>5.15</ScriptVersion>", "The loaded Presto JavaScript file is version 5.15,")]
+        [InlineData("no version", "The loaded Presto JavaScript file is version UNKNOWN,")]
+        public void PageScriptOfAnotherVersionShowsTheVersionMessage(string sAnswer, string sMessage)
+        {
+            LoadPage();
+            Answer("CheckVersion();", Quote(sAnswer));
+
+            Task<bool> Check = StartTests.OnUi(() => m_Main.CheckVersion());
+            if (sMessage != null)
+            {
+                VersionError Dialog = StartTests.WaitForForm<VersionError>();
+                Assert.Contains(sMessage, StartTests.OnUi(() => Dialog.Controls.Find("WarningMessage", true).Single().Text));
+                StartTests.CloseForm(Dialog);
+            }
+            Assert.True(Check.Wait(20000));
+            Assert.Equal(sMessage == null, Check.Result);
+        }
+
+        [Fact]
+        public void CtrlF12FromThePageOpensTheJavaScriptWindowThatShowsTheAnswer()
+        {
+            LoadPage();
+            Answer("eval(\"document.title\");", Quote("Orders"));
+
+            // The page posts its key presses; Ctrl+F12 opens the evaluation window.
+            StartTests.OnUi(() => { m_Page.PostMessage("{\"Type\":\"keydown\",\"Key\":\"F12\",\"CtrlKey\":true}"); return 0; });
+            Forms.EvalJavascriptForm Eval = StartTests.WaitForForm<Forms.EvalJavascriptForm>();
+            StartTests.OnUi(() =>
+            {
+                Eval.Controls.Find("textBoxScript", true).Single().Text = "document.title";
+                ((Button)Eval.Controls.Find("buttonEval", true).Single()).PerformClick();
+                return 0;
+            });
+            Assert.True(WaitFor(() => Eval.Controls.Find("textBoxResult", true).Single().Text == "Orders"));
+            Assert.Contains("eval(\"document.title\");", m_Page.Scripts);
+            StartTests.CloseForm(Eval);
+        }
+
+        [Fact]
+        public void PaletteDragPostsTheTemplateToThePage()
+        {
+            LoadPage();
+            TreeView Tree = StartTests.OnUi(() => FormProvider.Instance.Palette.Controls.Find("treeViewPalette", true).OfType<TreeView>().Single());
+            TreeNode Button = StartTests.OnUi(() => Tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => (string)n.Tag == "button"));
+
+            StartTests.OnUi(() => Call(FormProvider.Instance.Palette, "treeViewPalette_ItemDrag", Tree, new ItemDragEventArgs(MouseButtons.Left, Button)) ?? Task.CompletedTask);
+
+            Newtonsoft.Json.Linq.JObject Message = Newtonsoft.Json.Linq.JObject.Parse(Assert.Single(m_Page.Messages));
+            Assert.Equal("palettedrag", (string)Message["Type"]);
+            Assert.NotNull(Message["Template"]);
+        }
+
+        [Fact]
+        public void DisplayModeButtonSwitchesThePageLayout()
+        {
+            LoadPage();
+            StartTests.Click("PageModeButton_Click");
+
+            Assert.True(WaitFor(() => m_Page.Scripts.Contains("SwitchLayout(\"mobile\");")));
+            Assert.Equal("M", m_Main.PageMode);
+            Assert.Equal("M", StartTests.OnUi(() => CPrestoWebBrowser.GetCurrentPageAsync()).Result.PageID.sType);
+        }
+
+        [Fact]
+        public void RefreshAsksThePageToReloadAndHomeNavigatesThroughTheLicenceCheck()
+        {
+            LoadPage();
+            StartTests.Click("refreshToolStripMenuItem_Click");
+            Assert.True(WaitFor(() => m_Page.Scripts.Contains("AdminReloadSession();")));
+
+            StartTests.Click("homeToolStripMenuItem_Click");
+            Assert.True(WaitFor(() => CPrestoWebBrowser.Browser.Source.Query.Contains("new_session=Y")));
+            // The home page asks for the licence again, which the stand-in refuses.
+            Assert.True(WaitFor(() => m_Boxes.Shown.Contains("License Error|Invalid License Key.")));
+            Assert.True(WaitFor(() => CPrestoConv.Instance.Status != EPrestoConvStatus.ACTIVE));
+        }
+    }
+
+    /// <summary>
+    /// Answers the message boxes the program shows on any thread: records "caption|text" of each
+    /// and presses OK, as a user would.
+    /// </summary>
+    internal sealed class BoxAnswerer : IDisposable
+    {
+        public readonly ConcurrentQueue<string> Shown = new ConcurrentQueue<string>();
+        private readonly Thread m_Thread;
+        private volatile bool m_bStop;
+
+        public BoxAnswerer()
+        {
+            m_Thread = new Thread(() =>
+            {
+                while (!m_bStop)
+                {
+                    Form[] Boxes;
+                    try
+                    {
+                        Boxes = Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible && f.IsHandleCreated).ToArray();
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        Boxes = new Form[0];
+                    }
+                    foreach (Form Box in Boxes)
+                    {
+                        Box.Invoke(new MethodInvoker(() =>
+                        {
+                            if (Box.DialogResult != DialogResult.None)
+                                return;
+                            Shown.Enqueue(Box.Text + "|" + Box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Box));
+                            Box.DialogResult = DialogResult.OK;
+                        }));
+                    }
+                    Thread.Sleep(50);
+                }
+            });
+            m_Thread.IsBackground = true;
+            m_Thread.Start();
+        }
+
+        public void Dispose()
+        {
+            m_bStop = true;
+            m_Thread.Join(5000);
+        }
+    }
+}
