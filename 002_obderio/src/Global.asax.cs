@@ -46,6 +46,8 @@ namespace obderio
             });
 
             RouteTable.Routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
+            // Style sheets go to the CSS handler even when only their template exists.
+            RouteTable.Routes.IgnoreRoute("{*css}", new { css = @".*\.css" });
             RouteTable.Routes.MapRoute("ChildSession", "Session/{action}/{child}",
                 new { controller = "Session" }, new { action = "ChildSession|ChildActiveForm|CloseChildSesion" });
             RouteTable.Routes.MapRoute("Default", "{controller}/{action}",

@@ -34,7 +34,7 @@ namespace CassiniDev
 
         public void Start()
         {
-            m_Host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), VirtualPath, PhysicalPath);
+            m_Host = CreateHost();
 
             var address = IPAddress.Equals(IPAddress.Any) ? "+" : IPAddress.ToString();
             m_Listener = new HttpListener();
@@ -42,19 +42,64 @@ namespace CassiniDev
             m_Listener.Start();
 
             var listener = m_Listener;
+            new Thread(() => Listen(listener)) { IsBackground = true, Name = "Web server " + Port }.Start();
+        }
+
+        private Host CreateHost()
+        {
+            return (Host)ApplicationHost.CreateApplicationHost(typeof(Host), VirtualPath, PhysicalPath);
+        }
+
+        /// <summary>
+        /// ASP.NET unloads the app's domain when its files change; the next request then starts it
+        /// again in a new one.
+        /// </summary>
+        private void ProcessRequest(Connection connection)
+        {
             var host = m_Host;
-            new Thread(() => Listen(listener, host)) { IsBackground = true, Name = "Web server " + Port }.Start();
+            if (host == null)
+                return;
+            try
+            {
+                host.ProcessRequest(connection);
+            }
+            catch (AppDomainUnloadedException)
+            {
+                try
+                {
+                    lock (this)
+                    {
+                        if (m_Host == host)
+                            m_Host = CreateHost();
+                        host = m_Host;
+                    }
+                    host?.ProcessRequest(connection);
+                }
+                catch (Exception)
+                {
+                    // Still unloading: this request gets no page.
+                    connection.Respond(503, "Service Unavailable", new string[0][], new byte[0]);
+                }
+            }
         }
 
         public void ShutDown()
         {
             m_Listener?.Close();
             m_Listener = null;
-            m_Host?.Unload();
+            var host = m_Host;
             m_Host = null;
+            try
+            {
+                host?.Unload();
+            }
+            catch (AppDomainUnloadedException)
+            {
+                // Already unloaded after a change of its files.
+            }
         }
 
-        private static void Listen(HttpListener listener, Host host)
+        private void Listen(HttpListener listener)
         {
             while (listener.IsListening)
             {
@@ -72,7 +117,7 @@ namespace CassiniDev
                 {
                     return;
                 }
-                ThreadPool.QueueUserWorkItem(state => host.ProcessRequest(new Connection(context)));
+                ThreadPool.QueueUserWorkItem(state => ProcessRequest(new Connection(context)));
             }
         }
     }

@@ -16,7 +16,7 @@ namespace obderio.Tests
             var settings = new HttpSettings();
             settings.Display.ScalingPercentage = 125;
             context.SetDynamicSize(settings, 800, 600);
-            var cssPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates", "main.css");
+            var cssPath = Path.Combine(Path.GetDirectoryName(typeof(DynamicCssHandlerTests).Assembly.Location), "Templates", "main.css");
 
             DynamicCssHandler.OutputCssFile(context, cssPath);
             context.Response.Flush();
@@ -33,7 +33,7 @@ namespace obderio.Tests
         {
             var context = new HttpContext(new HttpRequest("none.css", "http://localhost/css/none.css", ""), new HttpResponse(new StringWriter()));
 
-            var error = Assert.Throws<HttpException>(() => DynamicCssHandler.OutputCssFile(context, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "none.css")));
+            var error = Assert.Throws<HttpException>(() => DynamicCssHandler.OutputCssFile(context, Path.Combine(Path.GetDirectoryName(typeof(DynamicCssHandlerTests).Assembly.Location), "none.css")));
 
             Assert.Equal(404, error.GetHttpCode());
         }

@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using obderio.Web.Configuration;
+using Xunit;
+
+namespace obderio.Tests
+{
+    /// <summary>
+    /// The web app as the program starts it: EmbeddedServer over 002's build output, on loopback.
+    /// </summary>
+    public sealed class WebAppFixture : IDisposable
+    {
+        public WebAppFixture()
+        {
+            // tests/obderio.Tests/bin/<configuration>/<framework> beside 002_obderio/bin/<configuration>/<framework>
+            var testDirectory = new DirectoryInfo(Path.GetDirectoryName(typeof(WebAppFixture).Assembly.Location));
+            WebRoot = Path.GetFullPath(Path.Combine(testDirectory.FullName, "..", "..", "..", "..", "..", "002_obderio", "bin", testDirectory.Parent.Name, testDirectory.Name));
+            Settings = new HttpSettings { SignonUsername = "user1" };
+            Settings.General.StoredRepositoryShared = Path.Combine(WebRoot, "App_Data", "Shared.sid");
+            Settings.Display.ScalingPercentage = 150;
+            // A file written while the app runs makes ASP.NET restart it, so the template comes first.
+            TemplateName = "t" + Guid.NewGuid().ToString("N");
+            Directory.CreateDirectory(Path.Combine(WebRoot, "Content"));
+            File.WriteAllText(Path.Combine(WebRoot, "Content", TemplateName + ".css.template"), ".x { width: <% \"10\" & \"px\" %>; }\n");
+            Server = new EmbeddedServer(Settings, Settings, WebRoot, 50000, 60000, randomPort: true);
+            Server.Start();
+            Client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:" + Server.Port + "/"), Timeout = TimeSpan.FromSeconds(90) };
+        }
+
+        public string WebRoot { get; }
+        public string TemplateName { get; }
+        public HttpSettings Settings { get; }
+        public EmbeddedServer Server { get; }
+        public HttpClient Client { get; }
+
+        public void Dispose()
+        {
+            Client.Dispose();
+            Server.Stop();
+            File.Delete(Path.Combine(WebRoot, "Content", TemplateName + ".css.template"));
+        }
+    }
+
+    public class HostedTests : IClassFixture<WebAppFixture>
+    {
+        private readonly WebAppFixture m_App;
+
+        public HostedTests(WebAppFixture app)
+        {
+            m_App = app;
+        }
+
+        private string Get(string path, HttpStatusCode expectedStatus = HttpStatusCode.OK)
+        {
+            var response = m_App.Client.GetAsync(path).Result;
+            var body = response.Content.ReadAsStringAsync().Result;
+            Assert.True(expectedStatus == response.StatusCode, response.StatusCode + ": " + body);
+            return body;
+        }
+
+        [Fact]
+        public void TheSessionIsRefusedByTheLicenceWithAKillSessionForm()
+        {
+            var page = Get("");
+
+            Assert.Contains("Maximum number of concurrent thinclient sessions reached.", page);
+            Assert.Contains("action=\"/Session/KillSession\"", page);
+        }
+
+        [Theory]
+        [InlineData("Settings/Index", "<h1>Settings</h1>")]
+        [InlineData("User/Home", "<h1>Home</h1>")]
+        public void SettingsAndHomePagesAnswer(string path, string heading)
+        {
+            Assert.Contains(heading, Get(path));
+        }
+
+        [Fact]
+        public void DisplayAttributeCssComesFromTheSettings()
+        {
+            var css = Get("DynamicDisplayAttributes/GetContent");
+
+            Assert.Contains(".look-background", css);
+            Assert.Contains("scale(1.5,1.5)", css);
+        }
+
+        [Fact]
+        public void CssTemplateIsExpanded()
+        {
+            Assert.Equal(".x { width: 10px; }", Get("Content/" + m_App.TemplateName + ".css").Trim());
+        }
+
+        [Fact]
+        public void TheSettingsPipeAnswersWithTheSettings()
+        {
+            var settings = new ConfigurationProvider().Settings;
+
+            Assert.Equal("user1", settings.SignonUsername);
+            Assert.Equal(150, settings.Display.ScalingPercentage);
+        }
+
+        [Fact]
+        public void TheWebApiGetsNoSessionPastTheLicence()
+        {
+            // The controller is built over the request's session, which the licence refuses.
+            Assert.Contains("GetSessionFromContext", Get("api/v1", HttpStatusCode.InternalServerError));
+        }
+    }
+}
