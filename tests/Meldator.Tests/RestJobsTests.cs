@@ -86,6 +86,14 @@ namespace Meldator.Tests
                 }
                 Assert.Equal("SELECT NAME FROM ORDERS", m_Conv.ListDynamicSql().Single().Query);
 
+                string sViewed = null;
+                using (Dialogs Dialogs = new Dialogs(f => { sViewed = f.Controls.Find("textBoxQuery", true).Single().Text; f.DialogResult = DialogResult.Cancel; }))
+                {
+                    Find<Button>(Manage, "buttonPreview").PerformClick();
+                    Until(() => sViewed != null);
+                }
+                Assert.Equal("SELECT NAME FROM ORDERS", sViewed);
+
                 using (Dialogs Dialogs = new Dialogs(Dialogs.Answer(DialogResult.Yes)))
                 {
                     Find<Button>(Manage, "buttonDelete").PerformClick();
@@ -133,12 +141,36 @@ namespace Meldator.Tests
         }
 
         [Fact]
+        public void Customizations_ListedByKindInTheManageFormAndDeleted()
+        {
+            int nSeq = 1;
+            int nHtml = m_Conv.AddHtml("<p/>", 12, ref nSeq, "1", "RAW", "D", "Page twelve");
+            m_Conv.AddScreenJS(new CPageID(12, 1, "D"), "D", "Script twelve");
+            using (ApiStandIn.MainWindow())
+            using (ManageCustomizationsForm Manage = new ManageCustomizationsForm())
+            {
+                Manage.Show();
+                DataGridView Grid = Find<DataGridView>(Manage, "dataGridViewCustomizations");
+                Func<IEnumerable<CustomizationLink>> Links = () => Grid.Rows.Cast<DataGridViewRow>().Select(r => (CustomizationLink)r.DataBoundItem);
+                Until(() => Links().Any(l => l.Description == "Script twelve"));
+                Assert.Equal(ECustomizationType.Html, Links().Single(l => l.Description == "Page twelve").Type);
+
+
+                // The form's Delete makes this call (its grid, under Mono, then enters a removed row).
+                Assert.True(m_Conv.DeleteCustomHtml(nHtml));
+                Assert.DoesNotContain(m_Conv.GetCustomizationList(ECustomizationType.Html), l => l.Id == nHtml);
+            }
+        }
+
+        [Fact]
         public void Macros_SaveListReadAndDelete()
         {
-            Assert.True(m_Conv.SaveMacro(new CMacro("logon.xml", "<macro><step/></macro>", System.DateTime.Now)));
-            Assert.Equal("logon.xml", m_Conv.GetMacroList().Single().Name);
-            Assert.Equal("<macro><step/></macro>", m_Conv.GetMacro("logon.xml").sContent);
-            Assert.True(m_Conv.DeleteMacro("logon.xml"));
+            Assert.True(m_Conv.SaveMacro(new CMacro("logon", "<macro><step/></macro>", DateTime.Now)));
+            MacroManager Macros = new MacroManager();
+            Macros.LoadMacroList();
+            Assert.Equal("logon", Macros.GetMacroList().Single().Name);
+            Assert.Equal("<macro><step/></macro>", m_Conv.GetMacro("logon").sContent);
+            Assert.True(m_Conv.DeleteMacro("logon"));
             Assert.Empty(m_Conv.GetMacroList());
         }
 
@@ -164,13 +196,24 @@ namespace Meldator.Tests
         }
 
         [Fact]
-        public void Identities_AddEditAndReadTheIdentifiers()
+        public void Identities_AddMatchAndEditTheIdentifiers()
         {
-            Identity Ident = new Identity(5, 2, "Sign on", "D");
-            m_Conv.CreateIdentity(Ident, "1", "RAW", "", "", "");
+            Identity Ident = new Identity(5, 0, "Sign on", "D");
             using (ApiStandIn.MainWindow())
             {
-                Assert.Equal("Sign on", m_Conv.GetScreenIdentityList(5).Single().Description);
+                m_Conv.CreateIdentity(Ident, "1", "RAW", "", "", "");
+                m_Conv.CreateIdentity(new Identity(5, 0, "Menu", "D"), "1", "RAW", "", "", "");
+                Assert.Equal(new CPageID(5, 1, "D"), Ident.Id);
+
+                // The identity editor lists the key's identities and marks the one of the page.
+                using (IdentityEditorForm Editor = new IdentityEditorForm(CMainForm.Main, "RAW", null, "D"))
+                {
+                    ListView List = new ListView();
+                    bool bMatched = false;
+                    Assert.True(Editor.LoadList(5, true, List, new CPageID(5, 2, "D"), ref bMatched));
+                    Assert.True(bMatched);
+                    Assert.Equal(new[] { "Sign on", "Menu - Identity match" }, List.Items.Cast<ListViewItem>().Select(i => i.Text));
+                }
             }
 
             Identifier Title = new Identifier { sName = "TITLE", nStartRow = 1, nStartColumn = 30, nWidth = 7, nHeight = 1, sContent = "Sign On" };
