@@ -70,9 +70,10 @@ namespace obderio.Tests
         }
 
         [Theory]
+        [InlineData("Session/CloseSession", "<h1>The session is closed</h1>")]
         [InlineData("Settings/Index", "<h1>Settings</h1>")]
         [InlineData("User/Home", "<h1>Home</h1>")]
-        public void SettingsAndHomePagesAnswer(string path, string heading)
+        public void PagesWithoutASessionAnswer(string path, string heading)
         {
             Assert.Contains(heading, Get(path));
         }
