@@ -30,9 +30,9 @@ namespace obderio.Tests
     /// sessions without asking the licence, and a repository form that the session opens at start
     /// (form= in the query string of the first request).
     /// </summary>
-    public class SessionControllerTests
+    public abstract class SessionTestBase
     {
-        private const string SessionID = "S1";
+        protected const string SessionID = "S1";
 
         private class AllowingSessionMonitor : ISessionMonitor
         {
@@ -44,13 +44,13 @@ namespace obderio.Tests
             public int ThinClientAllowedSessions => int.MaxValue;
         }
 
-        private readonly ISessionProvider m_Provider;
-        private readonly Screen m_Form = new Screen("MAIN", 640, 480) { Title = "Main form" };
-        private readonly TextBoxField m_Name;
+        protected readonly ISessionProvider m_Provider;
+        protected readonly Screen m_Form = new Screen("MAIN", 640, 480) { Title = "Main form" };
+        protected readonly TextBoxField m_Name;
         private readonly Hashtable m_SessionItems = new Hashtable();
-        private readonly SessionController m_Controller;
+        protected readonly SessionController m_Controller;
 
-        public SessionControllerTests()
+        protected SessionTestBase()
         {
             m_Name = (TextBoxField)m_Form.Controls.Add("txtName", ControlType.Textbox, "old", 10, 10, 100, 20);
 
@@ -99,7 +99,7 @@ namespace obderio.Tests
             return context.Object;
         }
 
-        private SessionModel Post(NameValueCollection form)
+        protected SessionModel Post(NameValueCollection form)
         {
             var bindingContext = new ModelBindingContext
             {
@@ -109,6 +109,10 @@ namespace obderio.Tests
             return (SessionModel)new SessionModelBinder(m_Provider).BindModel(m_Controller.ControllerContext, bindingContext);
         }
 
+    }
+
+    public class SessionControllerTests : SessionTestBase
+    {
         [Fact]
         public void TheSessionPageShowsTheFormTheSessionOpened()
         {
