@@ -67,9 +67,18 @@ namespace obderio.Tests
             m_Provider = container.Resolve<ISessionProvider>();
 
             m_SessionItems["QUERY_STRING"] = new NameValueCollection { { "form", "MAIN" } };
-            m_Controller = new SessionController(m_Provider);
-            m_Controller.ControllerContext = new ControllerContext(HttpContext(), RouteData("ActiveSession"), m_Controller);
-            m_Controller.Url = new UrlHelper(new RequestContext(m_Controller.HttpContext, m_Controller.RouteData), new RouteCollection());
+            m_Controller = NewController("ActiveSession");
+        }
+
+        /// <summary>
+        /// A controller for one more request of the same browser session.
+        /// </summary>
+        protected SessionController NewController(string action)
+        {
+            var controller = new SessionController(m_Provider);
+            controller.ControllerContext = new ControllerContext(HttpContext(), RouteData(action), controller);
+            controller.Url = new UrlHelper(new RequestContext(controller.HttpContext, controller.RouteData), new RouteCollection());
+            return controller;
         }
 
         private static RouteData RouteData(string action)
@@ -162,6 +171,41 @@ namespace obderio.Tests
 
             Assert.Equal("SessionDestroyedPage", view.ViewName);
             Assert.True(session.Disposed);
+        }
+
+        [Fact]
+        public void TheActiveFormPageShowsTheActiveFormOnly()
+        {
+            m_Controller.ActiveSession();
+
+            var view = Assert.IsType<ViewResult>(NewController("ActiveForm").ActiveForm());
+
+            Assert.Equal("~/Views/Session/ActiveFormPage.cshtml", view.ViewName);
+            Assert.Equal("MAIN", ((SessionViewModel)view.ViewData["ViewModel"]).ActiveForm.Screen.Name);
+        }
+
+        [Fact]
+        public void AChildSessionRunsBesideItsParentUntilClosed()
+        {
+            m_Controller.ActiveSession();
+            var parent = m_Provider.Sessions[SessionID].Session;
+
+            var view = Assert.IsType<ViewResult>(NewController("ChildSession").ChildSession("c1"));
+            Assert.True(m_Provider.TryGetChildSession(m_Controller.HttpContext, "c1", out var child));
+            Assert.NotSame(parent, child);
+            Assert.Equal("~/Views/Session/SessionPage.cshtml", view.ViewName);
+
+            Assert.Equal("ChildSessionDestroyedPage", Assert.IsType<ViewResult>(NewController("CloseChildSesion").CloseChildSesion("c1")).ViewName);
+            Assert.True(child.Disposed);
+            Assert.False(parent.Disposed);
+        }
+
+        [Fact]
+        public void WithoutASessionTheChildIsRefusedAndClosed()
+        {
+            var result = Assert.IsType<RedirectToRouteResult>(NewController("ChildSession").ChildSession("c1"));
+
+            Assert.Equal("CloseSession", result.RouteValues["action"]);
         }
     }
 }
