@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Results;
+using ixrinia.ApplicationContext;
+using ixrinia.Runtime;
 using obderio.Controllers;
 using obderio.Web;
 using Xunit;
@@ -59,6 +61,16 @@ namespace obderio.Tests
 
             var error = Assert.IsType<BadRequestErrorMessageResult>(Api().PostWebService("none").Result);
             Assert.Equal(NewlookApiController.NoWebServiceFound, error.Message);
+        }
+
+        [Fact]
+        public void WebServiceCallsAreRefusedByTheLicence()
+        {
+            var app = (HttpAppObject)Api().Session.RuntimeEnvironment.Globals.AppObject();
+
+            var error = Assert.Throws<NewlookRuntimeEnumException<RuntimeErrors>>(() => app.WebCall("GetQuote", 10));
+
+            Assert.Equal(RuntimeErrors.WebServicesDisabledForRuntime, error.Error);
         }
     }
 }
