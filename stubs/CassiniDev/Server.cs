@@ -39,6 +39,9 @@ namespace CassiniDev
             var address = IPAddress.Equals(IPAddress.Any) ? "+" : IPAddress.ToString();
             m_Listener = new HttpListener();
             m_Listener.Prefixes.Add("http://" + address + ":" + Port + VirtualPath.TrimEnd('/') + "/");
+            // Requests name the server by its host name (the app's LocalUri says localhost).
+            if (address != "+" && HostName != address)
+                m_Listener.Prefixes.Add("http://" + HostName + ":" + Port + VirtualPath.TrimEnd('/') + "/");
             m_Listener.Start();
 
             var listener = m_Listener;

@@ -26,7 +26,7 @@ namespace obderio.Tests
             File.WriteAllText(Path.Combine(WebRoot, "Content", TemplateName + ".css.template"), ".x { width: <% \"10\" & \"px\" %>; }\n");
             Server = new EmbeddedServer(Settings, Settings, WebRoot, 50000, 60000, randomPort: true);
             Server.Start();
-            Client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:" + Server.Port + "/"), Timeout = TimeSpan.FromSeconds(90) };
+            Client = new HttpClient { BaseAddress = Server.LocalUri, Timeout = TimeSpan.FromSeconds(90) };
         }
 
         public string WebRoot { get; }

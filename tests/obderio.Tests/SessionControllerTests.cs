@@ -201,6 +201,20 @@ namespace obderio.Tests
         }
 
         [Fact]
+        public void TheSessionHandlesAnEngineErrorOnce()
+        {
+            m_Controller.ActiveSession();
+            var environment = m_Provider.Sessions[SessionID].Session.RuntimeEnvironment;
+
+            var type = environment.GetType();
+            while (type.GetField("Error", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) == null)
+                type = type.BaseType;
+            var handlers = (System.Delegate)type.GetField("Error", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(environment);
+
+            Assert.Single(handlers.GetInvocationList());
+        }
+
+        [Fact]
         public void WithoutASessionTheChildIsRefusedAndClosed()
         {
             var result = Assert.IsType<RedirectToRouteResult>(NewController("ChildSession").ChildSession("c1"));

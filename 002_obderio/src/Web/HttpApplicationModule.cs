@@ -129,6 +129,10 @@ namespace obderio.Web
         protected override void AttachToComponentRegistration(IComponentRegistry componentRegistry, IComponentRegistration registration)
         {
             base.AttachToComponentRegistration(componentRegistry, registration);
+            // A session scope sees the root's registrations again as copies that activate the
+            // original: hook the original only, or every error is handled twice.
+            if (!ReferenceEquals(registration, registration.Target))
+                return;
 
             // Any registration exposing IRuntimeEnvironment gets the error handler and URL session
             // variables hooked up on every activation.
