@@ -20,6 +20,7 @@ namespace Meldator.Tests
     public class StartTests
     {
         private static CMainForm s_Main;
+        private static string s_sClickError;
         private static readonly object s_Lock = new object();
 
         internal static CMainForm Main
@@ -81,8 +82,23 @@ namespace Meldator.Tests
         /// <summary>Runs a private handler of the main window without waiting for the dialogs it opens.</summary>
         internal static void Click(string sHandler)
         {
-            MethodInfo Handler = typeof(CMainForm).GetMethod(sHandler, BindingFlags.Instance | BindingFlags.NonPublic);
-            Main.BeginInvoke(new Action(() => Handler.Invoke(Main, new object[] { Main, EventArgs.Empty })));
+            Click(Main, sHandler);
+        }
+
+        internal static void Click(object Target, string sHandler)
+        {
+            MethodInfo Handler = Target.GetType().GetMethod(sHandler, BindingFlags.Instance | BindingFlags.NonPublic);
+            Main.BeginInvoke(new Action(() =>
+            {
+                try
+                {
+                    Handler.Invoke(Target, new object[] { Target, EventArgs.Empty });
+                }
+                catch (TargetInvocationException ex)
+                {
+                    s_sClickError = ex.InnerException.ToString();
+                }
+            }));
         }
 
         /// <summary>Waits (at most 20 s) for a visible open form of type T.</summary>
@@ -95,7 +111,7 @@ namespace Meldator.Tests
                     return Found;
                 Thread.Sleep(100);
             }
-            throw new TimeoutException(typeof(T).Name + " did not open");
+            throw new TimeoutException(typeof(T).Name + " did not open " + s_sClickError);
         }
 
         /// <summary>The controls of type T inside Parent, at any depth (forms embedded in tabs included).</summary>
@@ -206,6 +222,91 @@ namespace Meldator.Tests
                 Thread.Sleep(100);
             Assert.Equal(8, OnUi(() => Editor.ScintillaControlObject.CurrentPos));
             OnUi(() => { Editor.FindForm().Close(); return 0; });
+        }
+
+        [Fact]
+        public void CodeSnippetsAreAddedEditedAndDeletedInTheirFolder()
+        {
+            Started();
+            // The snippets window as an editor tab shows it.
+            Docked("m_PageEditJSContext");
+            CCodeSnippetForm Snippets = FormProvider.Instance.CodeSnippetForm;
+            string sName = "h007_" + Guid.NewGuid().ToString("N");
+            string sFile = Path.Combine((string)OnUi(() => Field(Snippets, "m_sUserSnippetPath")), sName + ".js");
+            ListView List = OnUi(() => Inside<ListView>(Snippets).Single());
+
+            Click(Snippets, "newSnippetToolStripMenuItem_Click");
+            Save(sName, "alert(1);");
+            Assert.Equal("alert(1);", File.ReadAllText(sFile));
+
+            Select(List, sName);
+            Click(Snippets, "editSnippetToolStripMenuItem_Click");
+            Save(null, "alert(2);");
+            Assert.Equal("alert(2);", File.ReadAllText(sFile));
+
+            Select(List, sName);
+            Click(Snippets, "deleteSnippetToolStripMenuItem_Click");
+            Form Box = null;
+            for (int i = 0; i < 200 && Box == null; i++, Thread.Sleep(100))
+                Box = OnUi(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible));
+            OnUi(() => Box.DialogResult = DialogResult.Yes);
+            for (int i = 0; i < 100 && OnUi(() => List.Items.Cast<ListViewItem>().Any(l => l.Text == sName)); i++)
+                Thread.Sleep(100);
+            Assert.False(File.Exists(sFile));
+            Docked("m_ActivePageContext");
+        }
+
+        /// <summary>Fills the snippet editor that opened (the name only when given) and saves.</summary>
+        private static void Save(string sName, string sSource)
+        {
+            CCodeSnippetEditorForm Editor = WaitForForm<CCodeSnippetEditorForm>();
+            OnUi(() =>
+            {
+                if (sName != null)
+                    ((TextBox)Field(Editor, "textBoxName")).Text = sName;
+                ((CScintillaTextBox)Field(Editor, "scintillaTextBoxSnippet")).Text = sSource;
+                ((Button)Field(Editor, "buttonSave")).PerformClick();
+                return 0;
+            });
+            for (int i = 0; i < 100 && OnUi(() => Editor.Visible); i++)
+                Thread.Sleep(100);
+        }
+
+        private static void Select(ListView List, string sName)
+        {
+            OnUi(() =>
+            {
+                ListViewItem Item = List.Items.Cast<ListViewItem>().Single(l => l.Text == sName);
+                List.SelectedItems.Clear();
+                Item.Selected = true;
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void RecentFilesListTheOpenedFilesNewestFirstOnTheNextStart()
+        {
+            string sFile = CSystemConstant.CONFIG_FILE_PATH + @"Mru.xml";
+            byte[] Saved = File.Exists(sFile) ? File.ReadAllBytes(sFile) : null;
+            FieldInfo Instance = typeof(Mru).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                // As the editor records each file it opens; opening one again moves it up.
+                Mru.GetInstance().AddFile("h007", "a.js", "/a.js", 0, Mru.EEntryType.CustomJS);
+                Mru.GetInstance().AddFile("h007", "b", "/b.html", 3, Mru.EEntryType.CustomHtml);
+                Mru.GetInstance().AddFile("h007", "a.js", "/a.js", 0, Mru.EEntryType.CustomJS);
+
+                Instance.SetValue(null, null);
+                Assert.Equal(new[] { "/a.js", "/b.html" }, Mru.GetInstance().Files.Where(f => f.Server == "h007").Select(f => f.FilePath));
+            }
+            finally
+            {
+                if (Saved != null)
+                    File.WriteAllBytes(sFile, Saved);
+                else
+                    File.Delete(sFile);
+                Instance.SetValue(null, null);
+            }
         }
 
         private static bool s_bStarted;
