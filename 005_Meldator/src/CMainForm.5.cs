@@ -872,6 +872,9 @@ namespace Meldator
 				try
 				{
 					oReturn = new object[] { json.Deserialize<object>(sParameters) };
+					// Mono's serializer reads a JSON array as an ArrayList, where .NET gives object[]
+					if (oReturn[0] is System.Collections.ArrayList)
+						oReturn[0] = ((System.Collections.ArrayList)oReturn[0]).ToArray();
 				}
 				catch (System.Exception)
 				{

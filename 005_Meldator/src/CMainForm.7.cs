@@ -884,13 +884,16 @@ namespace Meldator
             Cursor.Current = Cursors.WaitCursor;
 
             // WM_SETREDRAW false stops the container from painting until
-            // RestartToolStripContainerRedraw sends true and refreshes it.
-            SendMessage(Main.toolStripContainer1.Handle, WM_SETREDRAW, false, 0);
+            // RestartToolStripContainerRedraw sends true and refreshes it (a Windows message: Mono
+            // has no user32).
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                SendMessage(Main.toolStripContainer1.Handle, WM_SETREDRAW, false, 0);
         }
 
         private void RestartToolStripContainerRedraw()
         {
-            SendMessage(Main.toolStripContainer1.Handle, WM_SETREDRAW, true, 0);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                SendMessage(Main.toolStripContainer1.Handle, WM_SETREDRAW, true, 0);
             Refresh();
 
             Cursor.Current = Cursors.Default;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -36,6 +37,7 @@ namespace Meldator.Tests
             m_Main = StartTests.Started();
             LogIn();
             m_Page = StartTests.OnUi(() => CPrestoWebBrowser.Browser.CoreWebView2.Page);
+            StartTests.OnUi(() => LoadElementTypes());
             while (m_Boxes.Shown.TryDequeue(out string sStartBox)) { }
             // The palette shipped beside the program's exe, which the test host is not: loaded as
             // the start loads it when the exe is the program's own.
@@ -45,6 +47,29 @@ namespace Meldator.Tests
         public void Dispose()
         {
             m_Boxes.Dispose();
+        }
+
+        /// <summary>
+        /// The element types shipped beside the program's exe, which the test host is not: read
+        /// into the element properties window as its constructor reads them beside the program's
+        /// own exe.
+        /// </summary>
+        private static bool LoadElementTypes()
+        {
+            object Specs = StartTests.Field(FormProvider.Instance.ElementProperties, "m_PropertySpecCollection");
+            if (StartTests.Field(Specs, "m_XMLElementTypes") != null)
+                return true;
+            object Loader = StartTests.Field(Specs, "m_XmlFileLoader");
+            Loader.GetType().GetField("m_sAbsoluteBasePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Loader, s_sExeDir + "\\Visual Editor\\");
+            object Types = Loader.GetType().GetMethod("GetXmlFromFile").Invoke(Loader, new object[] { "elementTypes.xml" });
+            Specs.GetType().GetField("m_XMLElementTypes", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Specs, Types);
+            Specs.GetType().GetMethod("LoadPropertySpecCollection", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Specs, null);
+            foreach (string sHandler in new[] { "GetAttributeValue", "OnElementPropertyUpdate" })
+            {
+                Delegate Handler = Delegate.CreateDelegate(typeof(PropertySpecEventHandler), FormProvider.Instance.ElementProperties, sHandler);
+                Specs.GetType().GetMethod(sHandler == "GetAttributeValue" ? "AddBagGetValueHandler" : "AddBagSetValueHandler").Invoke(Specs, new object[] { Handler });
+            }
+            return true;
         }
 
         /// <summary>
@@ -122,6 +147,7 @@ namespace Meldator.Tests
             });
             StartTests.OnUi(() => { m_Main.OnDoneWebPageInit(); return 0; });
             Assert.True(WaitFor(() => Field<TabControl>(m_Main, "tabControlMain").Enabled && m_Page.Scripts.Contains("SetPlatform(\"" + m_Main.PageMode + "\");")), "page init did not finish");
+            Run(() => m_Main.JS_OnFirstScreenLoaded());
         }
 
         [Fact]
@@ -202,6 +228,53 @@ namespace Meldator.Tests
             Assert.True(WaitFor(() => m_Page.Scripts.Contains("SwitchLayout(\"mobile\");")));
             Assert.Equal("M", m_Main.PageMode);
             Assert.Equal("M", StartTests.OnUi(() => CPrestoWebBrowser.GetCurrentPageAsync()).Result.PageID.sType);
+        }
+
+        /// <summary>
+        /// Enters the visual editor by its tab, as a user does, on a loaded page.
+        /// </summary>
+        /// <summary>
+        /// Enters the visual editor by its tab, as a user does, on a loaded page. The tab's checks
+        /// await the page and then select the tab again; the stand-in page answers at once, so
+        /// that second selection would fall inside the first: it is made here, once the checks
+        /// have asked for it, as the browser's later answer makes it.
+        /// </summary>
+        private void EnterVisualEditor()
+        {
+            LoadPage();
+            TabControl Tabs = Field<TabControl>(m_Main, "tabControlMain");
+            TabPage Editor = Field<TabPage>(m_Main, "tabPageVE");
+            StartTests.OnUi(() => Tabs.SelectedTab = Editor);
+            Assert.True(Field<bool>(m_Main, "m_bProgrammaticSwitchTabs"));
+            StartTests.OnUi(() => { Tabs.SelectTab(Editor); return 0; });
+            Assert.True(WaitFor(() => Field<bool>(m_Main, "m_bInDesignMode") && Tabs.SelectedTab == Editor && m_Page.Scripts.Contains("SetOnVisualEditor();")));
+        }
+
+        [Fact]
+        public void SelectingAnElementFillsItsPropertiesAndAChangeGoesToThePage()
+        {
+            EnterVisualEditor();
+            // The page reports the element the user clicked.
+            StartTests.OnUi(() => m_Main.InvokeMethod("OnElementFocus", "[{\"row\":\"3\",\"col\":\"10\",\"id\":\"f1\",\"tagName\":\"INPUT\",\"elementType\":\"input\",\"value\":\"ABC\",\"class\":\"\",\"vrow\":\"3\",\"vcol\":\"10\",\"width\":\"80px\",\"height\":\"20px\"}]"));
+            PropertyGrid Grid = Field<PropertyGrid>(FormProvider.Instance.ElementProperties, "propertyGrid_ElementProperties");
+            Assert.True(WaitFor(() => Grid.SelectedObject != null));
+            PropertyDescriptor Value = StartTests.OnUi(() => TypeDescriptor.GetProperties(Grid.SelectedObject)["value"]);
+            Assert.Equal("ABC", StartTests.OnUi(() => Value.GetValue(Grid.SelectedObject).ToString()));
+
+            // A change in the grid goes to the page as the element's properties and marks the
+            // page modified.
+            StartTests.OnUi(() => { Value.SetValue(Grid.SelectedObject, "XYZ"); return 0; });
+            Assert.True(WaitFor(() => m_Page.Scripts.Any(x => x.StartsWith("setproperties(") && x.Contains("XYZ"))));
+            Assert.Equal("Visual Editor*", StartTests.OnUi(() => Field<TabPage>(m_Main, "tabPageVE").Text));
+
+            // Undo and redo (Ctrl+Z, Ctrl+Y from the page) have the page refresh and take the
+            // element's properties again from the window: without the change, then with it.
+            StartTests.OnUi(() => { m_Page.PostMessage("{\"Type\":\"keydown\",\"Key\":\"z\",\"CtrlKey\":true}"); return 0; });
+            Assert.True(WaitFor(() => m_Page.Scripts.Last() == "RefreshPanel();"));
+            Assert.Contains("\"value\": \"\"}", StartTests.OnUi(() => m_Main.GetTransformationsToApply()));
+            StartTests.OnUi(() => { m_Page.Scripts.Clear(); m_Page.PostMessage("{\"Type\":\"keydown\",\"Key\":\"y\",\"CtrlKey\":true}"); return 0; });
+            Assert.True(WaitFor(() => m_Page.Scripts.LastOrDefault() == "RefreshPanel();"));
+            Assert.Contains("\"XYZ\"", StartTests.OnUi(() => m_Main.GetTransformationsToApply()));
         }
 
         [Fact]
