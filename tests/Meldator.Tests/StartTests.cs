@@ -111,7 +111,7 @@ namespace Meldator.Tests
                     return Found;
                 Thread.Sleep(100);
             }
-            throw new TimeoutException(typeof(T).Name + " did not open " + s_sClickError);
+            throw new TimeoutException(typeof(T).Name + " did not open " + s_sClickError + " open: " + OnUi(() => string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + "/" + f.Text + "/" + f.Visible))));
         }
 
         /// <summary>The controls of type T inside Parent, at any depth (forms embedded in tabs included).</summary>
