@@ -419,9 +419,11 @@ namespace Meldator
         {
             PropertyDescriptor propDesc = TypeDescriptor.GetProperties(GetType())[sNode];
             ReadOnlyAttribute attrib = (ReadOnlyAttribute)propDesc.Attributes[typeof(ReadOnlyAttribute)];
-            // Relies on the private field name inside the framework's ReadOnlyAttribute. If that
-            // field is absent, GetField returns null and SetValue throws.
-            attrib.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(attrib, bDisable);
+            // Relies on the private field name inside the framework's ReadOnlyAttribute (Mono's
+            // keeps it in the property's backing field). If that field is absent, GetField returns
+            // null and SetValue throws.
+            (attrib.GetType().GetField("isReadOnly", BindingFlags.NonPublic | BindingFlags.Instance)
+                ?? attrib.GetType().GetField("<IsReadOnly>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance)).SetValue(attrib, bDisable);
         }
 
         public void ClearDefaults() { m_dDefaults.Clear(); }

@@ -38,6 +38,7 @@ namespace Meldator.Tests
             LogIn();
             m_Page = StartTests.OnUi(() => CPrestoWebBrowser.Browser.CoreWebView2.Page);
             StartTests.OnUi(() => LoadElementTypes());
+            ToActivePage();
             while (m_Boxes.Shown.TryDequeue(out string sStartBox)) { }
             // The palette shipped beside the program's exe, which the test host is not: loaded as
             // the start loads it when the exe is the program's own.
@@ -46,6 +47,8 @@ namespace Meldator.Tests
 
         public void Dispose()
         {
+            // Back to the active page, then the boxes are no longer answered.
+            ToActivePage();
             m_Boxes.Dispose();
         }
 
@@ -87,6 +90,18 @@ namespace Meldator.Tests
             CConnectionList.Connections.AddConnection(Conv.Target);
             CConnectionList.Connections.SetDefaultConnection(Conv.Target);
             Assert.Equal(EPrestoConvStatus.ACTIVE, Conv.Status);
+            // The server's configuration, read before any page is shown.
+            Assert.True(CEnvConfigManager.ReloadDefaultConfig());
+        }
+
+        /// <summary>
+        /// The active page tab, as the program goes back to it from the editor or another tab
+        /// (pending changes are not saved).
+        /// </summary>
+        private void ToActivePage()
+        {
+            if (StartTests.OnUi(() => Field<TabControl>(m_Main, "tabControlMain").SelectedTab != Field<TabPage>(m_Main, "tabPageActivePage")) || !Field<bool>(m_Main, "m_bBrowseMode"))
+                Run(() => Call(m_Main, "SwitchToActivePage"));
         }
 
         /// <summary>Runs an async job on the window's thread and waits (at most 20 s) for it.</summary>
@@ -206,17 +221,70 @@ namespace Meldator.Tests
         }
 
         [Fact]
-        public void PaletteDragPostsTheTemplateToThePage()
+        public void PaletteDragPostsTheTemplateAndThePageInsertsTheElement()
         {
-            LoadPage();
+            EnterVisualEditor();
             TreeView Tree = StartTests.OnUi(() => FormProvider.Instance.Palette.Controls.Find("treeViewPalette", true).OfType<TreeView>().Single());
             TreeNode Button = StartTests.OnUi(() => Tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => (string)n.Tag == "button"));
+            StartTests.OnUi(() => { m_Page.Messages.Clear(); return 0; });
 
             StartTests.OnUi(() => Call(FormProvider.Instance.Palette, "treeViewPalette_ItemDrag", Tree, new ItemDragEventArgs(MouseButtons.Left, Button)) ?? Task.CompletedTask);
-
             Newtonsoft.Json.Linq.JObject Message = Newtonsoft.Json.Linq.JObject.Parse(Assert.Single(m_Page.Messages));
             Assert.Equal("palettedrag", (string)Message["Type"]);
             Assert.NotNull(Message["Template"]);
+
+            // The page drops it and posts the new element; the window keeps it for the page.
+            StartTests.OnUi(() => { m_Page.PostMessage(Newtonsoft.Json.JsonConvert.SerializeObject(new { Type = "Insert", SerializedElement = "{\"row\":\"5\",\"col\":\"2\",\"id\":\"new1\",\"tagName\":\"BUTTON\",\"elementType\":\"button\",\"value\":\"OK\",\"class\":\"\",\"vrow\":\"5\",\"vcol\":\"2\",\"width\":\"60px\",\"height\":\"20px\"}" })); return 0; });
+            Assert.True(WaitFor(() => m_Main.GetTransformationsToApply().Contains("new1")));
+            Assert.Contains("\"value\": \"OK\"", StartTests.OnUi(() => m_Main.GetTransformationsToApply()));
+            Assert.Equal(-1, m_Main.UndoId);
+        }
+
+        [Theory]
+        [InlineData("toolStripMenuAddRow_Click", typeof(ElementQuickSettings.CRowSettingsForm), "VPUI_TriggerEvent(\"AddRow\",\"\",\"3\");")]
+        [InlineData("toolStripMenuItemAppendCell_Click", typeof(ElementQuickSettings.CCellSettingsForm), "VPUI_TriggerEvent(\"AppendCell\",\"\",\"3\");")]
+        public void GridQuickSettingsTellThePage(string sHandler, Type tDialog, string sScript)
+        {
+            EnterVisualEditor();
+            object Properties = FormProvider.Instance.ElementProperties;
+            MethodInfo Handler = Properties.GetType().GetMethod(sHandler, BindingFlags.Instance | BindingFlags.NonPublic);
+            m_Main.BeginInvoke(new Action(() => Handler.Invoke(Properties, new object[] { null, EventArgs.Empty })));
+            Form Dialog = null;
+            Assert.True(WaitFor(() => (Dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == tDialog && f.Visible)) != null));
+            StartTests.OnUi(() =>
+            {
+                ((NumericUpDown)Dialog.Controls.Find("numericUpDownValue", true).Single()).Value = 3;
+                ((Button)Dialog.Controls.Find("buttonOk", true).Single()).PerformClick();
+                return 0;
+            });
+            Assert.True(WaitFor(() => m_Page.Scripts.Contains(sScript) && !Dialog.Visible));
+        }
+
+        [Fact]
+        public void PickedDeviceSizesThePageAndRotateTurnsIt()
+        {
+            LoadPage();
+            // A phone of the device list, as the list file gives it.
+            ToolStripMenuItem Phone = StartTests.OnUi(() => new ToolStripMenuItem("Phone") { Tag = new System.Collections.Generic.List<string> { "375", "667", "M" } });
+            MethodInfo Picked = typeof(CMainForm).GetMethod("toolStripDropDownButtonDevice_DropDownItemClicked", BindingFlags.Instance | BindingFlags.NonPublic);
+            StartTests.OnUi(() => Picked.Invoke(m_Main, new object[] { null, new ToolStripItemClickedEventArgs(Phone) }));
+            Assert.True(WaitFor(() => m_Page.Scripts.Contains("SwitchLayout(\"mobile\");") && CPrestoWebBrowser.Browser.Width == 375));
+            Assert.Equal(667, StartTests.OnUi(() => CPrestoWebBrowser.Browser.Height));
+
+            StartTests.Click("toolStripButtonRotate_Click");
+            Assert.True(WaitFor(() => CPrestoWebBrowser.Browser.Width == 667 && CPrestoWebBrowser.Browser.Height == 375));
+        }
+
+        [Fact]
+        public void ScreenTabShowsThePageOriginalScreen()
+        {
+            LoadPage();
+            Run(() => m_Main.OpenScreenTab());
+
+            Assert.Contains("DspOrgPage();", m_Page.Scripts);
+            Assert.Equal("tabPageScreen", StartTests.OnUi(() => Field<TabControl>(m_Main, "tabControlMain").SelectedTab.Name));
+            Assert.Same(Field<TabPage>(m_Main, "tabPageScreen"), StartTests.OnUi(() => Field<Panel>(m_Main, "panelBrowser").Parent));
+            Assert.Equal("Browser", StartTests.OnUi(() => FormProvider.Instance.PageOptions.buttonViewScreen.Text));
         }
 
         [Fact]
@@ -254,6 +322,8 @@ namespace Meldator.Tests
         public void SelectingAnElementFillsItsPropertiesAndAChangeGoesToThePage()
         {
             EnterVisualEditor();
+            // The green screen window shows the page's host screen.
+            Assert.True(WaitFor(() => FormProvider.Instance.GreenScreen.TextBoxObject.Text.Contains("ORDERS")));
             // The page reports the element the user clicked.
             StartTests.OnUi(() => m_Main.InvokeMethod("OnElementFocus", "[{\"row\":\"3\",\"col\":\"10\",\"id\":\"f1\",\"tagName\":\"INPUT\",\"elementType\":\"input\",\"value\":\"ABC\",\"class\":\"\",\"vrow\":\"3\",\"vcol\":\"10\",\"width\":\"80px\",\"height\":\"20px\"}]"));
             PropertyGrid Grid = Field<PropertyGrid>(FormProvider.Instance.ElementProperties, "propertyGrid_ElementProperties");
