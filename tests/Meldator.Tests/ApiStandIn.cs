@@ -6,7 +6,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Runtime.Serialization;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
@@ -99,6 +101,49 @@ namespace Meldator.Tests
             }
         }
 
+        /// <summary>
+        /// Runs a test body that shows windows. Under Mono, two threads that both run window loops
+        /// take each other's X events (a closing dialog then waits forever), so when another thread
+        /// already runs a window's loop (a main window an earlier test class started), the body runs
+        /// there; if that loop does not take it within 5 s, here.
+        /// </summary>
+        public static void OnUi(Action Body)
+        {
+            Form pLoop = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.InvokeRequired && f.IsHandleCreated && !f.IsDisposed);
+            int nClaimed = 0;
+            Exception Failed = null;
+            ManualResetEventSlim Done = new ManualResetEventSlim();
+            Action Run = () =>
+            {
+                if (Interlocked.Exchange(ref nClaimed, 1) == 0)
+                {
+                    try
+                    {
+                        Body();
+                    }
+                    catch (Exception ex)
+                    {
+                        Failed = ex;
+                    }
+                    Done.Set();
+                }
+            };
+            if (pLoop != null)
+            {
+                pLoop.BeginInvoke(Run);
+                Done.Wait(5000);
+            }
+            if (Volatile.Read(ref nClaimed) == 0)
+            {
+                Run();
+            }
+            Assert.True(Done.Wait(120000), "the test body did not end");
+            if (Failed != null)
+            {
+                ExceptionDispatchInfo.Capture(Failed).Throw();
+            }
+        }
+
         public void Dispose()
         {
             m_pProcess.Kill();
@@ -115,14 +160,16 @@ namespace Meldator.Tests
     }
 
     /// <summary>
-    /// Answers the modal dialogs shown on this thread while it runs: records each (a message box as
+    /// Answers the modal dialogs that open while it runs: records each (a message box as
     /// "caption|text", another form by its type name) and hands it to the next step, or closes it
-    /// with OK when no step is left.
+    /// with OK when no step is left. A dialog may open on another thread: under Mono the forms'
+    /// posted work runs on the first thread that made a window, so the step runs on the dialog's own.
     /// </summary>
     public sealed class Dialogs : IDisposable
     {
         private readonly System.Windows.Forms.Timer m_pTimer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly Queue<Action<Form>> m_Steps;
+        private readonly HashSet<Form> m_Handled = new HashSet<Form>(Application.OpenForms.Cast<Form>());
         public readonly List<string> Shown = new List<string>();
 
         public Dialogs(params Action<Form>[] Steps)
@@ -130,17 +177,18 @@ namespace Meldator.Tests
             m_Steps = new Queue<Action<Form>>(Steps);
             m_pTimer.Tick += (s, e) =>
             {
-                foreach (Form pForm in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && f.Modal && f.Visible && f.DialogResult == DialogResult.None).ToList())
+                foreach (Form pForm in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    FieldInfo pText = pForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    Shown.Add(pText != null ? pForm.Text + "|" + pText.GetValue(pForm) : pForm.GetType().Name);
-                    if (m_Steps.Count > 0)
+                    if (!pForm.Visible)
                     {
-                        m_Steps.Dequeue()(pForm);
+                        m_Handled.Remove(pForm);
                     }
-                    else
+                    else if (pForm.Modal && m_Handled.Add(pForm))
                     {
-                        pForm.DialogResult = DialogResult.OK;
+                        FieldInfo pText = pForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        Shown.Add(pText != null ? pForm.Text + "|" + pText.GetValue(pForm) : pForm.GetType().Name);
+                        Action<Form> Step = m_Steps.Count > 0 ? m_Steps.Dequeue() : Answer(DialogResult.OK);
+                        pForm.BeginInvoke(new Action(() => Step(pForm)));
                     }
                 }
             };

@@ -47,7 +47,7 @@ namespace Meldator.Tests
                 Application.DoEvents();
                 Thread.Sleep(50);
             }
-            Assert.True(Done());
+            Assert.True(Done(), "open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Modal ? " modal" : "") + (f.Visible ? " shown" : "") + (f.InvokeRequired ? " elsewhere" : ""))));
         }
 
         private static T Find<T>(Control Parent, string sName) where T : Control
@@ -68,40 +68,43 @@ namespace Meldator.Tests
         [Fact]
         public void SqlQueries_AddEditViewDelete_ThroughTheManageForm()
         {
-            using (Forms.ManageSqlQueries Manage = new Forms.ManageSqlQueries())
+            ApiStandIn.OnUi(() =>
             {
-                Manage.Show();
-                ListView List = Find<ListView>(Manage, "QueryListView");
-                using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxName", "Orders", "textBoxQuery", "SELECT * FROM ORDERS WHERE ID = ?")))
+                using (Forms.ManageSqlQueries Manage = new Forms.ManageSqlQueries())
                 {
-                    Find<Button>(Manage, "buttonAdd").PerformClick();
-                }
-                Manage.ReloadQueries();
-                Assert.Equal("SELECT * FROM ORDERS WHERE ID = ?", List.Items.Cast<ListViewItem>().Single(i => i.Text == "Orders").SubItems[1].Text);
+                    Manage.Show();
+                    ListView List = Find<ListView>(Manage, "QueryListView");
+                    using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxName", "Orders", "textBoxQuery", "SELECT * FROM ORDERS WHERE ID = ?")))
+                    {
+                        Find<Button>(Manage, "buttonAdd").PerformClick();
+                    }
+                    Manage.ReloadQueries();
+                    Assert.Equal("SELECT * FROM ORDERS WHERE ID = ?", List.Items.Cast<ListViewItem>().Single(i => i.Text == "Orders").SubItems[1].Text);
 
-                List.Items[0].Selected = true;
-                using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxQuery", "SELECT NAME FROM ORDERS")))
-                {
-                    Find<Button>(Manage, "buttonEdit").PerformClick();
-                }
-                Assert.Equal("SELECT NAME FROM ORDERS", m_Conv.ListDynamicSql().Single().Query);
+                    List.Items[0].Selected = true;
+                    using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxQuery", "SELECT NAME FROM ORDERS")))
+                    {
+                        Find<Button>(Manage, "buttonEdit").PerformClick();
+                    }
+                    Assert.Equal("SELECT NAME FROM ORDERS", m_Conv.ListDynamicSql().Single().Query);
 
-                string sViewed = null;
-                using (Dialogs Dialogs = new Dialogs(f => { sViewed = f.Controls.Find("textBoxQuery", true).Single().Text; f.DialogResult = DialogResult.Cancel; }))
-                {
-                    Find<Button>(Manage, "buttonPreview").PerformClick();
-                    Until(() => sViewed != null);
-                }
-                Assert.Equal("SELECT NAME FROM ORDERS", sViewed);
+                    string sViewed = null;
+                    using (Dialogs Dialogs = new Dialogs(f => { sViewed = f.Controls.Find("textBoxQuery", true).Single().Text; f.DialogResult = DialogResult.Cancel; }))
+                    {
+                        Find<Button>(Manage, "buttonPreview").PerformClick();
+                        Until(() => sViewed != null);
+                    }
+                    Assert.Equal("SELECT NAME FROM ORDERS", sViewed);
 
-                using (Dialogs Dialogs = new Dialogs(Dialogs.Answer(DialogResult.Yes)))
-                {
-                    Find<Button>(Manage, "buttonDelete").PerformClick();
-                    Assert.StartsWith("Presto|Warning: You are about to delete query 'Orders'", Dialogs.Shown.Single());
+                    using (Dialogs Dialogs = new Dialogs(Dialogs.Answer(DialogResult.Yes)))
+                    {
+                        Find<Button>(Manage, "buttonDelete").PerformClick();
+                        Assert.StartsWith("Presto|Warning: You are about to delete query 'Orders'", Dialogs.Shown.Single());
+                    }
+                    Assert.Empty(List.Items);
+                    Assert.Empty(m_Conv.ListDynamicSql());
                 }
-                Assert.Empty(List.Items);
-                Assert.Empty(m_Conv.ListDynamicSql());
-            }
+            });
         }
 
         [Fact]
@@ -143,23 +146,26 @@ namespace Meldator.Tests
         [Fact]
         public void Customizations_ListedByKindInTheManageFormAndDeleted()
         {
-            int nSeq = 1;
-            int nHtml = m_Conv.AddHtml("<p/>", 12, ref nSeq, "1", "RAW", "D", "Page twelve");
-            m_Conv.AddScreenJS(new CPageID(12, 1, "D"), "D", "Script twelve");
-            using (ApiStandIn.MainWindow())
-            using (ManageCustomizationsForm Manage = new ManageCustomizationsForm())
+            ApiStandIn.OnUi(() =>
             {
-                Manage.Show();
-                DataGridView Grid = Find<DataGridView>(Manage, "dataGridViewCustomizations");
-                Func<IEnumerable<CustomizationLink>> Links = () => Grid.Rows.Cast<DataGridViewRow>().Select(r => (CustomizationLink)r.DataBoundItem);
-                Until(() => Links().Any(l => l.Description == "Script twelve"));
-                Assert.Equal(ECustomizationType.Html, Links().Single(l => l.Description == "Page twelve").Type);
+                int nSeq = 1;
+                int nHtml = m_Conv.AddHtml("<p/>", 12, ref nSeq, "1", "RAW", "D", "Page twelve");
+                m_Conv.AddScreenJS(new CPageID(12, 1, "D"), "D", "Script twelve");
+                using (ApiStandIn.MainWindow())
+                using (ManageCustomizationsForm Manage = new ManageCustomizationsForm())
+                {
+                    Manage.Show();
+                    DataGridView Grid = Find<DataGridView>(Manage, "dataGridViewCustomizations");
+                    Func<IEnumerable<CustomizationLink>> Links = () => Grid.Rows.Cast<DataGridViewRow>().Select(r => (CustomizationLink)r.DataBoundItem);
+                    Until(() => Links().Any(l => l.Description == "Script twelve"));
+                    Assert.Equal(ECustomizationType.Html, Links().Single(l => l.Description == "Page twelve").Type);
 
 
-                // The form's Delete makes this call (its grid, under Mono, then enters a removed row).
-                Assert.True(m_Conv.DeleteCustomHtml(nHtml));
-                Assert.DoesNotContain(m_Conv.GetCustomizationList(ECustomizationType.Html), l => l.Id == nHtml);
-            }
+                    // The form's Delete makes this call (its grid, under Mono, then enters a removed row).
+                    Assert.True(m_Conv.DeleteCustomHtml(nHtml));
+                    Assert.DoesNotContain(m_Conv.GetCustomizationList(ECustomizationType.Html), l => l.Id == nHtml);
+                }
+            });
         }
 
         [Fact]
@@ -227,35 +233,41 @@ namespace Meldator.Tests
         [Fact]
         public void IfsAndSkinFiles_ListOpenSaveRenameAndCloneASkin()
         {
-            Assert.True(m_Conv.UpdateIfsFile("skins/blue/style.css", "body{}"));
-            Assert.True(m_Conv.UpdateIfsFileWithBackups("skins/blue/style.css", 2, "body{color:red}"));
-            Assert.Equal("body{color:red}", m_Conv.GetIfsFile("skins/blue/style.css").Content);
-            Assert.True(m_Conv.RenameIfsFile("skins/blue/style.css", "skins/blue/main.css"));
-            Assert.Contains("main.css", m_Conv.ListIfsDirectory("skins/blue"));
-            Assert.DoesNotContain("style.css", m_Conv.ListIfsDirectory("skins/blue"));
-
-            // The clone dialog offers the server's skins; the main window copies the one chosen.
-            using (CCloneSkinForm Clone = new CCloneSkinForm("blue"))
-            using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxSkinName", "green")))
+            ApiStandIn.OnUi(() =>
             {
-                Assert.Equal(DialogResult.OK, Clone.ShowDialog());
-                Assert.True(m_Conv.CopyIfsDirectory("skins/" + Clone.BasedOnSkin, "skins/" + Clone.SkinName));
-            }
-            Assert.Equal(new[] { "blue", "green" }, m_Conv.GetSkinList());
-            Assert.Equal("body{color:red}", m_Conv.GetIfsFile("skins/green/main.css").Content);
+                Assert.True(m_Conv.UpdateIfsFile("skins/blue/style.css", "body{}"));
+                Assert.True(m_Conv.UpdateIfsFileWithBackups("skins/blue/style.css", 2, "body{color:red}"));
+                Assert.Equal("body{color:red}", m_Conv.GetIfsFile("skins/blue/style.css").Content);
+                Assert.True(m_Conv.RenameIfsFile("skins/blue/style.css", "skins/blue/main.css"));
+                Assert.Contains("main.css", m_Conv.ListIfsDirectory("skins/blue"));
+                Assert.DoesNotContain("style.css", m_Conv.ListIfsDirectory("skins/blue"));
 
-            Assert.True(m_Conv.UpdateIfsFile("userresources/site.js", "var a;"));
-            Assert.Equal(new[] { "site.js" }, m_Conv.ListIfsDirectory("userresources/"));
+                // The clone dialog offers the server's skins; the main window copies the one chosen.
+                using (CCloneSkinForm Clone = new CCloneSkinForm("blue"))
+                using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxSkinName", "green")))
+                {
+                    Assert.Equal(DialogResult.OK, Clone.ShowDialog());
+                    Assert.True(m_Conv.CopyIfsDirectory("skins/" + Clone.BasedOnSkin, "skins/" + Clone.SkinName));
+                }
+                Assert.Equal(new[] { "blue", "green" }, m_Conv.GetSkinList());
+                Assert.Equal("body{color:red}", m_Conv.GetIfsFile("skins/green/main.css").Content);
+
+                Assert.True(m_Conv.UpdateIfsFile("userresources/site.js", "var a;"));
+                Assert.Equal(new[] { "site.js" }, m_Conv.ListIfsDirectory("userresources/"));
+            });
         }
 
         [Fact]
         public void ErrorAnswer_ShowsTheCommunicationsError()
         {
-            using (Dialogs Dialogs = new Dialogs())
+            ApiStandIn.OnUi(() =>
             {
-                Assert.False(m_Conv.DeleteMacro("missing.xml"));
-                Assert.Equal("Communications Error|File macros/missing.xml not found", Dialogs.Shown.Single());
-            }
+                using (Dialogs Dialogs = new Dialogs())
+                {
+                    Assert.False(m_Conv.DeleteMacro("missing.xml"));
+                    Assert.Equal("Communications Error|File macros/missing.xml not found", Dialogs.Shown.Single());
+                }
+            });
         }
 
         [Fact]
@@ -281,14 +293,17 @@ namespace Meldator.Tests
         [Fact]
         public void ServerDown_LogInFailsAndACallShowsTheConnectionError()
         {
-            IPrestoConv Conv = m_Server.LogIn("http://127.0.0.1:1/presto/");
-            Assert.Equal(EPrestoConvStatus.CONN_ERROR, Conv.Status);
-            using (Dialogs Dialogs = new Dialogs())
+            ApiStandIn.OnUi(() =>
             {
-                Assert.False(Conv.DeleteMacro("logon.xml"));
-                Assert.StartsWith("Communications Error|", Dialogs.Shown.Single());
-                Assert.True(Dialogs.Shown.Single().Length > "Communications Error|".Length);
-            }
+                IPrestoConv Conv = m_Server.LogIn("http://127.0.0.1:1/presto/");
+                Assert.Equal(EPrestoConvStatus.CONN_ERROR, Conv.Status);
+                using (Dialogs Dialogs = new Dialogs())
+                {
+                    Assert.False(Conv.DeleteMacro("logon.xml"));
+                    Assert.StartsWith("Communications Error|", Dialogs.Shown.Single());
+                    Assert.True(Dialogs.Shown.Single().Length > "Communications Error|".Length);
+                }
+            });
         }
 
         [Theory]
@@ -324,34 +339,37 @@ namespace Meldator.Tests
         [Fact]
         public void ServerLogs_ListViewRenameAndDelete_ThroughTheManageForm()
         {
-            m_Conv.UpdateIfsFile("log/session1.log", "line 1");
-            m_Conv.UpdateIfsFile("log/PrestoCGI.log", "cgi");
-            using (ManageLogs Logs = new ManageLogs())
+            ApiStandIn.OnUi(() =>
             {
-                Logs.Show();
-                DataGridView Grid = Find<DataGridView>(Logs, "dataGridViewLogs");
-                Until(() => Grid.Rows.Count == 1);
-                Assert.Equal("session1", Grid.Rows[0].Cells[0].FormattedValue);
-
-                CPrestoIfsFile Viewed = null;
-                CUiDownloadHelper.GetRemoteFile(((CRemoteFile)Grid.Rows[0].DataBoundItem).RemoteFilePath, f => Viewed = f);
-                Until(() => Viewed != null);
-                Assert.Equal("line 1", Viewed.Content);
-
-                Grid.Rows[0].Selected = true;
-                using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxName", "monday")))
+                m_Conv.UpdateIfsFile("log/session1.log", "line 1");
+                m_Conv.UpdateIfsFile("log/PrestoCGI.log", "cgi");
+                using (ManageLogs Logs = new ManageLogs())
                 {
-                    Find<Button>(Logs, "buttonRename").PerformClick();
-                }
-                Assert.Equal("line 1", m_Conv.GetIfsFile("log/monday.log").Content);
+                    Logs.Show();
+                    DataGridView Grid = Find<DataGridView>(Logs, "dataGridViewLogs");
+                    Until(() => Grid.Rows.Count == 1);
+                    Assert.Equal("session1", Grid.Rows[0].Cells[0].FormattedValue);
 
-                using (Dialogs Dialogs = new Dialogs(Dialogs.Answer(DialogResult.Yes)))
-                {
-                    Find<Button>(Logs, "buttonDelete").PerformClick();
+                    CPrestoIfsFile Viewed = null;
+                    CUiDownloadHelper.GetRemoteFile(((CRemoteFile)Grid.Rows[0].DataBoundItem).RemoteFilePath, f => Viewed = f);
+                    Until(() => Viewed != null);
+                    Assert.Equal("line 1", Viewed.Content);
+
+                    Grid.Rows[0].Selected = true;
+                    using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxName", "monday")))
+                    {
+                        Find<Button>(Logs, "buttonRename").PerformClick();
+                    }
+                    Assert.Equal("line 1", m_Conv.GetIfsFile("log/monday.log").Content);
+
+                    using (Dialogs Dialogs = new Dialogs(Dialogs.Answer(DialogResult.Yes)))
+                    {
+                        Find<Button>(Logs, "buttonDelete").PerformClick();
+                    }
+                    Until(() => Grid.Rows.Count == 0);
+                    Assert.Equal(new[] { "PrestoCGI.log" }, m_Conv.ListIfsDirectory("log/"));
                 }
-                Until(() => Grid.Rows.Count == 0);
-                Assert.Equal(new[] { "PrestoCGI.log" }, m_Conv.ListIfsDirectory("log/"));
-            }
+            });
         }
 
         [Fact]
