@@ -348,6 +348,29 @@ namespace Meldator.Tests
         }
 
         [Fact]
+        public void IdentityEditorShowsTheScreenInItsOwnBrowserAndSavesANewIdentity()
+        {
+            LoadPage();
+            StartTests.Click("pageIdentitiesToolStripMenuItem_Click");
+            IdentityEditorForm Editor = null;
+            Assert.True(WaitFor(() => (Editor = Application.OpenForms.OfType<IdentityEditorForm>().FirstOrDefault()) != null));
+            CoreWebView2Page EditorPage = null;
+            Assert.True(WaitFor(() => (EditorPage = Field<Microsoft.Web.WebView2.WinForms.WebView2>(Editor, "webViewEditIdentity").CoreWebView2?.Page) != null && EditorPage.Scripts.Any(x => x.StartsWith("SetData(\"ORDERS"))));
+
+            // Add a global identity, then save: it goes to the server. The identity page answers
+            // the text under the default identifier's area.
+            Identifier Default = new Identifier { sName = "ID1", nWidth = 14, nHeight = 1, nStartRow = 2, nStartColumn = 2 };
+            object Serializer = Activator.CreateInstance(Type.GetType("System.Web.Script.Serialization.JavaScriptSerializer, System.Web.Extensions, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35"));
+            string sDefault = (string)Serializer.GetType().GetMethod("Serialize", new[] { typeof(object) }).Invoke(Serializer, new object[] { Default });
+            StartTests.OnUi(() => EditorPage.ScriptResults["Ide_GetDesignerText(" + Quote(sDefault) + ");"] = Quote("ORDERS"));
+            StartTests.OnUi(() => { Editor.SetCurrentPage(CPrestoWebBrowser.GetCurrentPageAsync().Result); ((Button)Editor.Controls.Find("buttonAddGlobalIdentity", true).Single()).PerformClick(); return 0; });
+            Assert.True(WaitFor(() => Editor.Controls.Find("buttonSave", true).Single().Enabled));
+            StartTests.OnUi(() => { Editor.Controls.Find("textBoxIdentityDescription", true).Single().Text = "Orders"; ((Button)Editor.Controls.Find("buttonSave", true).Single()).PerformClick(); return 0; });
+            Assert.True(WaitFor(() => m_Page.Scripts.Contains("ReloadIdentities();")), string.Join(";", m_Boxes.Shown));
+            Assert.Contains(CPrestoConv.Instance.GetScreenIdentityList(0), Ident => Ident.Description.Trim() == "Orders");
+        }
+
+        [Fact]
         public void RefreshAsksThePageToReloadAndHomeNavigatesThroughTheLicenceCheck()
         {
             LoadPage();
