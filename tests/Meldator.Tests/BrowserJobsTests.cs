@@ -370,6 +370,16 @@ namespace Meldator.Tests
             Assert.Contains(CPrestoConv.Instance.GetScreenIdentityList(0), Ident => Ident.Description.Trim() == "Orders");
         }
 
+        [Theory]
+        [InlineData("{not json")]
+        [InlineData("{\"Type\":null}")]
+        public void PageMessageTheWindowCannotReadGoesToThePageConsole(string sMessage)
+        {
+            LoadPage();
+            StartTests.OnUi(() => { m_Page.Scripts.Clear(); m_Page.PostMessage(sMessage); return 0; });
+            Assert.StartsWith("console.log(\"Error parsing message received: ", Assert.Single(m_Page.Scripts));
+        }
+
         [Fact]
         public void RefreshAsksThePageToReloadAndHomeNavigatesThroughTheLicenceCheck()
         {
