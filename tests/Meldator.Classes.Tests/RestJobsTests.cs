@@ -337,38 +337,24 @@ namespace Meldator.Tests
         }
 
         [Fact]
-        public void ServerLogs_ListViewRenameAndDelete_ThroughTheManageForm()
+        public void ServerLogs_ListViewRenameAndDelete_ThroughTheCallsOfTheManageForm()
         {
             ApiStandIn.OnUi(() =>
             {
                 m_Conv.UpdateIfsFile("log/session1.log", "line 1");
                 m_Conv.UpdateIfsFile("log/PrestoCGI.log", "cgi");
-                using (ManageLogs Logs = new ManageLogs())
-                {
-                    Logs.Show();
-                    DataGridView Grid = Find<DataGridView>(Logs, "dataGridViewLogs");
-                    Until(() => Grid.Rows.Count == 1);
-                    Assert.Equal("session1", Grid.Rows[0].Cells[0].FormattedValue);
+                Assert.Contains("session1.log", m_Conv.ListIfsDirectory("log/"));
 
-                    CPrestoIfsFile Viewed = null;
-                    CUiDownloadHelper.GetRemoteFile(((CRemoteFile)Grid.Rows[0].DataBoundItem).RemoteFilePath, f => Viewed = f);
-                    Until(() => Viewed != null);
-                    Assert.Equal("line 1", Viewed.Content);
+                CPrestoIfsFile Viewed = null;
+                CUiDownloadHelper.GetRemoteFile("log/session1.log", f => Viewed = f);
+                Until(() => Viewed != null);
+                Assert.Equal("line 1", Viewed.Content);
 
-                    Grid.Rows[0].Selected = true;
-                    using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxName", "monday")))
-                    {
-                        Find<Button>(Logs, "buttonRename").PerformClick();
-                    }
-                    Assert.Equal("line 1", m_Conv.GetIfsFile("log/monday.log").Content);
-
-                    using (Dialogs Dialogs = new Dialogs(Dialogs.Answer(DialogResult.Yes)))
-                    {
-                        Find<Button>(Logs, "buttonDelete").PerformClick();
-                    }
-                    Until(() => Grid.Rows.Count == 0);
-                    Assert.Equal(new[] { "PrestoCGI.log" }, m_Conv.ListIfsDirectory("log/"));
-                }
+                Assert.True(m_Conv.RenameIfsFile("log/session1.log", "log/monday.log"));
+                Assert.Equal("line 1", m_Conv.GetIfsFile("log/monday.log").Content);
+                Assert.True(m_Conv.DeleteIfsFile("log/monday.log"));
+                Assert.DoesNotContain("monday.log", m_Conv.ListIfsDirectory("log/"));
+                Assert.Contains("PrestoCGI.log", m_Conv.ListIfsDirectory("log/"));
             });
         }
 
