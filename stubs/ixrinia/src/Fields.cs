@@ -525,9 +525,9 @@ namespace ixrinia.ApplicationContext
         }
 
         public int Index { get; }
-        public LookColor ButtonBackColor { get; set; }
-        public LookColor ButtonForeColor { get; set; }
-        public LookColor ButtonSelectedColor { get; set; }
+        public LookColor ButtonBackColor { get; set; } = new LookColor("#7EA6E1");
+        public LookColor ButtonForeColor { get; set; } = new LookColor(0, 0, 0);
+        public LookColor ButtonSelectedColor { get; set; } = new LookColor("#7EA6E1");
     }
 
     /// <summary>Writes a field's value to the field its BuddyControl names.</summary>
