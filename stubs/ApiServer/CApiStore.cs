@@ -405,6 +405,17 @@ namespace ApiServer
             return CReply.Ok(Skins ?? Enumerable.Empty<object>());
         }
 
+        /// <summary>
+        /// The names of a skin's themes, from its files theme_&lt;name&gt;.css, as the JSON list the
+        /// page's request answers.
+        /// </summary>
+        public CReply ListThemes(string sSkin)
+        {
+            string sDir = FullPath("skins/" + sSkin);
+            var Themes = sDir != null && Directory.Exists(sDir) ? Directory.GetFiles(sDir, "theme_*.css").Select(f => Path.GetFileNameWithoutExtension(f).Substring(6)).OrderBy(s => s).ToList() : new List<string>();
+            return CReply.File(Newtonsoft.Json.JsonConvert.SerializeObject(Themes));
+        }
+
         public CReply ListMacros()
         {
             string sMacros = FullPath("macros");

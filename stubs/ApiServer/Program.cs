@@ -1,7 +1,8 @@
 // Stand-in for the REST API server that 005_Meldator's CPrestoApi / CRestRequest call under <base>/api.
 // A small loopback HTTP program: it serves only the routes and verbs the client sends, keeps what the
 // client posts (records in memory, files in a folder) and answers from that. Sign-in takes any profile;
-// the licence check always refuses. Every other path answers a plain home page.
+// the licence check always refuses. Other paths answer a skin's theme list (task=getskinthemes), a
+// stored IFS file under the content URL, or else a plain home page.
 // Start: mono ApiServer.exe <port> [folder]
 using System;
 using System.Collections.Specialized;
@@ -108,7 +109,15 @@ namespace ApiServer
 
             if (nApi < 0)
             {
-                // The home page the browser view navigates to
+                // The page's request for a skin's themes, a stored IFS file under the content URL,
+                // else the home page the browser view navigates to
+                NameValueCollection Q = ReadParameters(Request);
+                CReply Page = Q["task"] == "getskinthemes" ? m_Store.ListThemes(Q["skin"]) : m_Store.GetFile(sPath.Substring(sPath.IndexOf('/', 1) + 1));
+                if (Page.nHttpStatus == 200)
+                {
+                    Write(Context, Page);
+                    return;
+                }
                 WriteText(Context, 200, "text/html", "<html><head><title>API stand-in</title></head><body><p>API stand-in home page.</p></body></html>");
                 return;
             }
@@ -210,7 +219,8 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// Query string plus the multipart body the client sends for every verb but GET and DELETE.
+        /// Query string plus the multipart body the client sends for every verb but GET and DELETE, or the
+        /// form the page posts.
         /// </summary>
         private static NameValueCollection ReadParameters(HttpListenerRequest Request)
         {
@@ -218,17 +228,7 @@ namespace ApiServer
             int nQuery = Request.RawUrl.IndexOf('?');
             if (nQuery >= 0)
             {
-                foreach (string sPair in Request.RawUrl.Substring(nQuery + 1).Split('&'))
-                {
-                    if (sPair.Length == 0)
-                    {
-                        continue;
-                    }
-                    int nEq = sPair.IndexOf('=');
-                    string sName = nEq < 0 ? sPair : sPair.Substring(0, nEq);
-                    string sValue = nEq < 0 ? "" : sPair.Substring(nEq + 1);
-                    P.Add(Uri.UnescapeDataString(sName.Replace('+', ' ')), Uri.UnescapeDataString(sValue.Replace('+', ' ')));
-                }
+                AddPairs(P, Request.RawUrl.Substring(nQuery + 1));
             }
 
             if (Request.HasEntityBody)
@@ -259,8 +259,28 @@ namespace ApiServer
                         }
                     }
                 }
+                else if ((Request.ContentType ?? "").StartsWith("application/x-www-form-urlencoded"))
+                {
+                    // The page's requests post their values as a form.
+                    AddPairs(P, sBody);
+                }
             }
             return P;
+        }
+
+        private static void AddPairs(NameValueCollection P, string sPairs)
+        {
+            foreach (string sPair in sPairs.Split('&'))
+            {
+                if (sPair.Length == 0)
+                {
+                    continue;
+                }
+                int nEq = sPair.IndexOf('=');
+                string sName = nEq < 0 ? sPair : sPair.Substring(0, nEq);
+                string sValue = nEq < 0 ? "" : sPair.Substring(nEq + 1);
+                P.Add(Uri.UnescapeDataString(sName.Replace('+', ' ')), Uri.UnescapeDataString(sValue.Replace('+', ' ')));
+            }
         }
 
         private static void Write(HttpListenerContext Context, CReply Reply)
