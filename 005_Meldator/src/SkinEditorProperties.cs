@@ -23,6 +23,13 @@ namespace Meldator
     /// </summary>
     public Dictionary<string, string> m_PlaceholderPropertyMap = new Dictionary<string, string>();
 
+    /// <summary>
+    /// BrowsableAttribute's private flag: "browsable" in the .NET Framework, the backing field of
+    /// its Browsable property under Mono.
+    /// </summary>
+    private static readonly FieldInfo BrowsableField = typeof(BrowsableAttribute).GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance)
+      ?? typeof(BrowsableAttribute).GetField("<Browsable>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance);
+
     public SkinEditorProperties()
     {
       BuildPlaceholderMap();
@@ -465,7 +472,7 @@ namespace Meldator
           BrowsableAttribute browsable = TypeDescriptor.GetProperties(GetType())["Logo"].Attributes[typeof(BrowsableAttribute)] as BrowsableAttribute;
           if (browsable != null)
           {
-            browsable.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(browsable, true);
+            BrowsableField.SetValue(browsable, true);
           }
         }
       }
@@ -618,7 +625,7 @@ namespace Meldator
         BrowsableAttribute browsable = TypeDescriptor.GetProperties(GetType())[property.Name].Attributes[typeof(BrowsableAttribute)] as BrowsableAttribute;
         if (browsable != null)
         {
-          FieldInfo browsableField = browsable.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+          FieldInfo browsableField = BrowsableField;
           browsableField.SetValue(browsable, false);
         }
       }
@@ -736,7 +743,7 @@ namespace Meldator
         BrowsableAttribute browsable = TypeDescriptor.GetProperties(GetType())[sProperty].Attributes[typeof(BrowsableAttribute)] as BrowsableAttribute;
         if (browsable != null)
         {
-          FieldInfo browsableField = browsable.GetType().GetField("browsable", BindingFlags.NonPublic | BindingFlags.Instance);
+          FieldInfo browsableField = BrowsableField;
           browsableField.SetValue(browsable, true);
         }
       }

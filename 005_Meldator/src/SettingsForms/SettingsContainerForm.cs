@@ -138,7 +138,8 @@ namespace Meldator.SettingsForms
             }
 
             // Repopulate list of available screen panels when switching to the Skins tab (in case panels selection has changed)
-            if (e.TabPage != null && e.TabPage.AccessibilityObject.Name == "Skins")
+            // The tab's own text: under Mono its accessible name is empty.
+            if (e.TabPage != null && e.TabPage.Text == "Skins")
             {
                 // If the Skins tab is disabled, do not refresh - this will show an error
                 if (!e.TabPage.Enabled)
