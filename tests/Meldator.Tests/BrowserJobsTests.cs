@@ -260,6 +260,18 @@ namespace Meldator.Tests
             Assert.True(WaitFor(() => m_Page.Scripts.Contains(sScript) && !Dialog.Visible));
         }
 
+        [Theory]
+        [InlineData("toolStripButtonAddRowBefore", "VPUI_TriggerEvent(\"CloneRowBefore\");")]
+        [InlineData("toolStripButtonAddRowAfter", "VPUI_TriggerEvent(\"CloneRowAfter\");")]
+        [InlineData("toolStripButtonRemoveRow", "VPUI_TriggerEvent(\"RemoveRow\");")]
+        public void GridRowButtonsTellThePage(string sButton, string sScript)
+        {
+            EnterVisualEditor();
+            ToolStripButton Button = Field<ToolStripButton>(m_Main, sButton);
+            StartTests.OnUi(() => { Button.PerformClick(); return 0; });
+            Assert.True(WaitFor(() => m_Page.Scripts.Contains(sScript)));
+        }
+
         [Fact]
         public void PickedDeviceSizesThePageAndRotateTurnsIt()
         {
@@ -368,6 +380,47 @@ namespace Meldator.Tests
             StartTests.OnUi(() => { Editor.Controls.Find("textBoxIdentityDescription", true).Single().Text = "Orders"; ((Button)Editor.Controls.Find("buttonSave", true).Single()).PerformClick(); return 0; });
             Assert.True(WaitFor(() => m_Page.Scripts.Contains("ReloadIdentities();")), string.Join(";", m_Boxes.Shown));
             Assert.Contains(CPrestoConv.Instance.GetScreenIdentityList(0), Ident => Ident.Description.Trim() == "Orders");
+        }
+
+        [Fact]
+        public void SkinEditorSavesAnEditedColourAsTheCustomTheme()
+        {
+            LoadPage();
+            // The skin's default theme on the server; its background colour is marked for the editor.
+            Assert.True(CPrestoConv.Instance.UpdateIfsFile("skins/Pacific/theme_default.css", "body {\n  background-color: #FFFFFF; /*{BGCOLOR}*/\n}"));
+            string sFirstScreen = "typeof m_bFirstScreenReceived !== 'undefined' && m_bFirstScreenReceived";
+            Answer("eval(" + Quote("if (typeof " + sFirstScreen + " !== 'undefined') " + sFirstScreen + ";") + ");", "true");
+            Answer("VPUI_GetThemeCssUrl();", Quote(m_Api.Url + "skins/Pacific/theme_default.css"));
+            Answer("VPUI_GetSkinPreviewHtml();", Quote("<head><title>Orders</title></head><body><div id=\"orders\">Orders</div></body>"));
+            Answer("VPUI_GetThemeLogoUrl();", Quote(m_Api.Url + "skins/Pacific/images/logo.png"));
+
+            // Settings, then its Skins tab: the editor asks the page to call it once the charts are loaded.
+            StartTests.Click("settingsContainerToolStripMenuItem_Click");
+            TabPage SettingsPage = null;
+            Assert.True(WaitFor(() => (SettingsPage = Field<TabControl>(m_Main, "tabControlMain").TabPages["TabPageSettings"]) != null));
+            Form Settings = StartTests.OnUi(() => ((FormWrapperUserControl)SettingsPage.Controls[0]).EmbeddedForm);
+            TabControl Tabs = Field<TabControl>(Settings, "tabControl1");
+            StartTests.OnUi(() => Tabs.SelectedTab = Tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "Skins"));
+            Assert.True(WaitFor(() => m_Page.Scripts.Contains("WaitForSmartChartsToLoad(\"window.chrome.webview.hostObjects.SkinEditorForm.LoadScreenData()\");")));
+
+            // The page calls back; the preview's own scripts did not ship (their error boxes are answered).
+            SkinEditorForm Editor = (SkinEditorForm)StartTests.OnUi(() => m_Page.HostObjects["SkinEditorForm"]);
+            Run(() => Editor.LoadScreenData());
+            CoreWebView2Page Preview = Field<Microsoft.Web.WebView2.WinForms.WebView2>(Editor, "webViewPreview").CoreWebView2.Page;
+            Assert.True(WaitFor(() => Preview.Scripts.Contains("OnLoaded();")));
+
+            // A new background colour goes to the preview and makes the custom theme, which Save writes.
+            PropertyGrid Grid = Field<PropertyGrid>(Editor, "propertyGridColors");
+            StartTests.OnUi(() => { TypeDescriptor.GetProperties(Grid.SelectedObject)["BackgroundColor"].SetValue(Grid.SelectedObject, new CPrestoColor(System.Drawing.Color.FromArgb(0x12, 0x34, 0x56))); return 0; });
+            Assert.True(WaitFor(() => Preview.Scripts.Any(x => x.StartsWith("SetSkinProperties(") && x.Contains("#123456"))));
+            Assert.Equal("custom_default", StartTests.OnUi(() => Field<ComboBox>(Editor, "comboBoxPresets").Text));
+            StartTests.OnUi(() => { Field<Button>(Editor, "buttonSave").PerformClick(); return 0; });
+            using (System.Net.WebClient Client = new System.Net.WebClient())
+                Assert.Contains("background-color:#123456;", Client.DownloadString(m_Api.Url + "skins/Pacific/theme_custom_default.css"));
+            // Closed from its tab: the tab strip has the focus.
+            StartTests.OnUi(() => Field<TabControl>(m_Main, "tabControlMain").Focus());
+            StartTests.Click("closeToolStripMenuItem_Click");
+            Assert.True(WaitFor(() => Field<TabControl>(m_Main, "tabControlMain").TabPages["TabPageSettings"] == null));
         }
 
         [Theory]
