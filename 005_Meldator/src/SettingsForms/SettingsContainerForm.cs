@@ -217,7 +217,7 @@ namespace Meldator.SettingsForms
         /// </summary>
         public bool IsBusy()
         {
-            return (this.tabControl1.SelectedTab.AccessibilityObject.Name == "Skins" && m_SkinEditorForm != null && m_SkinEditorForm.IsBusy());
+            return (this.tabControl1.SelectedTab.Text == "Skins" && m_SkinEditorForm != null && m_SkinEditorForm.IsBusy());
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace Meldator.SettingsForms
             // The skin editor is refreshed only while its tab is showing. Otherwise it is
             // refreshed when the tab is next selected. The detection form is refreshed whenever it
             // exists.
-            if (this.tabControl1.SelectedTab.AccessibilityObject.Name == "Skins")
+            if (this.tabControl1.SelectedTab.Text == "Skins")
             {
                 if (m_SkinEditorForm != null)
                 {
