@@ -51,7 +51,6 @@ namespace ixrinia.ApplicationContext
         public bool IsAlternate => !Header && (Index - Grid.HeaderRowCount) % 2 == 1;
         public LookColor BackColor { get; set; }
         public LookColor ForeColor { get; set; }
-        public IDataGridCell this[int index] => Cells[index];
         public IDataGridCell this[IDataGridColumn column] => FindCellByColumnIndex(column.Index);
 
         public DataGridCell FindCellByColumnIndex(int columnIndex)

@@ -115,9 +115,7 @@ namespace ixrinia.Fields
     {
         bool HasPropertyValue(string propertyName);
         bool HasPropertyValue(ushort propertyCode);
-        object GetPropertyValue(string propertyName);
         object GetPropertyValue(PropertyMetaInfo property);
-        void SetPropertyValue(string propertyName, object value);
         void SetPropertyValue(PropertyMetaInfo property, object value);
     }
 
@@ -184,7 +182,6 @@ namespace ixrinia.Fields
 
     public interface IControlCollection : IEnumerable<IField>
     {
-        int Count { get; }
         IField Add(string name, ControlType type, string text, int left, int top, int width, int height);
     }
 
@@ -316,8 +313,6 @@ namespace ixrinia.Fields
         ComboBoxStyle Style { get; }
         string ToolTipText { get; }
         bool Uppercase { get; }
-        IList<KeyValuePair<string, string>> CombinedList { get; }
-        int ListIndex { get; set; }
     }
 
     public interface IDateComboField : IField, ITextFacet, IFontFacet
@@ -517,7 +512,6 @@ namespace ixrinia.Fields
         bool IsAlternate { get; }
         LookColor BackColor { get; }
         LookColor ForeColor { get; }
-        IDataGridCell this[int index] { get; }
         IDataGridCell this[IDataGridColumn column] { get; }
         IDataGridCell FindCellByColumnIndex(int columnIndex);
         LookColor ResolveBackColor(bool selected);

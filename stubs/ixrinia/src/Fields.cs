@@ -87,11 +87,6 @@ namespace ixrinia.ApplicationContext
             return ObjectMetaInfo.TryGetProperty(this, propertyName, out value) && value != null && !(value is string text && text.Length == 0);
         }
 
-        public object GetPropertyValue(string propertyName)
-        {
-            return ObjectMetaInfo.GetProperty(this, propertyName);
-        }
-
         public bool HasPropertyValue(ushort propertyCode)
         {
             PropertyMetaInfo property = ObjectMetaInfo.Properties.Find(p => p.PropertyCode == propertyCode);
@@ -103,13 +98,6 @@ namespace ixrinia.ApplicationContext
             return property.GetValue(this);
         }
 
-        public void SetPropertyValue(string propertyName, object value)
-        {
-            PropertyMetaInfo property = ObjectMetaInfo.Properties[propertyName];
-            if (property == null)
-                throw new NewlookRuntimeException("Field has no property '" + propertyName + "'.");
-            SetPropertyValue(property, value);
-        }
 
         public void SetPropertyValue(PropertyMetaInfo property, object value)
         {

@@ -13,7 +13,6 @@ namespace ixrinia.Objects
     /// <summary>Runs work on the session's thread.</summary>
     public interface IDispatcher
     {
-        void Invoke(Action action);
     }
 
     /// <summary>One public property of an engine object; events (On...) carry their FieldPropertyCodes code.</summary>
@@ -204,11 +203,6 @@ namespace ixrinia.Objects
     public class GlobalObjectCollection : IEnumerable<object>
     {
         private readonly List<KeyValuePair<string, Lazy<object>>> m_Globals = new List<KeyValuePair<string, Lazy<object>>>();
-
-        public void Add(string name, object global)
-        {
-            m_Globals.Add(new KeyValuePair<string, Lazy<object>>(name, new Lazy<object>(() => global)));
-        }
 
         public void Add(string name, Func<object> createGlobal)
         {

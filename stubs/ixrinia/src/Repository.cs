@@ -18,13 +18,11 @@ namespace ixrinia.Repository.Interfaces
     public interface IRunnableManager
     {
         IRunnable Find(string name);
-        void Add(IRunnable runnable);
     }
 
     public interface IConnectionManager
     {
         Connection Find(string name);
-        void Add(Connection connection);
     }
 
     public interface IArgument
@@ -64,12 +62,6 @@ namespace ixrinia.Repository
             lock (m_Connections)
                 return m_Connections.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
         }
-
-        public void Add(Connection connection)
-        {
-            lock (m_Connections)
-                m_Connections.Add(connection);
-        }
     }
 
     public class RunnableManager : IRunnableManager
@@ -80,12 +72,6 @@ namespace ixrinia.Repository
         {
             lock (m_Runnables)
                 return m_Runnables.FirstOrDefault(r => string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
-        }
-
-        public void Add(IRunnable runnable)
-        {
-            lock (m_Runnables)
-                m_Runnables.Add(runnable);
         }
     }
 

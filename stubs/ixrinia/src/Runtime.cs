@@ -96,11 +96,6 @@ namespace ixrinia.Runtime
     public class RuntimeContextFactory
     {
         public static RuntimeContextFactory Empty { get; } = new RuntimeContextFactory();
-
-        public RuntimeContext Create(IRunnable runnable)
-        {
-            return new RuntimeContext(runnable);
-        }
     }
 
     public interface IBreakPointCollection { }
@@ -113,11 +108,6 @@ namespace ixrinia.Runtime
     public class NullDispatcher : IDispatcher
     {
         public static NullDispatcher Instance { get; } = new NullDispatcher();
-
-        public void Invoke(Action action)
-        {
-            action();
-        }
     }
 
     public class EmptyRunnableManager : IRunnableManager
@@ -127,11 +117,6 @@ namespace ixrinia.Runtime
         public IRunnable Find(string name)
         {
             return null;
-        }
-
-        public void Add(IRunnable runnable)
-        {
-            throw new NotSupportedException();
         }
     }
 
@@ -145,11 +130,6 @@ namespace ixrinia.Runtime
         }
 
         public bool ExitRequired { get; set; }
-
-        public RuntimeContext Current
-        {
-            get { lock (m_Contexts) return m_Contexts.Count > 0 ? m_Contexts.Peek() : null; }
-        }
 
         public IDisposable Push(RuntimeContext context, object state)
         {

@@ -45,8 +45,6 @@ namespace ixrinia.ApplicationContext
             m_Screen = screen;
         }
 
-        public int Count => m_Screen.AllFields.Count;
-
         /// <summary>Creates a field of the type on the screen, with its text and position.</summary>
         public IField Add(string name, ControlType type, string text, int left, int top, int width, int height)
         {
@@ -127,15 +125,6 @@ namespace ixrinia.ApplicationContext
             get { lock (m_InputKeys) return m_InputKeys.ToList(); }
         }
 
-        public bool TryTakeInputKey(out ScreenInputKey inputKey)
-        {
-            lock (m_InputKeys)
-            {
-                inputKey = m_InputKeys.Count > 0 ? m_InputKeys.Dequeue() : null;
-                return inputKey != null;
-            }
-        }
-
         public void QueueKey(VirtualKey key, IField field)
         {
             lock (m_InputKeys)
@@ -191,11 +180,6 @@ namespace ixrinia.ApplicationContext
             return ObjectMetaInfo.TryGetProperty(this, propertyName, out value) && value != null && !(value is string text && text.Length == 0);
         }
 
-        public object GetPropertyValue(string propertyName)
-        {
-            return ObjectMetaInfo.GetProperty(this, propertyName);
-        }
-
         public object GetPropertyValue(PropertyMetaInfo property)
         {
             return property.GetValue(this);
@@ -209,14 +193,6 @@ namespace ixrinia.ApplicationContext
 
         public void SetPropertyValue(PropertyMetaInfo property, object value)
         {
-            property.SetValue(this, value);
-        }
-
-        public void SetPropertyValue(string propertyName, object value)
-        {
-            PropertyMetaInfo property = ObjectMetaInfoRegistry.Get(this).Properties[propertyName];
-            if (property == null)
-                throw new NewlookRuntimeException("Screen has no property '" + propertyName + "'.");
             property.SetValue(this, value);
         }
 

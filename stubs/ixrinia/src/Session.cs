@@ -112,10 +112,6 @@ namespace ixrinia.ApplicationContext
             m_RuntimeEnvironment = runtimeEnvironment;
         }
 
-        public IReadOnlyList<TriggeredEvent> Triggered
-        {
-            get { lock (m_Triggered) return m_Triggered.ToList(); }
-        }
 
         public TriggerResult TriggerEvent(Screen screen, IField field, FieldPropertyCodes propertyCode) => TriggerEvent(screen, field, (int)propertyCode);
 
@@ -239,25 +235,11 @@ namespace ixrinia.ApplicationContext
 
         public LookColor BackColor => BaseScreen?.BackColor ?? Settings?.Display.CurrentDisplayScheme[DisplayCategory.Background].BackgroundBlack;
 
-        /// <summary>The host side sends a screen: it is queued and shown at the next WaitForScreen.</summary>
-        public void PostHostScreen(Screen screen)
-        {
-            var entry = new HostScreenDataQueueEntry(screen);
-            m_HostScreenDataQueue.Post(entry);
-            OnSessionUpdated(entry);
-        }
-
         /// <summary>Shows a form over the screens shown; it becomes the master and active screen.</summary>
         public void OpenForm(Screen form)
         {
             form.MasterForm = true;
             ProcessScreen(form);
-        }
-
-        /// <summary>The host side went away.</summary>
-        public void PostDisconnect(Exception exception)
-        {
-            OnSessionDisconnected(ExceptionDispatchInfo.Capture(exception));
         }
 
         /// <summary>
@@ -402,8 +384,6 @@ namespace ixrinia.ApplicationContext
 
         public virtual string RegisteredUser => Environment.UserName;
         public virtual string RegisteredCompany => string.Empty;
-
-        public string Title => m_DisplayManager.Title;
 
         /// <summary>Connects to a repository connection. The stand-in has no host connection to open.</summary>
         public virtual bool Connect(string connection, int iAlreadyConnected = 0)

@@ -277,21 +277,9 @@ namespace ixrinia.Utilities
         }
     }
 
-    /// <summary>A settings store in memory: no system registry on this machine.</summary>
+    /// <summary>The settings registry handed to the licence factory: no system registry on this machine.</summary>
     public class Registry
     {
-        private readonly Dictionary<string, object> m_Values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-
-        public object GetValue(string name)
-        {
-            object value;
-            return m_Values.TryGetValue(name, out value) ? value : null;
-        }
-
-        public void SetValue(string name, object value)
-        {
-            m_Values[name] = value;
-        }
     }
 
     /// <summary>The product update check. No update service is reached from here: it reports no update.</summary>
@@ -305,9 +293,6 @@ namespace ixrinia.Utilities
 
     public class ProductUpdate
     {
-        public string ProductName { get; set; }
-        public string Version { get; set; }
-        public string Url { get; set; }
     }
 }
 
