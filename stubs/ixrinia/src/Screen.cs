@@ -141,14 +141,6 @@ namespace ixrinia.ApplicationContext
             }
         }
 
-        public FunctionKeyField AddFunctionKey(FunctionKey key, string text)
-        {
-            var field = new FunctionKeyField(key) { Name = key.ToString(), Text = text };
-            Register(field);
-            FunctionKeyFields.Add(field);
-            return field;
-        }
-
         internal void Register(Field field)
         {
             field.ID = m_NextFieldId++;
