@@ -141,7 +141,8 @@ namespace Meldator
             LoadSkins();
 
             m_sHtmlPreviewPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-            m_sHtmlPreviewPath = Path.Combine(m_sHtmlPreviewPath, "Fabrikam", "Presto", "temp.html");
+            // Beside the program's configuration (CSystemConstant.CONFIG_FILE_PATH), which the program creates.
+            m_sHtmlPreviewPath = Path.Combine(m_sHtmlPreviewPath, CSystemConstant.companyInitial, "Presto", "temp.html");
         }
 
         private async void SkinEditorForm_Load(object sender, EventArgs e)
