@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Web;
 using System.Web.Http;
+using System.Web.Http.WebHost;
 using System.Web.Mvc;
 using System.Web.Routing;
 using System.Web.SessionState;
@@ -60,11 +61,19 @@ namespace obderio
             SessionMonitor.Current = Container.Resolve<ISessionMonitor>();
         }
 
-        protected void Application_PostAuthorizeRequest()
+        /// <summary>
+        /// The Web API reads the session too: its handlers require session state (Mono's session
+        /// module asks the handler, not SetSessionStateBehavior).
+        /// </summary>
+        private class SessionControllerHandler : HttpControllerHandler, IRequiresSessionState
         {
-            // The Web API reads the session too.
-            if (Request.AppRelativeCurrentExecutionFilePath.StartsWith("~/api", StringComparison.OrdinalIgnoreCase))
-                Context.SetSessionStateBehavior(SessionStateBehavior.Required);
+            public SessionControllerHandler(RouteData routeData) : base(routeData) { }
+        }
+
+        protected void Application_PostMapRequestHandler()
+        {
+            if (Context.Handler is HttpControllerHandler && !(Context.Handler is IRequiresSessionState))
+                Context.Handler = new SessionControllerHandler(Request.RequestContext.RouteData);
         }
 
         protected void Session_Start()

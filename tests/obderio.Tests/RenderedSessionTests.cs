@@ -63,18 +63,17 @@ namespace obderio.Tests
     }
 
     /// <summary>
-    /// The session page as the hosted web app renders it, behind the licence check: a copy of the
-    /// web root whose configuration adds <see cref="BehindTheLicenceModule"/>.
+    /// The hosted web app behind the licence check: a copy of the web root whose configuration
+    /// adds <see cref="BehindTheLicenceModule"/>.
     /// </summary>
-    public sealed class RenderedSessionTests : IDisposable
+    public sealed class BehindTheLicenceApp : IDisposable
     {
         private readonly string m_WebRoot = Path.Combine(Path.GetTempPath(), "obderio." + Guid.NewGuid().ToString("N"));
         private readonly EmbeddedServer m_Server;
-        private readonly HttpClient m_Client;
 
-        public RenderedSessionTests()
+        public BehindTheLicenceApp()
         {
-            var testDirectory = new DirectoryInfo(Path.GetDirectoryName(typeof(RenderedSessionTests).Assembly.Location));
+            var testDirectory = new DirectoryInfo(Path.GetDirectoryName(typeof(BehindTheLicenceApp).Assembly.Location));
             var source = Path.GetFullPath(Path.Combine(testDirectory.FullName, "..", "..", "..", "..", "..", "002_obderio", "bin", testDirectory.Parent.Name, testDirectory.Name));
             foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
             {
@@ -82,7 +81,7 @@ namespace obderio.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
             }
-            File.Copy(typeof(RenderedSessionTests).Assembly.Location, Path.Combine(m_WebRoot, "bin", "obderio.Tests.dll"));
+            File.Copy(typeof(BehindTheLicenceApp).Assembly.Location, Path.Combine(m_WebRoot, "bin", "obderio.Tests.dll"));
             var config = Path.Combine(m_WebRoot, "web.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("</httpModules>", "  <add name=\"BehindTheLicence\" type=\"obderio.Tests.BehindTheLicenceModule, obderio.Tests\" />\n    </httpModules>"));
 
@@ -90,28 +89,57 @@ namespace obderio.Tests
             settings.General.StoredRepositoryShared = Path.Combine(m_WebRoot, "App_Data", "Shared.sid");
             m_Server = new EmbeddedServer(settings, settings, m_WebRoot, 50000, 60000, randomPort: true);
             m_Server.Start();
-            m_Client = new HttpClient { BaseAddress = m_Server.LocalUri, Timeout = TimeSpan.FromSeconds(90) };
+        }
+
+        /// <summary>A browser of its own (its own session cookie).</summary>
+        public HttpClient NewClient()
+        {
+            return new HttpClient { BaseAddress = m_Server.LocalUri, Timeout = TimeSpan.FromSeconds(90) };
         }
 
         public void Dispose()
         {
-            m_Client.Dispose();
             m_Server.Stop();
             Directory.Delete(m_WebRoot, true);
+        }
+    }
+
+    public class RenderedSessionTests : IClassFixture<BehindTheLicenceApp>
+    {
+        private readonly BehindTheLicenceApp m_App;
+
+        public RenderedSessionTests(BehindTheLicenceApp app)
+        {
+            m_App = app;
         }
 
         [Fact]
         public void TheSessionPageRendersTheFormsFieldsAndTheContainersChildren()
         {
-            var response = m_Client.GetAsync("?form=MAIN").Result;
-            var page = response.Content.ReadAsStringAsync().Result;
+            using (var client = m_App.NewClient())
+            {
+                var response = client.GetAsync("?form=MAIN").Result;
+                var page = response.Content.ReadAsStringAsync().Result;
 
-            Assert.True(response.IsSuccessStatusCode, page);
-            Assert.Contains("<title>Main form</title>", page);
-            Assert.Contains("value=\"old name\"", page);
-            Assert.Matches("(?s)pnlAddress.*City in panel", page);
-            Assert.Matches("(?s)tabOrders.*Open orders in tab", page);
-            Assert.Matches("(?s)navMenu.*Menu entry in group", page);
+                Assert.True(response.IsSuccessStatusCode, page);
+                Assert.Contains("<title>Main form</title>", page);
+                Assert.Contains("value=\"old name\"", page);
+                Assert.Matches("(?s)pnlAddress.*City in panel", page);
+                Assert.Matches("(?s)tabOrders.*Open orders in tab", page);
+                Assert.Matches("(?s)navMenu.*Menu entry in group", page);
+            }
+        }
+
+        [Fact]
+        public void TheWebApiReadsBackAValueItSetInTheBrowsersSession()
+        {
+            using (var client = m_App.NewClient())
+            {
+                var put = client.PutAsync("api/v1/colour", new StringContent("\"blue\"", System.Text.Encoding.UTF8, "application/json")).Result;
+                Assert.True(put.IsSuccessStatusCode, put.Content.ReadAsStringAsync().Result);
+
+                Assert.Equal("\"blue\"", client.GetStringAsync("api/v1/colour").Result);
+            }
         }
     }
 }
