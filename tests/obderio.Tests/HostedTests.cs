@@ -43,6 +43,15 @@ namespace obderio.Tests
         }
     }
 
+    /// <summary>
+    /// The hosted apps take their settings through one pipe per process, so they run one at a time.
+    /// </summary>
+    [CollectionDefinition("Hosted web app")]
+    public class HostedWebAppCollection
+    {
+    }
+
+    [Collection("Hosted web app")]
     public class HostedTests : IClassFixture<WebAppFixture>
     {
         private readonly WebAppFixture m_App;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
@@ -39,6 +40,13 @@ namespace obderio.Tests
             var provider = DependencyResolver.Current.GetService(typeof(ISessionProvider));
             provider.GetType().GetField("<SessionMonitor>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(provider, new AllowingSessionMonitor());
 
+            var settings = ((IConfigurationProvider)DependencyResolver.Current.GetService(typeof(IConfigurationProvider))).Settings;
+            ((ISharedSessionResourceManager)DependencyResolver.Current.GetService(typeof(ISharedSessionResourceManager))).GetResources(settings, "").Repository.Forms["MAIN"] = MainForm;
+        }
+
+        /// <summary>A form with a field and containers, new for each session.</summary>
+        private static Screen MainForm()
+        {
             var form = new Screen("MAIN", 640, 480) { Title = "Main form" };
             form.Controls.Add("txtName", ControlType.Textbox, "old name", 10, 10, 100, 20);
             var panel = (PanelField)form.Controls.Add("pnlAddress", ControlType.Panel, "", 10, 40, 300, 100);
@@ -47,11 +55,10 @@ namespace obderio.Tests
             MoveInto(form, tabs.AddPage("Open").Children, form.Controls.Add("lblOpen", ControlType.Label, "Open orders in tab", 5, 5, 100, 20));
             var nav = (SmartNavField)form.Controls.Add("navMenu", ControlType.SmartNav, "", 320, 10, 200, 200);
             MoveInto(form, nav.AddGroup("Menu").Children, form.Controls.Add("lblMenu", ControlType.Label, "Menu entry in group", 5, 5, 100, 20));
-            var settings = ((IConfigurationProvider)DependencyResolver.Current.GetService(typeof(IConfigurationProvider))).Settings;
-            ((ISharedSessionResourceManager)DependencyResolver.Current.GetService(typeof(ISharedSessionResourceManager))).GetResources(settings, "").Repository.Forms["MAIN"] = () => form;
+            return form;
         }
 
-        private static void MoveInto(Screen form, System.Collections.Generic.IList<IField> children, IField field)
+        private static void MoveInto(Screen form, IList<IField> children, IField field)
         {
             form.Children.Remove(field);
             children.Add(field);
@@ -104,6 +111,7 @@ namespace obderio.Tests
         }
     }
 
+    [Collection("Hosted web app")]
     public class RenderedSessionTests : IClassFixture<BehindTheLicenceApp>
     {
         private readonly BehindTheLicenceApp m_App;
@@ -127,6 +135,20 @@ namespace obderio.Tests
                 Assert.Matches("(?s)pnlAddress.*City in panel", page);
                 Assert.Matches("(?s)tabOrders.*Open orders in tab", page);
                 Assert.Matches("(?s)navMenu.*Menu entry in group", page);
+            }
+        }
+
+        [Fact]
+        public void APostedValueAndKeyComeBackInTheSessionsPage()
+        {
+            using (var client = m_App.NewClient())
+            {
+                Assert.Contains("name=\"MasterScreen._nlctl1.Text\"", client.GetStringAsync("?form=MAIN").Result);
+                var response = client.PostAsync("", new FormUrlEncodedContent(new Dictionary<string, string> { { "MasterScreen._nlctl1.Text", "new name" }, { "Action", "{F3}" } })).Result;
+                var page = response.Content.ReadAsStringAsync().Result;
+
+                Assert.True(response.IsSuccessStatusCode, page);
+                Assert.Contains("value=\"new name\"", page);
             }
         }
 
