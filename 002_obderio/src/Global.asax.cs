@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Specialized;
 using System.Web;
 using System.Web.Http;

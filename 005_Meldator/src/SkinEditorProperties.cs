@@ -625,8 +625,7 @@ namespace Meldator
         BrowsableAttribute browsable = TypeDescriptor.GetProperties(GetType())[property.Name].Attributes[typeof(BrowsableAttribute)] as BrowsableAttribute;
         if (browsable != null)
         {
-          FieldInfo browsableField = BrowsableField;
-          browsableField.SetValue(browsable, false);
+          BrowsableField.SetValue(browsable, false);
         }
       }
     }
@@ -743,8 +742,7 @@ namespace Meldator
         BrowsableAttribute browsable = TypeDescriptor.GetProperties(GetType())[sProperty].Attributes[typeof(BrowsableAttribute)] as BrowsableAttribute;
         if (browsable != null)
         {
-          FieldInfo browsableField = BrowsableField;
-          browsableField.SetValue(browsable, true);
+          BrowsableField.SetValue(browsable, true);
         }
       }
     }

@@ -14,9 +14,7 @@ namespace obderio.Tests
     {
         public WebAppFixture()
         {
-            // tests/obderio.Tests/bin/<configuration>/<framework> beside 002_obderio/bin/<configuration>/<framework>
-            var testDirectory = new DirectoryInfo(Path.GetDirectoryName(typeof(WebAppFixture).Assembly.Location));
-            WebRoot = Path.GetFullPath(Path.Combine(testDirectory.FullName, "..", "..", "..", "..", "..", "002_obderio", "bin", testDirectory.Parent.Name, testDirectory.Name));
+            WebRoot = BuiltWebRoot();
             Settings = new HttpSettings { SignonUsername = "user1" };
             Settings.General.StoredRepositoryShared = Path.Combine(WebRoot, "App_Data", "Shared.sid");
             Settings.Display.ScalingPercentage = 150;
@@ -27,6 +25,13 @@ namespace obderio.Tests
             Server = new EmbeddedServer(Settings, Settings, WebRoot, 50000, 60000, randomPort: true);
             Server.Start();
             Client = new HttpClient { BaseAddress = Server.LocalUri, Timeout = TimeSpan.FromSeconds(90) };
+        }
+
+        /// <summary>002's build output: tests/obderio.Tests/bin/&lt;configuration&gt;/&lt;framework&gt; beside 002_obderio/bin/&lt;configuration&gt;/&lt;framework&gt;.</summary>
+        internal static string BuiltWebRoot()
+        {
+            var testDirectory = new DirectoryInfo(Path.GetDirectoryName(typeof(WebAppFixture).Assembly.Location));
+            return Path.GetFullPath(Path.Combine(testDirectory.FullName, "..", "..", "..", "..", "..", "002_obderio", "bin", testDirectory.Parent.Name, testDirectory.Name));
         }
 
         public string WebRoot { get; }

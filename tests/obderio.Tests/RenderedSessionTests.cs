@@ -20,16 +20,6 @@ namespace obderio.Tests
     /// </summary>
     public class BehindTheLicenceModule : IHttpModule
     {
-        private class AllowingSessionMonitor : ISessionMonitor
-        {
-            public void AddThinClientSession() { ThinClientCurrentSessions++; }
-            public void RemoveThinClientSession() { ThinClientCurrentSessions--; }
-            public int ThinClientTotalSessions => ThinClientCurrentSessions;
-            public int ThinClientCurrentSessions { get; private set; }
-            public int ThinClientPeakSessions => ThinClientCurrentSessions;
-            public int ThinClientAllowedSessions => int.MaxValue;
-        }
-
         private static bool s_Done;
 
         public void Init(HttpApplication context)
@@ -38,7 +28,7 @@ namespace obderio.Tests
                 return;
             s_Done = true;
             var provider = DependencyResolver.Current.GetService(typeof(ISessionProvider));
-            provider.GetType().GetField("<SessionMonitor>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(provider, new AllowingSessionMonitor());
+            provider.GetType().GetField("<SessionMonitor>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(provider, new SessionTestBase.AllowingSessionMonitor());
 
             var settings = ((IConfigurationProvider)DependencyResolver.Current.GetService(typeof(IConfigurationProvider))).Settings;
             ((ISharedSessionResourceManager)DependencyResolver.Current.GetService(typeof(ISharedSessionResourceManager))).GetResources(settings, "").Repository.Forms["MAIN"] = MainForm;
@@ -80,8 +70,7 @@ namespace obderio.Tests
 
         public BehindTheLicenceApp()
         {
-            var testDirectory = new DirectoryInfo(Path.GetDirectoryName(typeof(BehindTheLicenceApp).Assembly.Location));
-            var source = Path.GetFullPath(Path.Combine(testDirectory.FullName, "..", "..", "..", "..", "..", "002_obderio", "bin", testDirectory.Parent.Name, testDirectory.Name));
+            var source = WebAppFixture.BuiltWebRoot();
             foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
             {
                 var target = m_WebRoot + file.Substring(source.Length);

@@ -34,7 +34,7 @@ namespace obderio.Tests
     {
         protected const string SessionID = "S1";
 
-        private class AllowingSessionMonitor : ISessionMonitor
+        internal class AllowingSessionMonitor : ISessionMonitor
         {
             public void AddThinClientSession() { ThinClientCurrentSessions++; }
             public void RemoveThinClientSession() { ThinClientCurrentSessions--; }
