@@ -542,8 +542,10 @@ namespace Meldator
 			TabPage tabPage = new TabPage(sTabName);
 			tabPage.Name = sTabName;
 			tabPage.Text = sTabText;
-			tabPage.Controls.Add(formContainer);
+			// The page is sized by the tab control before the form joins it: under Mono a form
+			// whose window is made while it has no width is never shown.
 			tabControlMain.TabPages.Add(tabPage);
+			tabPage.Controls.Add(formContainer);
 
 			//WindowSwitcher
 			AddPageInWindowsMenuStrip(tabPage);
@@ -573,6 +575,10 @@ namespace Meldator
 			{
 				// Allow force the embed form to close.
 				formContainer.EmbeddedForm.DialogResult = DialogResult.Yes;
+
+				// The focus leaves the embedded form first: under Mono, closing a form whose controls
+				// still wait in the main form's validation chain throws.
+				tabControlMain.Focus();
 
 				// Check if embed form accepts to close.
 				formContainer.EmbeddedForm.Close();

@@ -88,7 +88,7 @@ namespace Meldator
             this.numericUpDownApiTimeout.Name = "numericUpDownApiTimeout";
             this.numericUpDownApiTimeout.Size = new System.Drawing.Size( 62, 22 );
             this.numericUpDownApiTimeout.TabIndex = 9;
-            this.numericUpDownApiTimeout.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.numericUpDownApiTimeout.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             this.numericUpDownApiTimeout.Value = new decimal( new int[] {
             1,
             0,
@@ -135,7 +135,7 @@ namespace Meldator
             this.numericUpDownExodusTimeout.Name = "numericUpDownExodusTimeout";
             this.numericUpDownExodusTimeout.Size = new System.Drawing.Size( 62, 22 );
             this.numericUpDownExodusTimeout.TabIndex = 7;
-            this.numericUpDownExodusTimeout.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.numericUpDownExodusTimeout.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             this.numericUpDownExodusTimeout.Value = new decimal( new int[] {
             1,
             0,
@@ -186,7 +186,7 @@ namespace Meldator
             this.numericUpDownIDEWaitTime.Name = "numericUpDownIDEWaitTime";
             this.numericUpDownIDEWaitTime.Size = new System.Drawing.Size( 62, 22 );
             this.numericUpDownIDEWaitTime.TabIndex = 5;
-            this.numericUpDownIDEWaitTime.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.numericUpDownIDEWaitTime.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             this.numericUpDownIDEWaitTime.Value = new decimal( new int[] {
             1,
             0,

@@ -48,7 +48,7 @@ namespace Crownwood.DotNetMagic.Docking
         {
             if (!Contents.Contains(c))
                 Contents.Add(c);
-            Detach(c);
+            Detach(c, z);
             z.Visible = true;
             if (z.FindForm() is Form f && f.TopLevel && !f.Visible)
                 f.Show();
@@ -140,7 +140,7 @@ namespace Crownwood.DotNetMagic.Docking
             LoadConfigFromArray(File.ReadAllBytes(filename));
         }
 
-        internal void Detach(Content c)
+        internal void Detach(Content c, Zone keep = null)
         {
             TabPage page;
             if (!m_Pages.TryGetValue(c, out page))
@@ -153,7 +153,7 @@ namespace Crownwood.DotNetMagic.Docking
             page.Dispose();
             c.Visible = false;
             c.ParentWindowContent = null;
-            if (wc.TabCount == 0 && !HasPages(wc))
+            if (wc.TabCount == 0 && !HasPages(wc) && wc.ParentZone != keep)
                 DisposeZone(wc.ParentZone);
         }
 
