@@ -16,8 +16,6 @@ namespace Meldator
         private System.Windows.Forms.TextBox textBoxLibrary;
         private System.Windows.Forms.Label labelExitPath;
         private System.Windows.Forms.TextBox textBoxExitPath;
-        private System.Windows.Forms.Label labelUrl;
-        private System.Windows.Forms.TextBox textBoxUrl;
         private System.Windows.Forms.Button buttonSave;
         private System.Windows.Forms.Label labelExitPoints;
         private System.Windows.Forms.ListBox listBoxExitPoints;
@@ -51,8 +49,6 @@ namespace Meldator
             this.textBoxLibrary = new System.Windows.Forms.TextBox();
             this.labelExitPath = new System.Windows.Forms.Label();
             this.textBoxExitPath = new System.Windows.Forms.TextBox();
-            this.labelUrl = new System.Windows.Forms.Label();
-            this.textBoxUrl = new System.Windows.Forms.TextBox();
             this.buttonSave = new System.Windows.Forms.Button();
             this.labelExitPoints = new System.Windows.Forms.Label();
             this.listBoxExitPoints = new System.Windows.Forms.ListBox();
@@ -177,24 +173,6 @@ namespace Meldator
             this.textBoxExitPath.Name = "textBoxExitPath";
             this.textBoxExitPath.TabIndex = 12;
             // 
-            // labelUrl
-            // 
-            this.labelUrl.Location = new System.Drawing.Point(224, 160);
-            this.labelUrl.Size = new System.Drawing.Size(100, 13);
-            this.labelUrl.Text = "URL:";
-            this.labelUrl.AutoSize = true;
-            this.labelUrl.Name = "labelUrl";
-            this.labelUrl.TabIndex = 13;
-            // 
-            // textBoxUrl
-            // 
-            this.textBoxUrl.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
-            this.textBoxUrl.Location = new System.Drawing.Point(310, 157);
-            this.textBoxUrl.Size = new System.Drawing.Size(278, 20);
-            this.textBoxUrl.ReadOnly = true;
-            this.textBoxUrl.Name = "textBoxUrl";
-            this.textBoxUrl.TabIndex = 14;
-            // 
             // buttonSave
             // 
             this.buttonSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
@@ -269,8 +247,6 @@ namespace Meldator
             this.Controls.Add(this.listBoxExitPoints);
             this.Controls.Add(this.labelExitPoints);
             this.Controls.Add(this.buttonSave);
-            this.Controls.Add(this.textBoxUrl);
-            this.Controls.Add(this.labelUrl);
             this.Controls.Add(this.textBoxExitPath);
             this.Controls.Add(this.labelExitPath);
             this.Controls.Add(this.textBoxLibrary);

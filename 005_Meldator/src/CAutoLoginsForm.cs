@@ -50,8 +50,8 @@ namespace Meldator
             textBoxProgram.Text = Auto.Program ?? string.Empty;
             textBoxMenu.Text = Auto.Menu ?? string.Empty;
             textBoxLibrary.Text = Auto.Library ?? string.Empty;
-            textBoxUrl.Text = Auto.Url ?? string.Empty;
-            textBoxExitPath.Text = string.Empty;
+            // The server keeps the exit path as the auto login's URL.
+            textBoxExitPath.Text = Auto.Url ?? string.Empty;
 
             listBoxExitPoints.Items.Clear();
             if (nAutoLogin != 0)
@@ -95,7 +95,8 @@ namespace Meldator
             }
             int nSaved = CPrestoConv.Instance.AddUpdateAutoLogin(m_nAutoLogin, textBoxProgram.Text.Trim(), textBoxMenu.Text.Trim(),
                 textBoxLibrary.Text.Trim(), textBoxDescription.Text.Trim(), textBoxExitPath.Text.Trim());
-            if (nSaved == 0)
+            // A failed edit gives back the id it was given: the call's error tells.
+            if (nSaved == 0 || CPrestoConv.Instance.sLastCommError != string.Empty)
             {
                 MessageBox.Show(this, "The auto login could not be saved.\r\nReason: " + CPrestoConv.Instance.sLastCommError, "Presto");
                 return;

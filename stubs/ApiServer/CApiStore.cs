@@ -503,13 +503,18 @@ namespace ApiServer
             return nRemoved > 0 ? CReply.Ok() : CReply.NotFound("Page " + nKey + "/" + nSeq);
         }
 
+        /// <summary>
+        /// The key's fingerprints go, and with them the key's pages and what was attached to them.
+        /// </summary>
         public CReply DeleteHashes(NameValueCollection P)
         {
-            string sPrefix = N(P["key"]) + "/";
-            foreach (string sHashKey in m_Hashes.Keys.Where(k => k.StartsWith(sPrefix)).ToList())
+            int nKey = N(P["key"]);
+            foreach (string sHashKey in m_Hashes.Keys.Where(k => k.StartsWith(nKey + "/")).ToList())
             {
                 m_Hashes.Remove(sHashKey);
             }
+            m_Screens.RemoveAll(s => s.nKey == nKey);
+            m_Links.RemoveAll(l => l.nKey == nKey);
             return CReply.Ok();
         }
 

@@ -2,8 +2,9 @@
 // A small loopback HTTP program: it serves only the routes and verbs the client sends, keeps what the
 // client posts (records in memory, files in a folder) and answers from that. Sign-in takes any profile;
 // the licence check always refuses. Other paths answer a skin's theme list (task=getskinthemes), a
-// stored IFS file under the content URL, or else a plain home page.
-// Start: mono ApiServer.exe <port> [folder]
+// stored IFS file under the content URL, the library it serves (task=getPrLib), the changed state of
+// the posted screens (task=isddschanged), or else a plain home page.
+// Start: mono ApiServer.exe <port> [folder] [library]
 using System;
 using System.Collections.Specialized;
 using System.IO;
@@ -60,18 +61,20 @@ namespace ApiServer
     class Program
     {
         private static CApiStore m_Store;
+        private static string m_sLibrary;
 
         static int Main(string[] args)
         {
             int nPort;
             if (args.Length < 1 || !int.TryParse(args[0], out nPort))
             {
-                Console.Error.WriteLine("usage: ApiServer.exe <port> [folder]");
+                Console.Error.WriteLine("usage: ApiServer.exe <port> [folder] [library]");
                 return 1;
             }
             // A fresh folder each start unless one is given.
             string sFolder = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "ApiServer." + Guid.NewGuid().ToString("N"));
             m_Store = new CApiStore(sFolder);
+            m_sLibrary = args.Length > 2 ? args[2] : "PRESTOLIB";
 
             HttpListener Listener = new HttpListener();
             Listener.Prefixes.Add("http://127.0.0.1:" + nPort + "/");
@@ -109,10 +112,18 @@ namespace ApiServer
 
             if (nApi < 0)
             {
-                // The page's request for a skin's themes, a stored IFS file under the content URL,
-                // else the home page the browser view navigates to
+                // The page's request for a skin's themes, the page server's library and changed
+                // screens, a stored IFS file under the content URL, else the home page the browser
+                // view navigates to
                 NameValueCollection Q = ReadParameters(Request);
-                CReply Page = Q["task"] == "getskinthemes" ? m_Store.ListThemes(Q["skin"]) : m_Store.GetFile(sPath.Substring(sPath.IndexOf('/', 1) + 1));
+                CReply Page;
+                switch (Q["task"])
+                {
+                    case "getskinthemes": Page = m_Store.ListThemes(Q["skin"]); break;
+                    case "getPrLib": Page = CReply.File(m_sLibrary); break;
+                    case "isddschanged": Page = ScreensChanged(Q); break;
+                    default: Page = m_Store.GetFile(sPath.Substring(sPath.IndexOf('/', 1) + 1)); break;
+                }
                 if (Page.nHttpStatus == 200)
                 {
                     Write(Context, Page);
@@ -135,6 +146,20 @@ namespace ApiServer
             CReply Reply = Route(Request.HttpMethod, sRoute, P);
             Console.WriteLine(Request.HttpMethod + " " + sRoute + " -> " + Reply.nHttpStatus);
             Write(Context, Reply);
+        }
+
+        /// <summary>
+        /// One entry {key, seq, changed} for each posted screens[i]: the stand-in holds no display
+        /// files, so none has changed.
+        /// </summary>
+        private static CReply ScreensChanged(NameValueCollection Q)
+        {
+            JArray Screens = new JArray();
+            for (int i = 0; Q["screens[" + i + "][key]"] != null; i++)
+            {
+                Screens.Add(new JObject { ["key"] = Q["screens[" + i + "][key]"], ["seq"] = Q["screens[" + i + "][seq]"], ["changed"] = "0" });
+            }
+            return CReply.File(Screens.ToString(Formatting.None));
         }
 
         private static CReply Route(string sMethod, string sRoute, NameValueCollection P)

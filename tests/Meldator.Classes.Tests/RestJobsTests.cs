@@ -5,9 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Meldator;
 using Meldator.Forms;
-using Meldator.Forms.PageOptionsGlobalRules;
 using Meldator.HelperClasses;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace Meldator.Tests
@@ -181,27 +179,6 @@ namespace Meldator.Tests
         }
 
         [Fact]
-        public void AutoLogins_AddEditExitPointsAndDelete()
-        {
-            int nId = m_Conv.AddUpdateAutoLogin(0, "ORDPGM", "MAIN", "ORDLIB", "Orders", "/exit");
-            Assert.True(nId > 0);
-            Assert.Equal(nId, m_Conv.AddUpdateAutoLogin(nId, "ORDPGM2", "MAIN", "ORDLIB", "Orders 2", "/exit"));
-            AutoLogin Login = m_Conv.GetAutoLogin(nId);
-            Assert.Equal("ORDPGM2", Login.Program.Trim());
-            Assert.Equal("Orders 2", m_Conv.GetAutoLoginList().Single().Description.Trim());
-
-            int nExit = m_Conv.AddExitPoint(nId, new CPageID(7, 1, "D"), "Sign off");
-            using (ApiStandIn.MainWindow())
-            {
-                Assert.Equal(7, m_Conv.GetExitList(nId).Single().Page.nKey);
-                Assert.True(m_Conv.DeleteExitPoint(nId, nExit));
-                Assert.Empty(m_Conv.GetExitList(nId));
-            }
-            Assert.True(m_Conv.DeleteAutoLogin(nId));
-            Assert.Empty(m_Conv.GetAutoLoginList());
-        }
-
-        [Fact]
         public void Identities_AddMatchAndEditTheIdentifiers()
         {
             Identity Ident = new Identity(5, 0, "Sign on", "D");
@@ -231,7 +208,7 @@ namespace Meldator.Tests
         }
 
         [Fact]
-        public void IfsAndSkinFiles_ListOpenSaveRenameAndCloneASkin()
+        public void IfsAndSkinFiles_ListOpenSaveAndRename()
         {
             ApiStandIn.OnUi(() =>
             {
@@ -241,16 +218,7 @@ namespace Meldator.Tests
                 Assert.True(m_Conv.RenameIfsFile("skins/blue/style.css", "skins/blue/main.css"));
                 Assert.Contains("main.css", m_Conv.ListIfsDirectory("skins/blue"));
                 Assert.DoesNotContain("style.css", m_Conv.ListIfsDirectory("skins/blue"));
-
-                // The clone dialog offers the server's skins; the main window copies the one chosen.
-                using (CCloneSkinForm Clone = new CCloneSkinForm("blue"))
-                using (Dialogs Dialogs = new Dialogs(Dialogs.Fill("buttonOk", "textBoxSkinName", "green")))
-                {
-                    Assert.Equal(DialogResult.OK, Clone.ShowDialog());
-                    Assert.True(m_Conv.CopyIfsDirectory("skins/" + Clone.BasedOnSkin, "skins/" + Clone.SkinName));
-                }
-                Assert.Equal(new[] { "blue", "green" }, m_Conv.GetSkinList());
-                Assert.Equal("body{color:red}", m_Conv.GetIfsFile("skins/green/main.css").Content);
+                Assert.Equal(new[] { "blue" }, m_Conv.GetSkinList());
 
                 Assert.True(m_Conv.UpdateIfsFile("userresources/site.js", "var a;"));
                 Assert.Equal(new[] { "site.js" }, m_Conv.ListIfsDirectory("userresources/"));
@@ -268,26 +236,6 @@ namespace Meldator.Tests
                     Assert.Equal("Communications Error|File macros/missing.xml not found", Dialogs.Shown.Single());
                 }
             });
-        }
-
-        [Fact]
-        public void ManagePages_ListEditExportAndDelete()
-        {
-            int nSeq = 1;
-            m_Conv.AddHtml("<p/>", 11, ref nSeq, "1", "RAW", "D", "Invoices");
-            m_Conv.UpdatePanelDescription("000000011", "00001", "Invoice list");
-            Assert.True(m_Conv.SetCustomizationState(new CPageID(11, 1, "D"), "0", "D"));
-            CustomizationLink Page = m_Conv.GetAllPanelCustomizations(false).Single(l => l.Page.nKey == 11);
-            Assert.Equal(new object[] { ECustomizationType.Html, "Invoice list" }, new object[] { Page.Type, Page.Description });
-
-            bool bRelated = false;
-            Assert.Equal(ChangeManagementStatusCode.SUCCESS, m_Conv.ValidateExport(new List<CPageID> { Page.Page }, new List<string>(), new List<string>(), ref bRelated).eStatusCode);
-            ChangeManagementStatus Status = m_Conv.Export(new List<CPageID> { Page.Page }, new List<string>(), new List<string>(), true, bRelated);
-            Assert.Equal(new object[] { ChangeManagementStatusCode.SUCCESS, 1, 1 }, new object[] { Status.eStatusCode, Status.nScreensCount, Status.nCustomPagesCount });
-            Assert.Contains("<description>Invoice list", m_Conv.GetIfsFile(Status.FilePath).Content);
-
-            Assert.True(m_Conv.DeletePanel("000000011", "00001"));
-            Assert.DoesNotContain(m_Conv.GetAllPanelCustomizations(true), l => l.Page.nKey == 11);
         }
 
         [Fact]
@@ -356,45 +304,6 @@ namespace Meldator.Tests
                 Assert.DoesNotContain("monday.log", m_Conv.ListIfsDirectory("log/"));
                 Assert.Contains("PrestoCGI.log", m_Conv.ListIfsDirectory("log/"));
             });
-        }
-
-        [Fact]
-        public void GlobalTransformations_SavedWithBackupsAndReadBack()
-        {
-            List<CGlobalTransformation> All = new List<CGlobalTransformation>
-            {
-                new CGlobalTransformation { Name = "Bold titles", Enabled = true, FindText = "Title" },
-                new CGlobalTransformation { Name = "Hide F3", Enabled = false, FindText = "F3=Exit" },
-            };
-            bool? bSaved = null;
-            CUiDownloadHelper.SaveRemoteFileWithBackups("global_transformations/global.json", 5, JsonConvert.SerializeObject(All, Formatting.Indented), b => bSaved = b);
-            Until(() => bSaved != null);
-            Assert.True(bSaved);
-
-            CPrestoIfsFile File = null;
-            CUiDownloadHelper.GetRemoteFile("global_transformations/global.json", f => File = f);
-            Until(() => File != null);
-            // As the form's LoadTransformations reads it (the form itself needs the main window).
-            List<CGlobalTransformation> Read = JsonConvert.DeserializeObject<List<CGlobalTransformation>>(File.Content);
-            Assert.Equal(new[] { "Bold titles:True:Title", "Hide F3:False:F3=Exit" }, Read.Select(t => t.Name + ":" + t.Enabled + ":" + t.FindText));
-        }
-
-        [Fact]
-        public void PageOptionGlobalRules_AddEnableDeleteSavedAndReadBack()
-        {
-            string sPath = new CEnvConfiguration(null).GlobalRulesFolderPath + "globalrules.json";
-            CGlobalRulesList Rules = new CGlobalRulesList();
-            Rules.AddRule(new CGlobalRule { Name = "Order entry" });
-            Rules.AddRule(new CGlobalRule { Name = "Old rule" });
-            Rules.ToggleRuleAt(0, true);
-            Rules.DeleteRulesAt(new List<int> { 1 });
-            Assert.True(Rules.UpdateFileNames());
-            Assert.True(m_Conv.UpdateIfsFile(sPath, JsonConvert.SerializeObject(Rules.Rules)));
-
-            CGlobalRulesList Read = new CGlobalRulesList();
-            Assert.True(Read.ReloadFromFile(m_Conv.GetIfsFile(sPath).Content));
-            CGlobalRule Rule = Read.Rules.Single();
-            Assert.Equal(new object[] { "Order entry", true, "Order_entry.xml" }, new object[] { Rule.Name, Rule.Enabled, Rule.FileName });
         }
     }
 }

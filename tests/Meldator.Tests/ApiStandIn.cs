@@ -24,6 +24,8 @@ namespace Meldator.Tests
         private readonly Process m_pProcess;
         public readonly int nPort;
         public readonly string sFolder = Path.Combine(Path.GetTempPath(), "ApiStandIn." + Guid.NewGuid().ToString("N"));
+        /// <summary>The library the stand-in's page server reports, and the one its connection names.</summary>
+        public const string LIBRARY = "ORDERSLIB";
 
         public ApiStandIn()
         {
@@ -34,7 +36,7 @@ namespace Meldator.Tests
             string sTestDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
             string sConfig = Path.GetFileName(Path.GetDirectoryName(sTestDir));
             string sExe = Path.GetFullPath(Path.Combine(sTestDir, "../../../../../stubs/ApiServer/bin", sConfig, "net48/ApiServer.exe"));
-            ProcessStartInfo pInfo = new ProcessStartInfo("mono", "\"" + sExe + "\" " + nPort + " \"" + sFolder + "\"");
+            ProcessStartInfo pInfo = new ProcessStartInfo("mono", "\"" + sExe + "\" " + nPort + " \"" + sFolder + "\" " + LIBRARY);
             pInfo.UseShellExecute = false;
             pInfo.RedirectStandardOutput = true;
             m_pProcess = Process.Start(pInfo);
@@ -63,7 +65,7 @@ namespace Meldator.Tests
             CIdeConfigManager.LoadedConfig.UseAPI = true;
             CIdeConfigManager.LoadedConfig.ApiTimeout = 10;
             CPrestoConv.Instance = null;
-            CPrestoConnection pTarget = new CPrestoConnection("Stand-in", "PRESTOLIB", "127.0.0.1", nPort, "DESIGNER", "Secret1", true, sUrl ?? Url);
+            CPrestoConnection pTarget = new CPrestoConnection("Stand-in", LIBRARY, "127.0.0.1", nPort, "DESIGNER", "Secret1", true, sUrl ?? Url);
             CPrestoConv.Instance.ConnectToTarget(pTarget, false, false, 10);
             return CPrestoConv.Instance;
         }

@@ -21,7 +21,7 @@ namespace Meldator.Tests
     /// messages to the program).
     /// </summary>
     [Collection("CConnectionList")]
-    public class BrowserJobsTests : IClassFixture<ApiStandIn>, IDisposable
+    public partial class BrowserJobsTests : IClassFixture<ApiStandIn>, IDisposable
     {
         private static readonly string s_sExeDir = System.IO.Path.GetDirectoryName(new Uri(typeof(CMainForm).Assembly.CodeBase).LocalPath);
         private readonly ApiStandIn m_Api;
@@ -83,10 +83,6 @@ namespace Meldator.Tests
         {
             IPrestoConv Conv = m_Api.LogIn();
             Conv.Target.sServerVersion = "20230905_150000";
-            // The library the connection names is the one the server's page reports, which the
-            // page load checks.
-            using (System.Net.WebClient Client = new System.Net.WebClient())
-                Conv.Target.sLibrary = Client.DownloadString(m_Api.Url + "?task=getPrLib");
             CConnectionList.Connections.AddConnection(Conv.Target);
             CConnectionList.Connections.SetDefaultConnection(Conv.Target);
             Assert.Equal(EPrestoConvStatus.ACTIVE, Conv.Status);
@@ -450,11 +446,12 @@ namespace Meldator.Tests
 
     /// <summary>
     /// Answers the message boxes the program shows on any thread: records "caption|text" of each
-    /// and presses OK, as a user would.
+    /// and presses OK (or the answer set), as a user would.
     /// </summary>
     internal sealed class BoxAnswerer : IDisposable
     {
         public readonly ConcurrentQueue<string> Shown = new ConcurrentQueue<string>();
+        public volatile DialogResult Answer = DialogResult.OK;
         private readonly Thread m_Thread;
         private volatile bool m_bStop;
 
@@ -480,7 +477,7 @@ namespace Meldator.Tests
                             if (Box.DialogResult != DialogResult.None)
                                 return;
                             Shown.Enqueue(Box.Text + "|" + Box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Box));
-                            Box.DialogResult = DialogResult.OK;
+                            Box.DialogResult = Answer;
                         }));
                     }
                     Thread.Sleep(50);
