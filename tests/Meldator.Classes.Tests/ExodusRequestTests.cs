@@ -145,22 +145,13 @@ namespace Meldator.Tests
             return CPrestoConv.Instance;
         }
 
-        private static int FreePort()
-        {
-            TcpListener pListener = new TcpListener(IPAddress.Loopback, 0);
-            pListener.Start();
-            int nPort = ((IPEndPoint)pListener.LocalEndpoint).Port;
-            pListener.Stop();
-            return nPort;
-        }
-
         /// <summary>
         /// The Exodus stand-in, built beside this test project in the same configuration.
         /// </summary>
         private sealed class StandIn : IDisposable
         {
             private readonly Process m_pProcess;
-            public readonly int nPort = FreePort();
+            public readonly int nPort = ApiStandIn.FreePort();
 
             public StandIn(string sLevel)
             {

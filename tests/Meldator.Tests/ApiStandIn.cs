@@ -29,10 +29,7 @@ namespace Meldator.Tests
 
         public ApiStandIn()
         {
-            TcpListener pProbe = new TcpListener(IPAddress.Loopback, 0);
-            pProbe.Start();
-            nPort = ((IPEndPoint)pProbe.LocalEndpoint).Port;
-            pProbe.Stop();
+            nPort = FreePort();
             string sTestDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
             string sConfig = Path.GetFileName(Path.GetDirectoryName(sTestDir));
             string sExe = Path.GetFullPath(Path.Combine(sTestDir, "../../../../../stubs/ApiServer/bin", sConfig, "net48/ApiServer.exe"));
@@ -50,6 +47,16 @@ namespace Meldator.Tests
             Task.Run(() => m_pProcess.StandardOutput.ReadToEnd());
             // The test host has no entry assembly; CUtilityApi's version falls back as for a unit test.
             typeof(CUtilityApi).GetField("m_sVersion", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "E.E");
+        }
+
+        /// <summary>A loopback port that nothing listens on.</summary>
+        public static int FreePort()
+        {
+            TcpListener pProbe = new TcpListener(IPAddress.Loopback, 0);
+            pProbe.Start();
+            int nPort = ((IPEndPoint)pProbe.LocalEndpoint).Port;
+            pProbe.Stop();
+            return nPort;
         }
 
         public string Url
@@ -234,10 +241,7 @@ namespace Meldator.Tests
 
         public FixedServer(string sVersion, int nStatus, string sBody)
         {
-            TcpListener pProbe = new TcpListener(IPAddress.Loopback, 0);
-            pProbe.Start();
-            int nPort = ((IPEndPoint)pProbe.LocalEndpoint).Port;
-            pProbe.Stop();
+            int nPort = ApiStandIn.FreePort();
             Url = "http://127.0.0.1:" + nPort + "/presto/";
             m_Listener.Prefixes.Add("http://127.0.0.1:" + nPort + "/");
             m_Listener.Start();

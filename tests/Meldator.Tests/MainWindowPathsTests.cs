@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.MemoryMappedFiles;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -25,7 +23,7 @@ namespace Meldator.Tests
         public void WrongPasswordShowsTheServersErrorAndOffersTheLoginAgain()
         {
             CMainForm Main = StartTests.Started();
-            int nPort = FreePort();
+            int nPort = ApiStandIn.FreePort();
             string sTestDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
             string sExe = Path.GetFullPath(Path.Combine(sTestDir, "../../../../../stubs/ExodusServer/bin", Path.GetFileName(Path.GetDirectoryName(sTestDir)), "net48/ExodusServer.exe"));
             CPrestoConnection Target = new CPrestoConnection("Exodus " + nPort, "PRESTOLIB", "127.0.0.1", nPort, "", "", false, "");
@@ -89,15 +87,6 @@ namespace Meldator.Tests
                 return 0;
             });
             return Login;
-        }
-
-        private static int FreePort()
-        {
-            TcpListener Probe = new TcpListener(IPAddress.Loopback, 0);
-            Probe.Start();
-            int nPort = ((IPEndPoint)Probe.LocalEndpoint).Port;
-            Probe.Stop();
-            return nPort;
         }
 
         [Fact]
