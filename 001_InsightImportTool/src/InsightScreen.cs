@@ -129,8 +129,8 @@ namespace Insight_Import_Tool
                 }
 
                 // The last input line parsed sets both cursors.
-                m_homeCursor = offset;
-                m_initialCursor = offset;
+                m_homeCursor = offset + 1;
+                m_initialCursor = offset + 1;
             }
         }
 

@@ -103,10 +103,11 @@ namespace Insight_Import_Tool.Tests
             // Cell 0 opens a green field, cell 1 is data inside it, cell 3 closes it, cell 4 is outside.
             Assert.Equal("00720080", Cell(0));
             Assert.Equal("80620043", Cell(4));
-            // The input range starts on the attribute byte before the field: cells 1 and 2 are unprotected nulls.
+            // The input range starts on the attribute byte before the field: cells 1 and 2 are unprotected nulls,
+            // and both cursors stand on cell 2, the first input cell.
             Assert.Equal("40220041", Cell(1));
             Assert.Equal("40220042", Cell(2));
-            Assert.Contains("cursor=\"1\" homeCursor=\"1\"", screen.ToXml());
+            Assert.Contains("cursor=\"2\" homeCursor=\"2\"", screen.ToXml());
             Assert.Contains("<sent cursor=\"8\" aidkey=\"F1\"/>", screen.ToXml());
         }
     }
