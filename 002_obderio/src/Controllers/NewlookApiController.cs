@@ -316,7 +316,7 @@ namespace obderio.Controllers
 				{
 					if (matchedWebService is TransactionWebService transactionWebService)
 					{
-						value = httpSession?.TransactionCall(transactionWebService.TransactionName, parameters?.Cast<string>().ToArray());
+						value = httpSession?.TransactionCall(transactionWebService.TransactionName, parameters?.Select(p => p is string s ? s : (p == null ? null : JsonConvert.SerializeObject(p))).ToArray());
 					}
 					else
 					{
