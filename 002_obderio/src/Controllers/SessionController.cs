@@ -175,7 +175,7 @@ namespace obderio.Controllers
                     return partialViewResult;
                 }
 
-                return RedirectToAction(redirectAction);
+                return RedirectToAction(redirectAction, new { child });
             }
         }
 
