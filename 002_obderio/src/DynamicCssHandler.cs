@@ -135,10 +135,10 @@ namespace obderio
                         {
                             var prefix = readLine.Substring(0, start);
                             var suffix = readLine.Substring(finish + 2);
-                            // The length finish-1-(start+2) also drops the last character before
+                            // The length finish-(start+2) takes all characters before
                             // the closing marker. For example, in "<%abc%>" start is 0 and finish
-                            // is 5, so the length is 2 and the expression is "ab".
-                            var expression = readLine.Substring(start + 2, finish - 1 - (start + 2));
+                            // is 5, so the length is 3 and the expression is "abc".
+                            var expression = readLine.Substring(start + 2, finish - (start + 2));
                             context.Response.Write(prefix);
                             context.Response.Write(ExpandExpression(context, expression));
                             context.Response.Write(suffix);

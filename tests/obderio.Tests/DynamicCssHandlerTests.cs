@@ -21,10 +21,10 @@ namespace obderio.Tests
             DynamicCssHandler.OutputCssFile(context, cssPath);
             context.Response.Flush();
 
-            // String results replace the expression; anything else leaves the expression text,
-            // less its last character; empty lines are dropped.
+            // String results replace the expression; anything else leaves the expression text;
+            // empty lines are dropped.
             var nl = Environment.NewLine;
-            Assert.Equal(".content {" + nl + "    width: 980px;" + nl + "    height:  ContentHeight;" + nl + "}" + nl, output.ToString());
+            Assert.Equal(".content {" + nl + "    width: 980px;" + nl + "    height:  ContentHeight ;" + nl + "}" + nl, output.ToString());
             Assert.Equal("text/css", context.Response.ContentType);
         }
 
