@@ -92,6 +92,11 @@ namespace obderio
         /// </summary>
         private Dictionary<NamedPipeServerStream, IAsyncResult> SettingsPipeServers { get; set; }
 
+        /// <summary>
+        ///    Guards SettingsPipeServers across pipe callbacks, Start and Stop.
+        /// </summary>
+        private readonly object SettingsPipeLock = new object();
+
         #endregion
 
         #region Constructors
@@ -187,12 +192,15 @@ namespace obderio
                 WebAppServer.ShutDown();
 
                 // Close all pipes....
-                foreach (var pipe in SettingsPipeServers)
+                lock (SettingsPipeLock)
                 {
-                    pipe.Key.Close();
+                    foreach (var pipe in SettingsPipeServers)
+                    {
+                        pipe.Key.Close();
+                    }
+                    // Set to null so a late callback's null-conditional Remove does nothing.
+                    SettingsPipeServers = null;
                 }
-                // Set to null so a late callback's null-conditional Remove does nothing.
-                SettingsPipeServers = null;
             }
             return !Running;
         }
@@ -266,37 +274,40 @@ namespace obderio
 
         private bool StartSettingsPipeServer()
         {
-            // Caps the number of waiting instances; the same number is passed as
-            // maxNumberOfServerInstances, and the OS would reject one more.
-            if (SettingsPipeServers.Keys.Count < NumberOfSettingsPipeServers)
+            lock (SettingsPipeLock)
             {
-                NamedPipeServerStream pipe = null;
+                // Caps the number of waiting instances; the same number is passed as
+                // maxNumberOfServerInstances, and the OS would reject one more.
+                if (SettingsPipeServers != null && SettingsPipeServers.Keys.Count < NumberOfSettingsPipeServers)
+                {
+                    NamedPipeServerStream pipe = null;
 
-                try
-                {
-                    // All instances share one name keyed by this process id, so helpers must know
-                    // the host's PID. Zero buffer sizes leave sizing to the OS.
-                    pipe = new NamedPipeServerStream("EmbeddedServerSettingsPipe_" + Process.GetCurrentProcess().Id, PipeDirection.InOut, NumberOfSettingsPipeServers, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 0, 0, CreateSettingsPipeSecurity());
-                    // The callback may run on another thread as soon as a client connects, before
-                    // Add below. The key is created first so the callback can remove it.
-                    var ar = pipe.BeginWaitForConnection(PipeServerConnected, pipe);
-                    SettingsPipeServers.Add(pipe, ar);
-                    return true;
-                }
-                catch (Exception) // Error occurred creating the pipe, close it.
-                {
-                    if (pipe != null)
+                    try
                     {
-                        pipe.Close();
-                        if (Running)
-                        {
-                            SettingsPipeServers?.Remove(pipe);
-                        }
+                        // All instances share one name keyed by this process id, so helpers must know
+                        // the host's PID. Zero buffer sizes leave sizing to the OS.
+                        pipe = new NamedPipeServerStream("EmbeddedServerSettingsPipe_" + Process.GetCurrentProcess().Id, PipeDirection.InOut, NumberOfSettingsPipeServers, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 0, 0, CreateSettingsPipeSecurity());
+                        // The callback may run on another thread as soon as a client connects, before
+                        // Add below. The key is created first so the callback can remove it.
+                        var ar = pipe.BeginWaitForConnection(PipeServerConnected, pipe);
+                        SettingsPipeServers.Add(pipe, ar);
+                        return true;
                     }
-                    return false;
+                    catch (Exception) // Error occurred creating the pipe, close it.
+                    {
+                        if (pipe != null)
+                        {
+                            pipe.Close();
+                            if (Running)
+                            {
+                                SettingsPipeServers?.Remove(pipe);
+                            }
+                        }
+                        return false;
+                    }
                 }
+                return false;
             }
-            return false;
         }
 
         private static PipeSecurity CreateSettingsPipeSecurity()
@@ -337,7 +348,10 @@ namespace obderio
                 pipe.Close();
                 if (Running)
                 {
-                    SettingsPipeServers?.Remove(pipe);
+                    lock (SettingsPipeLock)
+                    {
+                        SettingsPipeServers?.Remove(pipe);
+                    }
                 }
             }
             if (Running)
