@@ -9,8 +9,12 @@ namespace obderio.Models.ModelBinders
         #region Implementation of IModelBinder
         public object BindModel(ControllerContext controllerContext, ModelBindingContext bindingContext)
         {
-            // Null when the key was not posted, which throws below.
+            // Null when the key was not posted.
             var valueResult = bindingContext.ValueProvider.GetValue(bindingContext.ModelName);
+            if (valueResult == null)
+            {
+                return null;
+            }
 
             LookColor lookColor;
 
