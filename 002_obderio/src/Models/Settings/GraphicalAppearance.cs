@@ -144,8 +144,8 @@ namespace obderio.Models.Settings
         {
             // Fewer than 8 stored defaults means no usable baseline, so nothing is propagated.
             if( m_DefaultBackgroundColors.Count < 8 ) return;
-            // Range(0, 7) yields indexes 0 to 6, so index 7 is never propagated.
-            foreach (var index in Enumerable.Range(0, 7))
+            // Range(0, 8) yields indexes 0 to 7, so every host colour is propagated.
+            foreach (var index in Enumerable.Range(0, 8))
             {
                 ApplyBackgroundDefault(displayAttributes, index);
             }
