@@ -191,9 +191,9 @@ namespace obderio.ViewModels.Session.Controls
                     CheckBoxAttributes.AppendEvent("gotfocus");
                 }
 
-                // This tests OnGotFocus, not OnLostFocus, so the lostfocus hook follows the
-                // got-focus handler.
-                if (!string.IsNullOrWhiteSpace(Field.OnGotFocus))
+                // This tests OnLostFocus, so the lostfocus hook follows the
+                // lost-focus handler.
+                if (!string.IsNullOrWhiteSpace(OnLostFocus))
                 {
                     CheckBoxAttributes.AppendEvent("lostfocus");
                 }
