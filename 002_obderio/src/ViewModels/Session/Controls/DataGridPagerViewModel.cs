@@ -61,16 +61,15 @@ namespace obderio.ViewModels.Session.Controls
                 VisiblePages = MaxTotalPagingButtons;
            
             // Once the active page reaches the last button slot, the window shifts. With a known
-            // total it pins to the end, e.g. MaxPages 8 and 5 buttons gives FirstPage 3 and links
-            // for 3 to 7. With an unknown total it centres on the active page, e.g. active 6 gives
-            // FirstPage 4.
+            // total it centres on the active page but pins to the end, e.g. MaxPages 8, 5 buttons
+            // and active 6 gives FirstPage 3 and links for 3 to 7. With an unknown total it centres
+            // on the active page, e.g. active 6 gives FirstPage 4.
             if (ActivePage >= (VisiblePages - 1))
             {
                 // With a known total smaller than the active page plus the button count, FirstPage
-                // comes from the total, not from ActivePage, so the active page can fall outside
-                // the window.
+                // comes from the total, so the window does not run past the last page.
                 if (dataGridField.MaxPages > 0)
-                    FirstPage = dataGridField.MaxPages - VisiblePages;
+                    FirstPage = Math.Min(dataGridField.MaxPages - VisiblePages, ActivePage - (VisiblePages / 2));
                 else
                     FirstPage = ActivePage - (VisiblePages / 2);
             }
