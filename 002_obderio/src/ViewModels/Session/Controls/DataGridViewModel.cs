@@ -175,8 +175,10 @@ namespace obderio.ViewModels.Session.Controls
             if (IsScrollable == false)
             {
                 int rowCount = Field.Rows.Count;
+                if (IsPaged)
+                    rowCount = Math.Min(rowCount - Field.ActivePage * Field.BlockSize, Field.HeaderRowCount + Field.BlockSize);
                 int totalRowCount = CaptionRowCount + EmptyColumnHeaderRowCount + rowCount;
-                // Fits the caption, the empty header row and every host row into the height left
+                // Fits the caption, the empty header row and every displayed host row into the height left
                 // after paging, then takes 1 px per row for the border. For example, a height of
                 // 202 with a caption and 18 rows gives 200 / 19 = 10.5, minus 1, truncated to 9.
                 // The result is capped at MaxRowHeight but has no lower bound. Zero rows with no
