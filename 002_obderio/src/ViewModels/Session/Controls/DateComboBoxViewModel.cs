@@ -43,9 +43,9 @@ namespace obderio.ViewModels.Session.Controls
             // empty.
             if (date != System.DateTime.MinValue)
             {
-                // The host format string is applied directly as a .NET format here, while the
-                // calendar format below goes through a conversion first.
-                FormattedText = date.ToString(Field.DisplayDateFormat, CultureInfo.CurrentUICulture);
+                // The host format string is converted to a .NET format here, the same way the
+                // calendar format below is derived.
+                FormattedText = date.ToString(Field.DisplayDateFormat.ConvertToDotNetFormatString(), CultureInfo.CurrentUICulture);
             }
             // The calendar format is derived in two steps, host format to .NET format to jQuery UI
             // format, so the picker parses and writes the same layout the server displays.
