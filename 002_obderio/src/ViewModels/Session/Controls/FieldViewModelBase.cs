@@ -160,6 +160,7 @@ namespace obderio.ViewModels.Session.Controls
         protected void SetFocusEvents(AttributeCollection attributes)
         {
             OnGotFocus.CallActionWhenNotEmpty(() => attributes.AppendEvent("gotfocus"));
+            OnLostFocus.CallActionWhenNotEmpty(() => attributes.AppendEvent("lostfocus"));
         }
 
         protected void SetMouseEvents(AttributeCollection attributes)
