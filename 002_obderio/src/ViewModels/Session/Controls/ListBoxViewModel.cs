@@ -86,7 +86,7 @@ namespace obderio.ViewModels.Session.Controls
                 string val = cleanValue;
                 // val receives the part before '=' (or the whole key), which is what gets compared
                 // against Field.Text below.
-                cleanValue = PadOptionText(nWidestValueColumn, bColumnSeparatorRequired, cleanValue, out val);
+                cleanValue = cleanValue == null ? null : PadOptionText(nWidestValueColumn, bColumnSeparatorRequired, cleanValue, out val);
 
                 var item = new ListItem(cleanValue, currentText);
 
@@ -109,7 +109,7 @@ namespace obderio.ViewModels.Session.Controls
                     }
 
                     // Falls back to matching the value part against the field's text.
-                    if (!bSelected && val == Field.Text)
+                    if (!bSelected && val == Field.Text && !(Field.HasPropertyValue("ListIndex") && Field.ListIndex != -1))
                     {
                         item.Selected = true;
                         nSelectedItemIndex = i;
