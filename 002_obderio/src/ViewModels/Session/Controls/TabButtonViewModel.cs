@@ -105,7 +105,7 @@ namespace obderio.ViewModels.Session.Controls
             // m_IsActive starts false, so passing false changes no classes and the tab keeps
             // "look-tab".
             IsActive = isActive;
-            if (IsActive)
+            if (IsActive && Field.SelectedForeColor != null)
             {
                 // The selected fore colour overrides the plain fore colour for the active tab.
                 AnchorAttributes.CssStyle[HtmlTextWriterStyle.Color] = Field.SelectedForeColor.ToHtmlColorString();
