@@ -54,7 +54,7 @@ namespace obderio.ViewModels.Session
 				BaseForm = new FormViewModel(browserCapabilities, session.Resources.Settings, masterScreen)
 				{
 					ID = BaseScreenString,
-					Level = 0
+					Level = 1
 				};
 			}
 			else
