@@ -298,7 +298,7 @@ namespace obderio.Web.Extensions
 		{
 			if (!string.IsNullOrWhiteSpace(toolTip))
 			{
-				attributes["title"] = toolTip;
+				attributes["title"] = HttpUtility.HtmlEncode(toolTip);
 			}
 		}
 
