@@ -117,7 +117,7 @@ namespace obderio.Web.Helpers
                 ParameterInfo[] pi = null;
                 foreach (var methodInfo in methodInfos)
                 {
-                    if (methodInfo.Name == strOperation)
+                    if (methodInfo.Name == strOperation || methodInfo.Name == "Call" + strOperation)
                     {
                         pi = methodInfo.GetParameters();
                         break;
