@@ -170,8 +170,12 @@ namespace obderio.Web.Helpers
             {
                 // underscore mnemonic
                 accessKey = textToUpdate[idx].ToString().ToUpper();
-                textToUpdate = htmlEncodeFunc(textToUpdate.Substring(0, idx)) + "<u>" + textToUpdate[idx] + "</u>" +
+                textToUpdate = htmlEncodeFunc(textToUpdate.Substring(0, idx)) + "<u>" + htmlEncodeFunc(textToUpdate[idx].ToString()) + "</u>" +
                                htmlEncodeFunc(textToUpdate.Substring(idx + 1));
+            }
+            else
+            {
+                textToUpdate = htmlEncodeFunc(textToUpdate);
             }
             return textToUpdate;
         }
