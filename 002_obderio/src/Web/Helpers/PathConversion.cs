@@ -39,7 +39,10 @@ namespace obderio.Web.Helpers
 
             // The prefix test is case-sensitive. Base "C:\app\" with "C:\app\img\x.png" gives
             // "img/x.png"; a base without a trailing slash gives "/img/x.png".
-            if (strFileAbsolute.IndexOf(strBaseAbsolute) == 0)
+            if (strFileAbsolute.IndexOf(strBaseAbsolute) == 0
+                && (strBaseAbsolute[strBaseAbsolute.Length - 1] == '/'
+                    || strFileAbsolute.Length == strBaseAbsolute.Length
+                    || strFileAbsolute[strBaseAbsolute.Length] == '/'))
             {
                 return strFileAbsolute.Substring(strBaseAbsolute.Length);
             }
