@@ -176,7 +176,7 @@ namespace obderio.Web
             var disconnect = false;
             // A session that is not an IHostSession, or has no connection, returns without doing
             // anything.
-            var connection = ((IHostSession) DisplayManager.Session)?.Connection;
+            var connection = (DisplayManager.Session as IHostSession)?.Connection;
 
             if (connection == null)
                 return;
