@@ -152,7 +152,7 @@ namespace obderio.Web
 
 			if (!string.IsNullOrWhiteSpace(exception.StackTrace))
 			{
-				DebugSingleton.Trace(message, exception.StackTrace);
+				DebugSingleton.Trace(message.Replace("{", "{{").Replace("}", "}}"), exception.StackTrace);
 			}
 		}
 
