@@ -132,9 +132,10 @@ namespace obderio.Web
 			{
 				if (options.HasFlag(SessionOptions.RecreateWhenDestroyed))
 				{
-					// AddOrUpdate in AddSession keeps the existing value for a known key, so the
-					// destroyed entry stays in the dictionary and the new session is not stored
-					// there.
+					// The destroyed entry's teardown is finished and that entry is removed, so the
+					// new session is stored in its place.
+					_ = sessionInformation.Dispose(true);
+					_ = ((ICollection<KeyValuePair<string, SessionInformation>>)Sessions).Remove(new KeyValuePair<string, SessionInformation>(context.Session.SessionID, sessionInformation));
 					session = AddSession(context, clientType);
 					return true;
 				}
@@ -249,9 +250,18 @@ namespace obderio.Web
 				SessionInformation sessionInformation = new SessionInformation(SessionResourceManager, SessionMonitor, ownedSession);
 				sessionInformation.Update(context.Request.UserHostName, context.Request.UserHostAddress);
 
-				// For an existing key the update delegate returns the stored value, so the first
-				// entry wins and this sessionInformation is discarded.
-				_ = Sessions.AddOrUpdate(context.Session.SessionID, sessionInformation, (key, value) => value);
+				// For an existing key the stored entry is kept and this session is given up. Its
+				// shared resources stay: they are registered under the stored entry's session ID.
+				SessionInformation storedInformation = Sessions.GetOrAdd(context.Session.SessionID, sessionInformation);
+				if (storedInformation != sessionInformation)
+				{
+					if (ownedSession.Value.IsLicenseSessionCountConsumer)
+					{
+						SessionMonitor.RemoveThinClientSession();
+					}
+					ownedSession.Dispose();
+					return storedInformation.Session;
+				}
 
 				DebugSingleton.Trace("New obderio session - SessionID: " + ownedSession.Value.SessionID);
 
