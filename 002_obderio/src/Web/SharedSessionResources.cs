@@ -89,7 +89,7 @@ namespace obderio.Web
 				SharedSidFile = sharedSidFile;
 				// For a missing file, File.GetLastWriteTime returns a fixed placeholder time
 				// rather than throwing, so the key is still built.
-				LastModified = File.GetLastWriteTime(sharedSidFile);
+				LastModified = string.IsNullOrWhiteSpace(sharedSidFile) ? DateTime.MinValue : File.GetLastWriteTime(sharedSidFile);
 			}
 
 			private string SharedSidFile { get; }
@@ -99,7 +99,7 @@ namespace obderio.Web
 			{
 				// The hash uses the path as written but Equals ignores case, so paths differing
 				// only in case compare equal yet can hash differently.
-				return SharedSidFile.GetHashCode() ^ LastModified.GetHashCode();
+				return (SharedSidFile ?? string.Empty).GetHashCode() ^ LastModified.GetHashCode();
 			}
 
 			public override bool Equals(object obj)
