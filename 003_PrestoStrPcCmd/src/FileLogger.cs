@@ -63,13 +63,16 @@ namespace PrestoStrPcCmd
             // Accept callbacks run on pool threads, so appends from several connections must not
             // interleave.
             m_FileWriteMutex.WaitOne();
+            try {
             string sPath = System.IO.Path.GetDirectoryName(m_sFilename);
             if (!System.IO.Directory.Exists(sPath)) {
                 System.IO.Directory.CreateDirectory(sPath);
             }
 
             System.IO.File.AppendAllText(m_sFilename, sLogMessage);
+            } finally {
             m_FileWriteMutex.ReleaseMutex();
+            }
         }
     }
 }
