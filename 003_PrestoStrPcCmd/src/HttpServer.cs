@@ -68,6 +68,11 @@ namespace PrestoStrPcCmd
                 StartAccept();
             } catch (SocketException e) {
                 m_Logger.Log("Error accepting TCP connection: " + e.Message);
+                try {
+                    StartAccept();
+                } catch (ObjectDisposedException) {
+                    m_Logger.Log("Socket closed, listen cancelled");
+                }
                 return;
             } catch (ObjectDisposedException) {
                 m_Logger.Log("Socket closed, listen cancelled");
