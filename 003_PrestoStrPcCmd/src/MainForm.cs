@@ -314,7 +314,21 @@ namespace PrestoStrPcCmd
                         string sContents = sr.ReadToEnd();
                         sr.Close();
 
-                        SerializableSettings sObject = JsonConvert.DeserializeObject<SerializableSettings>(sContents);
+                        SerializableSettings sObject = null;
+                        try
+                        {
+                            sObject = JsonConvert.DeserializeObject<SerializableSettings>(sContents);
+                        }
+                        catch (JsonException)
+                        {
+                        }
+
+                        if (sObject == null)
+                        {
+                            MessageBox.Show("Invalid configuration file", "StrPcCmd Error");
+                            return;
+                        }
+
                         sObject.UpdateSettings();
 
                         // Reload all managers
