@@ -27,6 +27,7 @@ namespace Catapult
         protected bool m_bLogAllMsgs;
         protected int m_nRefCount;
         protected readonly Object m_pLock = new Object();
+        private bool m_bResumeReceive;
 
         //PROPERTIES
         public string sName
@@ -167,6 +168,15 @@ namespace Catapult
             if (m_pLog != null)
             {
                 m_pLog.OpenLog();
+            }
+
+            if (m_pSocket == null)
+            {
+                m_bStatus = false;
+                LogMessage(eCommMsgType.CT_CONNECTIONERROR, "Error:  No socket was created for this conversation.");
+                if (m_pLog != null)
+                    m_pLog.CloseLog();
+                return;
             }
 
             try
@@ -322,7 +332,9 @@ namespace Catapult
         public bool ReceiveImmediateMessage(int nLength, int nIncRetries)
         {
             int nRecBytes = 0;
-            m_pReceiveMsg.pMessage = null;
+            if (!m_bResumeReceive)
+                m_pReceiveMsg.pMessage = null;
+            m_bResumeReceive = false;
             
             
             
@@ -382,7 +394,10 @@ namespace Catapult
                         CMsgBox pMsgBox = new CMsgBox(eMsgType.CT_WARNING, "Warning: A Receive Time Out was encountered while trying to contact: " + m_pTargetSystem.Address.ToString(), false, eOptType.CT_RETRY, eOptType.CT_CANCEL, eMsgSize.CT_NORMAL);
                         DialogResult pResult = (pMsgBox.ShowDialog());
                         if (pResult == DialogResult.Retry)
-                            return ReceiveImmediateMessage(nLength - nRecBytes, nIncRetries - 1);
+                        {
+                            m_bResumeReceive = true;
+                            return ReceiveImmediateMessage(nLength, nIncRetries - 1);
+                        }
                         else
                         {
                             return false;
@@ -390,8 +405,8 @@ namespace Catapult
                     }
                     else
                     {
-                        // Each retry starts with an empty message, so bytes already received are
-                        // dropped.
+                        // Each retry keeps the bytes already received and asks only for the rest.
+                        m_bResumeReceive = true;
                         return ReceiveImmediateMessage(nLength, nIncRetries - 1);
                     }
                 }
@@ -483,12 +498,13 @@ namespace Catapult
         {
             // Sends a 10-character "EXIT" message before closing. SendMessage can itself call
             // ShutDown on an error, so this method can run again from inside that call.
-            if (m_pSocket.Connected)
+            if (m_pSocket != null && m_pSocket.Connected)
             {
                 m_pSendMsg.SetMessage("EXIT".PadRight(10));
                 SendMessage(3);
                 //will make the client exit handle cleanly
-                m_pSocket.Shutdown(SocketShutdown.Both);
+                if (m_pSocket.Connected)
+                    m_pSocket.Shutdown(SocketShutdown.Both);
                 m_pSocket.Close();
             }
 
