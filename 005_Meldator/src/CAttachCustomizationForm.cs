@@ -166,11 +166,11 @@ namespace Meldator
 			{
 				bSuccess = CPrestoConv.Instance.AttachTransformation(Link.Id, m_PageId.sKey, m_PageId.sSequence, m_sScreenType);
 			}
-			// After a failure the error is shown, but the refresh check and the close below still
-			// run.
+			// After a failure the error is shown and the form stays open.
 			if (!bSuccess) 
 			{
 				await MessageBoxAsync.Show(Handle, CPrestoConv.Instance.sLastCommError, "Presto", MessageBoxButtons.OK, MessageBoxIcon.None);
+				return;
 			}
 
 			var curPanel = await CPrestoWebBrowser.GetCurrentPageAsync();
