@@ -34,7 +34,8 @@ namespace Meldator
             if (this.m_bActive == false)
             {
                 // The loop keeps going until a file opens. A missing folder is created and the
-                // same name is tried again; any other IO error renames the file and retries.
+                // same name is tried again; any other IO error on an existing file renames the
+                // file and retries, otherwise the log stays closed.
                 while (bDone)
                 {
                     try
@@ -50,6 +51,12 @@ namespace Meldator
                     }
                     catch (IOException)
                     {
+                        if (!File.Exists(m_sLogFileName))
+                        {
+                            // Another name would not help here, so the log is left closed.
+                            return;
+                        }
+
                         //Better create another log so we don't conflict...
                         m_sLogFileName = m_sLogFileName.Insert(m_sLogFileName.LastIndexOf('.'), nAddToFile.ToString());
                         nAddToFile++;
