@@ -269,7 +269,7 @@ namespace Meldator
                             // If no JSON string exists for this identifier, the undone value is
                             // the only property it will hold, so a new one is built from the
                             // entry's own row, column and tag.
-                            CJSONString jsonString = new CJSONString(uo.TagName, uo.Row, uo.Column, uo.Identifier, uo.ObjectType, uo.JSONAttribute, uo.Value);
+                            CJSONString jsonString = new CJSONString(uo.Element?.TagName, uo.Element?.Row, uo.Element?.Column, uo.Identifier, uo.ObjectType, uo.JSONAttribute, uo.Value);
                             m_JSONDocStore.Add(uo.Identifier, jsonString);
                         }
 
@@ -418,9 +418,9 @@ namespace Meldator
                         }
                         else
                         {
-                            // This branch reads ro.Element.ID, so it needs Element to be set
-                            // whenever the identifier is not yet in the store.
-                            jsonString = new CJSONString(ro.TagName, ro.Row, ro.Column, ro.Element.ID, ro.ObjectType, ro.JSONAttribute, ro.Value);
+                            // This branch builds the JSON string from the entry's own identifier,
+                            // the same way Undo does, so Element need not be set.
+                            jsonString = new CJSONString(ro.Element?.TagName, ro.Element?.Row, ro.Element?.Column, ro.Identifier, ro.ObjectType, ro.JSONAttribute, ro.Value);
                             m_JSONDocStore.Add(ro.Identifier, jsonString);
                             // The attribute did not exist before this redo, so undoing it must
                             // clear it (null value).
