@@ -548,6 +548,15 @@ namespace Meldator
 				return false;
 
 			ListViewGroup ParentGroup = Item.Group;
+			CJSONString ParentJSON = m_JSONDocStore[ParentGroup.Name] as CJSONString;
+			if (ParentJSON != null)
+			{
+				// Reloads the element from the group's stored JSON so that the spec lookup, the undo
+				// entry and a later reselect target the element being reset, not the one selected before.
+				PageElement GroupElement = await GetPageElement(ParentJSON.TagName, ParentJSON.Row, ParentJSON.Column, ParentJSON.Id);
+				if (GroupElement != null && GroupElement.ElementType != null)
+					m_CurrentElement = GroupElement;
+			}
 			string sElementType = m_CurrentElement.ElementType.ToLower();
 			string SelectedAttribute = Item.Tag.ToString();
 
@@ -567,7 +576,7 @@ namespace Meldator
 			{
 				//1. Don't reset attributes in xlg because other canvas will be affected
 				//2. Don't reset any required attributes because it will break page
-				if (ParentGroup.Name.Substring(0, 3) == "xlg" && Property.RequiredForInsertedElement == true)
+				if (ParentGroup.Name.StartsWith("xlg", StringComparison.Ordinal) && Property.RequiredForInsertedElement == true)
 				{
 					return false;
 				}
@@ -578,12 +587,8 @@ namespace Meldator
 			UndoObject uo = CreateUndoObject(Property, m_CurrentElement, m_CurrentElement.Identifier, nUndoId, ETransformationAction.RESET);
 			m_UndoStack.Push(uo);
 			uo = m_UndoStack.Peek() as UndoObject;
-			CJSONString ParentJSON = m_JSONDocStore[ParentGroup.Name] as CJSONString;
 			if (ParentJSON != null)
 			{
-				// Reloads the element from the group's stored JSON so that a later reselect
-				// targets the element that was reset, not the one selected before.
-				m_CurrentElement = await GetPageElement(ParentJSON.TagName, ParentJSON.Row, ParentJSON.Column, ParentJSON.Id);
 				ElementPropertiesHelper.Instance.SetElementPropertyJSON(ParentJSON, Property.TypeOf, uo.ObjectType, uo.JSONAttribute, null);
 			}
 
