@@ -173,7 +173,7 @@ namespace Meldator
 					string cls = PageElementArgs[10];
 					try
                     {
-						PageElement CurrentPageElement = new PageElement(row, col, id, tagName, vcol, elementType, vrow, width, height, value, cls);
+						PageElement CurrentPageElement = new PageElement(row, col, id, tagName, vrow, vcol, elementType, width, height, value, cls);
 						if(PageElementArgs.Length > 11)
 							CurrentPageElement.CanTransform = PageElementArgs[11] == "1"? true: false;
 
@@ -263,6 +263,8 @@ namespace Meldator
 				// drop at Y=52 gives 52/17 = row 3, before adding the scroll offset.
 				int rowIndex = MouseCoordsOnPropGrid.Y / (rowHeight + 1);
 				rowIndex = rowIndex + scrolledDown;
+				if (rowIndex >= allGridEntries.Count)
+					return null;
 				return allGridEntries[rowIndex];
 			}
 			return null;
@@ -798,9 +800,8 @@ namespace Meldator
 			{
 				string sElementIdentifier = sIdentifier;
 				// Identifiers beginning with "xlg" get a new insert id so that pasting does not
-				// clash with existing inserted elements. Substring(0,3) throws for keys shorter
-				// than three characters.
-				if (sIdentifier.Substring(0,3) == "xlg")
+				// clash with existing inserted elements.
+				if (sIdentifier.StartsWith("xlg", StringComparison.Ordinal))
 				{
 					sElementIdentifier = await GenerateInsertElementID(nLastInsertElementId++);
 					transformations[sIdentifier].AddOrUpdate(null, "id", sElementIdentifier);
