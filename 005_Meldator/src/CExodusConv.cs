@@ -440,8 +440,8 @@ namespace Meldator
 					if (nBytesNeeded >= m_pDecryptedBuffer.Count)
 					{
 						retMessage = new CSocketMessage(eSocketMsgType.RECEIVE, m_pDecryptedBuffer.ToArray());
+						nBytesNeeded -= m_pDecryptedBuffer.Count;
 						m_pDecryptedBuffer = null;
-						return retMessage;
 					}
 					else
 					{
