@@ -47,7 +47,11 @@ namespace Meldator
 		}
 		public string sTargetIP
 		{
-			get { return CreateTargetEndPoint().Address.ToString(); }
+			get
+			{
+				IPEndPoint pEndPoint = CreateTargetEndPoint();
+				return pEndPoint == null ? string.Empty : pEndPoint.Address.ToString();
+			}
 		}
 		public bool bDefaultConn
 		{
