@@ -200,7 +200,18 @@ namespace Meldator {
 
             //We have to clear all controls, or else the controls on this form that we hide for panel windows get saved by the
             // layout manager and the layout system crashes.
+            Font oldTextFont = textBox1.Font;
+            Font oldStatusFont = m_statusBar.Font;
+            Control[] oldControls = new Control[Controls.Count];
+            Controls.CopyTo(oldControls, 0);
             Controls.Clear();
+            foreach (Control c in oldControls) {
+                c.Dispose();
+            }
+            oldTextFont.Dispose();
+            oldStatusFont.Dispose();
+            this.FormClosing -= new FormClosingEventHandler(this.CGreenScreenForm_FormClosing);
+            this.Enter -= new EventHandler(this.CGreenScreenForm_Enter);
             // Rebuilds the designer controls after the clear. This drops any overlay boxes from
             // the previous screen and resets the text box to its designer state.
             InitializeComponent();
