@@ -40,10 +40,23 @@ namespace Meldator
                     if (FindExistingConfigFile() == false)
                     {
                         RestoreBackupConfigFile();
+                        if (File.Exists(m_sConfigFilePath))
+                        {
+                            m_LoadedConfig = LoadConfig() ?? new CIdeConfiguration();
+                        }
                     }
                     else
                     {
                         m_LoadedConfig = LoadConfig();
+                        if (m_LoadedConfig == null)
+                        {
+                            m_LoadedConfig = new CIdeConfiguration();
+                            RestoreBackupConfigFile();
+                            if (File.Exists(m_sConfigFilePath))
+                            {
+                                m_LoadedConfig = LoadConfig() ?? new CIdeConfiguration();
+                            }
+                        }
                     }
 
                     m_UpToDate = true;
@@ -297,8 +310,8 @@ namespace Meldator
 
             try
             {
-                // If the file is not a CIdeConfiguration, or XML, format or serializer errors are
-                // caught, the default-constructed configuration is returned instead of an error.
+                // If the file is not a CIdeConfiguration, the default-constructed configuration is
+                // returned; if XML, format or serializer errors are caught, null is returned instead.
                 if (pDeserializer.CanDeserialize(pReader) == true)
                 {
                     pLoadedConfig = (CIdeConfiguration)pDeserializer.Deserialize(pReader);
@@ -306,12 +319,15 @@ namespace Meldator
             }
             catch (XmlException)
             {
+                pLoadedConfig = null;
             }
             catch (InvalidOperationException)
             {
+                pLoadedConfig = null;
             }
             catch (FormatException)
             {
+                pLoadedConfig = null;
             }
             finally
             {
