@@ -77,7 +77,7 @@ namespace Meldator
 		private List<ToolStripMenuItem> m_MenuItemList;
 		/// <summary>
 		/// Holds the first nested content added per dock side, so later nested windows join that
-		/// same zone. Entries are never removed.
+		/// same zone. Entries are cleared whenever the contents are cleared.
 		/// </summary>
 		private Dictionary<eDockType, WindowContent> m_WindowContentCache;
 
@@ -256,6 +256,7 @@ namespace Meldator
 			// Removes the contents but leaves the forms alive, so the next enable can wrap the
 			// same forms again.
 			m_DockingManager.Contents.Clear();
+			m_WindowContentCache.Clear();
 		}
 		private void SaveContextToFile()
 		{
@@ -269,6 +270,7 @@ namespace Meldator
 			if (m_config != null)
 			{
 				m_DockingManager.Contents.Clear();
+				m_WindowContentCache.Clear();
 
 				//This is gross, but because of how DotNetMagic works I have to fully recreate the contents
 				//in order to properly save the config (otherwise some things get wiped)
