@@ -160,6 +160,10 @@ namespace Meldator
                     }
 
                 }
+                else if (!bInsideString && !bInObject && cValue != '\"' && cValue != ',' && cValue != '}' && cValue != ']' && !char.IsWhiteSpace(cValue))
+                {
+                    sValue.Append(cValue);
+                }
                 if (!bInsideString && cValue == ':' & bInObject)
                 {
                     bInObject = false;
@@ -265,6 +269,10 @@ namespace Meldator
                 {
                     sValue.Append(cChar);
                 }
+            }
+            if (sValue.ToString().Trim().Length > 0)
+            {
+                arr.Add(sValue.ToString());
             }
             return arr;
         }
