@@ -211,7 +211,7 @@ namespace Meldator
             }
             else if (sVal.StartsWith("[") && sVal.EndsWith("]"))
             {
-                if (sObjType != null)
+                if (!string.IsNullOrEmpty(sObjType))
                 {
                     m_odJSONValues[sObjType] = CJSONParser.ParseJsonArray(sVal);
                     return;
