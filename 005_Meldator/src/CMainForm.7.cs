@@ -679,7 +679,7 @@ namespace Meldator
 
                     if (SelectedTab.Name == "TabPageSettings")
                     {
-                        await ((tabControlMain.SelectedTab.Controls[0] as FormWrapperUserControl).Controls[0] as SettingsContainerForm).RefreshScreenData();
+                        await ((SelectedTab.Controls[0] as FormWrapperUserControl).Controls[0] as SettingsContainerForm).RefreshScreenData();
                         ChangeContext(m_PageSettingContext);
 
                         // This branch has no effect, because the button is enabled right after it
