@@ -232,11 +232,13 @@ namespace Meldator
 			if (lProperties[2] == "D")
 			{
 				if (PageMode != "D") { await SwitchToDefaultMode(); }
+				if (PageMode != "D") return;
 				toolStripDropDownButtonDevice.Image = Resources.pc_icon;
 			}
 			else if (lProperties[2] == "M")
 			{
 				if (PageMode != "M") { await SwitchToMobileMode(); }
+				if (PageMode != "M") return;
 				toolStripDropDownButtonDevice.Image = Resources.mobile_icon;
 			}
 
