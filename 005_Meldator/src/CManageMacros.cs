@@ -88,6 +88,12 @@ namespace Meldator
 
 		private void m_LoadTabWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (e.Error != null)
+			{
+				MessageBox.Show(e.Error.Message, "Load Macros Error");
+				return;
+			}
+
 			// Put the list in the local variable
 			m_MacroList = new SortableBindingList<MacroLink>(e.Result as List<MacroLink>);
 			Reload();
@@ -132,6 +138,7 @@ namespace Meldator
 					if (CPrestoConv.Instance.DeleteMacro(link.Name))
 					{
 						dataGridViewMacros.Rows.Remove(item as DataGridViewRow);
+						this.m_MacroList.Remove(link);
 						int count = dataGridViewMacros.Rows.Count;
 
 						if (count < 1)
