@@ -248,6 +248,14 @@ namespace Meldator
             if (IsDisposed)
                 return;
 
+            if (e.Error != null)
+            {
+                this.Cursor = Cursors.Default;
+                buttonSearch.Enabled = true;
+                MessageBox.Show("Error getting data from server: " + e.Error.Message, "Presto");
+                return;
+            }
+
             m_RowData = e.Result as SortableBindingList<PageRowData>;
 
             LoadPages();
