@@ -13,6 +13,7 @@ namespace Meldator
 
             // Hook up static event
             CPrestoWebBrowser.CurrentPageUpdated += Browser_CurrentPageUpdated;
+            FormClosed += (s, e) => CPrestoWebBrowser.CurrentPageUpdated -= Browser_CurrentPageUpdated;
         }
 
         /// <summary>
@@ -28,6 +29,8 @@ namespace Meldator
             m_ScintillaTextBoxPageHTML.IsReadOnly = false;
             // With no current page, Content is null and that null is assigned to the text.
             var currentPage = await CPrestoWebBrowser.GetCurrentPageAsync();
+            if (IsDisposed)
+                return;
             m_ScintillaTextBoxPageHTML.Text = currentPage?.Content;
             m_ScintillaTextBoxPageHTML.IsReadOnly = true;
         }
