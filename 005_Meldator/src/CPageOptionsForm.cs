@@ -126,6 +126,7 @@ namespace Meldator
 				{
 					await MessageBoxAsync.Show(this.Handle, sLastCommErr, "Presto", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.None);
 				}
+				this.ResumeLayout(true);
 				return;
 			}
 			// Covers the whole fill, including SyncUIWithState, so that writing placeholder names
