@@ -132,7 +132,7 @@ namespace Meldator
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode() + m_sContentsURL.GetHashCode();
+			return (m_sName ?? string.Empty).GetHashCode() ^ (m_sLibrary ?? string.Empty).GetHashCode() ^ (m_sLocalIP ?? string.Empty).GetHashCode();
 		}
 
 		#endregion
