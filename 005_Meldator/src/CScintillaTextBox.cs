@@ -321,7 +321,8 @@ namespace Meldator
             // Cut is copy then clear; with an empty selection nothing reaches the clipboard, and
             // Clear then acts on the caret position.
             copyToolStripMenuItem_Click(null, null);
-            scintillaControl1.Clear();
+            if (scintillaControl1.GetSelectedText() != "")
+                scintillaControl1.Clear();
         }
 
         private void copyToolStripMenuItem_Click(object sender, EventArgs e)
@@ -353,12 +354,14 @@ namespace Meldator
                 if (sSelectedText.StartsWith("<%=screen("))
                 {
                     int endpos = scintillaControl1.SelectionEnd;
+                    BeginInvoke((MethodInvoker)delegate
+                    {
                     if (ConfigLanguage == "js")
                     {
 
                         // The whole document is rewritten, so every "<%=screen" and every "%>" in
                         // it is converted, not only the ones in the inserted text.
-                        String sContent = Text;
+                        String sContent = scintillaControl1.GetText();
 
                         sContent = sContent.Replace("<%=screen", "{screen");
                         sContent = sContent.Replace("%>", "}");
@@ -373,6 +376,7 @@ namespace Meldator
                     scintillaControl1.Focus();
                     scintillaControl1.GotoPos(endpos);
                     scintillaControl1.SetSelection(endpos, endpos);
+                    });
                 }
 
                 if (m_CodeSnippetForm != null)
