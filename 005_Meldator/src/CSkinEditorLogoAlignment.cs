@@ -129,12 +129,12 @@ namespace Meldator {
 		}
 
 		/// <summary>
-		/// These standard values wrap the preset CSS objects themselves rather than clones.
+		/// Each standard value is a new wrapper around a clone of the preset CSS object.
 		/// </summary>
-		static readonly CSkinEditorLogoAlignment LEFT   = new CSkinEditorLogoAlignment(CLogoAlignmentCss.LEFT);
-		static readonly CSkinEditorLogoAlignment CENTER = new CSkinEditorLogoAlignment(CLogoAlignmentCss.CENTER);
-		static readonly CSkinEditorLogoAlignment RIGHT  = new CSkinEditorLogoAlignment(CLogoAlignmentCss.RIGHT);
-		static readonly CSkinEditorLogoAlignment CUSTOM = new CSkinEditorLogoAlignment(CLogoAlignmentCss.CUSTOM);
+		static CSkinEditorLogoAlignment LEFT   { get { return new CSkinEditorLogoAlignment(CLogoAlignmentCss.LEFT.clone()); } }
+		static CSkinEditorLogoAlignment CENTER { get { return new CSkinEditorLogoAlignment(CLogoAlignmentCss.CENTER.clone()); } }
+		static CSkinEditorLogoAlignment RIGHT  { get { return new CSkinEditorLogoAlignment(CLogoAlignmentCss.RIGHT.clone()); } }
+		static CSkinEditorLogoAlignment CUSTOM { get { return new CSkinEditorLogoAlignment(CLogoAlignmentCss.CUSTOM.clone()); } }
 
 		public CSkinEditorLogoAlignment(CLogoAlignmentCss Align) {
 			m_AlignmentCss = Align;
