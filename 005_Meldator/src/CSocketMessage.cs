@@ -31,6 +31,8 @@ namespace Meldator
 			{
 				if (m_sString.Length == 14)
 				{
+					try
+					{
 					// yyyyMMddHHmmss
 					return new DateTime(Convert.ToInt32("0" + m_sString.Substring(0, 4).Trim()),
 										Convert.ToInt32("0" + m_sString.Substring(4, 2).Trim()),
@@ -38,6 +40,15 @@ namespace Meldator
 										Convert.ToInt32("0" + m_sString.Substring(8, 2).Trim()),
 										Convert.ToInt32("0" + m_sString.Substring(10, 2).Trim()),
 										Convert.ToInt32("0" + m_sString.Substring(12, 2).Trim()));
+					}
+					catch (ArgumentOutOfRangeException)
+					{
+						return DateTime.MinValue;
+					}
+					catch (FormatException)
+					{
+						return DateTime.MinValue;
+					}
 				}
 				return DateTime.MinValue;
 			}
@@ -173,6 +184,10 @@ namespace Meldator
 					// result as an empty or too-short field.
 					return DateTime.MinValue;
 				}
+				catch (FormatException)
+				{
+					return DateTime.MinValue;
+				}
 			}
 			else return DateTime.MinValue;
 		}
@@ -210,6 +225,8 @@ namespace Meldator
 		{
 			// The clone holds the same byte array as this message, not a copy. Its text is decoded
 			// with Encoding.Default even when called on a UTF-8 message.
+			if (this.m_pBytes == null)
+				return new CSocketMessage(this.m_pType);
 			return new CSocketMessage(this.m_pType, this.m_pBytes);
 		}
 	}
@@ -220,8 +237,9 @@ namespace Meldator
 			base(pType, pIncomingMsg)
 		{
 			// The base constructor decoded the text with Encoding.Default. It is decoded again as
-			// UTF-8 here, while m_pChars keeps the base decoding.
+			// UTF-8 here, and m_pChars is rebuilt from it.
 			m_sString = Encoding.UTF8.GetString(pIncomingMsg);
+			m_pChars = m_sString.ToCharArray();
 		}
 
 		public CSocketMessageUtf8(eSocketMsgType pType, string sIncomingMsg) :
@@ -286,6 +304,7 @@ namespace Meldator
 				// The base call rebuilds the text with Encoding.Default, so it must run before
 				// this UTF-8 decode overwrites it.
 				m_sString = Encoding.UTF8.GetString(m_pBytes);
+				m_pChars = m_sString.ToCharArray();
 			}
 		}
 	}
