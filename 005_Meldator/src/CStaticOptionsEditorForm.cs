@@ -117,6 +117,8 @@ namespace Meldator
             listView_SelectOptions.Items.Clear();
             textBox_DisplayedValue.Clear();
             textBox_ReturnedValue.Clear();
+            m_nEditingIndex = -1;
+            buttonAdd.Text = "Add";
 
             if (Owner != null && Owner.CanFocus)
             {
