@@ -161,11 +161,22 @@ namespace Meldator
    if (obj is CStaticSelectOptions)
    {
     CStaticSelectOptions colOptions = obj as CStaticSelectOptions;
+    if (colOptions.m_Options.Count != m_Options.Count)
+    {
+     return false;
+    }
     for (int i = 0; i < colOptions.m_Options.Count; i++)
     {
-     // IndexOf matches by Equals on the stored item. Only entries of the other list are looked up,
-     // so a list with extra entries still counts as equal.
-     int index = m_Options.IndexOf(colOptions.m_Options[i]);
+     // Entries match when their value and text match. Lists of different length are never equal.
+     int index = -1;
+     for (int j = 0; j < m_Options.Count; j++)
+     {
+      if (SameOption(m_Options[j], colOptions.m_Options[i]))
+      {
+       index = j;
+       break;
+      }
+     }
      if (index >= 0)
      {
       string option = m_Options[index] as string;
@@ -191,10 +202,24 @@ namespace Meldator
    return base.GetHashCode();
   }
 
+  private static bool SameOption(object a, object b)
+  {
+   CStaticSelectOption optionA = a as CStaticSelectOption;
+   CStaticSelectOption optionB = b as CStaticSelectOption;
+   if (optionA != null && optionB != null)
+   {
+    return object.Equals(optionA.value, optionB.value) && object.Equals(optionA.text, optionB.text);
+   }
+   return object.Equals(a, b);
+  }
+
   private static string[] SplitOptions(string sOptions)
   {
-   // Without "},{" the whole text is one option, so an empty string gives a single empty entry
-   // rather than none.
+   // An empty string gives no entries. Otherwise, without "},{" the whole text is one option.
+   if (sOptions.Length == 0)
+   {
+    return new string[0];
+   }
    if (!sOptions.Contains("},{"))
    {
     return new string[] { sOptions };
