@@ -244,7 +244,7 @@ namespace Meldator
 			m_pReader.Read();
 			// The first Read may land on the XML declaration, so the header element is searched
 			// for by name rather than assumed to be current.
-			if (m_pReader.ReadToFollowing("PrestoXmlDoc"))
+			if ((m_pReader.NodeType == XmlNodeType.Element && m_pReader.Name == "PrestoXmlDoc") || m_pReader.ReadToFollowing("PrestoXmlDoc"))
 			{
 				// Steps inside PrestoXmlDoc so the current node is its first child.
 				m_pReader.ReadStartElement();
