@@ -11,6 +11,7 @@ namespace Meldator
 		private XmlWriter m_pWriter;
 		private string m_sFileVersion;
 		private DateTime m_pLastModified;
+		private bool m_bRootOpen;
 
 		// accessor for the internal xml writer
 		protected XmlWriter Writer
@@ -95,6 +96,7 @@ namespace Meldator
 			// PrestoXmlDoc is left open on purpose. Everything the caller writes nests inside it,
 			// and Close writes its end tag.
 			m_pWriter.WriteStartElement("PrestoXmlDoc");
+			m_bRootOpen = true;
 			// Version and LastModified must stay in this order; CXmlReader reads them in sequence.
 			m_pWriter.WriteStartElement("Version");
 			m_pWriter.WriteValue(m_sFileVersion);
@@ -111,7 +113,8 @@ namespace Meldator
 		{
 			// Closes the PrestoXmlDoc root opened by the stream constructor; this has to come
 			// before Close or the document ends unterminated.
-			m_pWriter.WriteEndElement();
+			if (m_bRootOpen)
+				m_pWriter.WriteEndElement();
 			m_pWriter.Close();
 		}
 
