@@ -556,8 +556,7 @@ namespace Exodus
 			catch (Meldator.CCommException ex)
 			{
 				LogMessage(Meldator.eCommMsgType.CT_RECEIVEERROR,ex.Message);
-				m_pStatus = eConvStatus.GEN_ERROR;
-				throw new Meldator.CCommException(false,"Error: Receive Message failed for an unknown reason while trying to contact: " + m_pTargetEndPoint.Address.ToString());
+				throw;
 			}
 
 			return pTempMsg;
@@ -726,7 +725,9 @@ namespace Exodus
 					    LogMessage(Meldator.eCommMsgType.CT_GENERALERROR,"Error: EXIT failed.  Message:" + e.Message);
 				    }	
 
-				    m_pSocket.Shutdown(SocketShutdown.Both);
+				    // A failed EXIT send can already have shut the socket down and closed it.
+				    if (m_pSocket.Connected)
+				        m_pSocket.Shutdown(SocketShutdown.Both);
 				    m_pSocket.Close();
 			    }
 
@@ -799,8 +800,12 @@ namespace Exodus
                             return;
                         }
 
-                        if (m_pSocket == null)
+                        if (m_pSocket == null || !m_pSocket.Connected)
                         {
+                            if (m_pSocket != null)
+                            {
+                                m_pSocket.Close();
+                            }
                             CreateSocket();
                         }
                         this.Connect();
