@@ -111,6 +111,12 @@ namespace Meldator.Forms
         /// </summary>
         private void SelectRowWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                Cursor = Cursors.Default;
+                MessageBox.Show(this, e.Error.Message, "Presto", MessageBoxButtons.OK, MessageBoxIcon.None);
+                return;
+            }
             SelectRowArgs args = e.Result as SelectRowArgs;
             m_Options = args.Options;
             BuildPage(true);
@@ -124,8 +130,11 @@ namespace Meldator.Forms
         /// </summary>
         private void BuildPage(bool bReloadSelectedContent)
         {
-            textBoxDescription.Text = m_Options.PageDescription;
-            m_sCurrentPageDescription = m_Options.PageDescription;
+            if (bReloadSelectedContent)
+            {
+                textBoxDescription.Text = m_Options.PageDescription;
+                m_sCurrentPageDescription = m_Options.PageDescription;
+            }
 
             // Stops the control laying out again after every tab add or remove below.
             tabControlPageCustomizations.SuspendLayout();
