@@ -343,9 +343,13 @@ namespace Meldator.Forms
                     if (nIndex >= 0)
                     {
                         listViewTransformations.SelectedItems.Clear();
-                        // nIndex is the index in the full list and is used here as the row
+                        // nIndex is the index in the full list; it is converted to a row
                         // position.
-                        listViewTransformations.Items[nIndex].Selected = true;
+                        int nFilteredIndex = GetFilteredTransformationListIndex(nIndex);
+                        if (nFilteredIndex >= 0)
+                        {
+                            listViewTransformations.Items[nFilteredIndex].Selected = true;
+                        }
                         m_TransformationAddOnLoad = null;
                     }
                 }
@@ -774,8 +778,8 @@ namespace Meldator.Forms
                 int nAllIndex = (int)m_ListViewTransformationNames[sTransformationName].Tag;
                 m_AllTransformations[nAllIndex] = Transformation;
 
-                // nAllIndex is the index in the full list and is used here as the row position.
-                ListViewItem Item = listViewTransformations.Items[nAllIndex];
+                // The row comes from the name map, because nAllIndex is the index in the full list.
+                ListViewItem Item = m_ListViewTransformationNames[sTransformationName];
                 SetTransformationItem(Item, nAllIndex, Transformation);
 
                 if (Item.Selected)
@@ -807,12 +811,12 @@ namespace Meldator.Forms
 
         /// <summary>
         /// Appends a transformation and its row. Returns the new index in the full list, or -1 for
-        /// a name already in the dictionary, in which case nothing is added. The shown
+        /// a name already in use, in which case nothing is added. The shown
         /// AddTransformationListItem always returns an item.
         /// </summary>
         private int AddTransformation(CGlobalTransformation Transformation)
         {
-            if (m_ListViewTransformationNames.ContainsKey(Transformation.Name))
+            if (m_ListViewTransformationNames.ContainsKey(Transformation.Name) || IsTransformationNameTaken(Transformation.Name, -1))
             {
                 // failure
                 return -1;
@@ -846,7 +850,7 @@ namespace Meldator.Forms
             // The row shows the new name before the conflict check, so a rejected name stays
             // visible in the list while the error marker is shown.
             SetTransformationItem(Item, nIndex, Transformation);
-            if (m_ListViewTransformationNames.ContainsKey(sNewName) && ((int)m_ListViewTransformationNames[sNewName].Tag != nIndex))
+            if ((m_ListViewTransformationNames.ContainsKey(sNewName) && ((int)m_ListViewTransformationNames[sNewName].Tag != nIndex)) || IsTransformationNameTaken(sNewName, nIndex))
             {
                 // Name Conflict!
                 return -1;
@@ -1681,15 +1685,15 @@ namespace Meldator.Forms
         }
 
         /// <summary>
-        /// Reorders after a drag. The drop row position is used as the target index in the full
-        /// list.
+        /// Reorders after a drag. The drop row position is translated to the target index in the
+        /// full list.
         /// </summary>
         private void listViewTransformations_ItemDropped(object sender, ItemDroppedEventArgs e)
         {
             if (e.OriginalIndex == e.NewIndex) { return; }
 
             int nIndex = (int)e.Item.Tag;
-            int nNewIndex = e.NewIndex;
+            int nNewIndex = listViewTransformations.Items.Cast<ListViewItem>().Select(Row => (int)Row.Tag).OrderBy(n => n).ElementAt(e.NewIndex);
 
             SetCurrentTransformation(null, null);
 
@@ -1824,7 +1828,7 @@ namespace Meldator.Forms
             int nIndex = (int)listViewTransformations.SelectedItems[0].Tag;
             if (nIndex < 0 || nIndex >= m_AllTransformations.Count) { return; }
 
-            CGlobalTransformation Cpy = m_AllTransformations[nIndex];
+            CGlobalTransformation Cpy = JsonConvert.DeserializeObject<CGlobalTransformation>(JsonConvert.SerializeObject(m_AllTransformations[nIndex]));
             string sBaseName = Cpy.Name;
             int nNewIndex = -1;
 
@@ -1839,8 +1843,12 @@ namespace Meldator.Forms
             }
 
             listViewTransformations.SelectedItems.Clear();
-            // nNewIndex is the index in the full list and is used here as the row position.
-            listViewTransformations.Items[nNewIndex].Selected = true;
+            // nNewIndex is the index in the full list; it is converted to a row position.
+            int nFilteredIndex = GetFilteredTransformationListIndex(nNewIndex);
+            if (nFilteredIndex >= 0)
+            {
+                listViewTransformations.Items[nFilteredIndex].Selected = true;
+            }
 
             // focus on name so user can easily change it
             textBoxName.Focus();
@@ -1853,6 +1861,7 @@ namespace Meldator.Forms
             if (listViewTransformations.SelectedItems.Count == 0) { return; }
 
             int nIndex = (int)listViewTransformations.SelectedItems[0].Tag;
+            int nRow = listViewTransformations.SelectedItems[0].Index;
             if (nIndex < 0 || nIndex >= m_AllTransformations.Count) { return; }
 
             // Removal shifts every later index down by one; the rebuild below retags the rows to
@@ -1864,9 +1873,9 @@ namespace Meldator.Forms
 
             // Selects the row now at the deleted position, or the first row when the deleted entry
             // was last.
-            if (nIndex < listViewTransformations.Items.Count)
+            if (nRow < listViewTransformations.Items.Count)
             {
-                listViewTransformations.Items[nIndex].Selected = true;
+                listViewTransformations.Items[nRow].Selected = true;
             }
             else if (listViewTransformations.Items.Count > 0)
             {
@@ -1920,7 +1929,7 @@ namespace Meldator.Forms
 
             if (m_CurrentTransformationItem == null && listViewTransformations.Items.Count > 0)
             {
-                m_CurrentTransformationItem = listViewTransformations.Items[0];
+                SetCurrentTransformation(listViewTransformations.Items[0], null);
                 m_CurrentTransformationItem.Selected = true;
             }
 
@@ -1928,6 +1937,15 @@ namespace Meldator.Forms
             {
                 EnableUi(false);
             }
+        }
+
+        private bool IsTransformationNameTaken(string sName, int nExceptIndex)
+        {
+            for (int i = 0; i < m_AllTransformations.Count; i++)
+            {
+                if (i != nExceptIndex && string.Equals(m_AllTransformations[i].Name, sName, StringComparison.OrdinalIgnoreCase)) { return true; }
+            }
+            return false;
         }
 
         /// <summary>
