@@ -420,7 +420,18 @@ namespace Meldator.Forms
             {
                 if (!string.IsNullOrEmpty(m_sDownloadPath))
                 {
-                    System.IO.File.WriteAllText(m_sDownloadPath, IfsFile.Content);
+                    try
+                    {
+                        System.IO.File.WriteAllText(m_sDownloadPath, IfsFile.Content);
+                    }
+                    catch (IOException ex)
+                    {
+                        MessageBox.Show("Error saving Log: " + ex.Message, "Presto", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    }
+                    catch (UnauthorizedAccessException ex)
+                    {
+                        MessageBox.Show("Error saving Log: " + ex.Message, "Presto", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    }
                     // Cleared so that a later callback without a newly chosen path writes nothing.
                     m_sDownloadPath = "";
                 }
