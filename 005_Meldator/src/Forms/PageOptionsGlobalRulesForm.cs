@@ -120,7 +120,7 @@ namespace Meldator.Forms
                 return;
             }
 
-            MoveRule(item.Index, item.Index - 1);
+            MoveRule(GetTag(item), GetTag(listViewRules.Items[item.Index - 1]));
             FlagJsonChanges();
         }
 
@@ -137,7 +137,7 @@ namespace Meldator.Forms
                 return;
             }
 
-            MoveRule(item.Index, item.Index + 1);
+            MoveRule(GetTag(item), GetTag(listViewRules.Items[item.Index + 1]));
             FlagJsonChanges();
         }
 
@@ -466,7 +466,7 @@ namespace Meldator.Forms
                 return;
             }
 
-            MoveRule(e.OriginalIndex, e.NewIndex);
+            MoveRule(GetTag(e.Item), listViewRules.Items.Cast<ListViewItem>().Select(Item => GetTag(Item)).OrderBy(n => n).ElementAt(e.NewIndex));
             FlagJsonChanges();
         }
 
@@ -799,7 +799,7 @@ namespace Meldator.Forms
         private void OnGlobalRulesLoaded(CPrestoIfsFile GlobalRulesFile)
         {
             // A missing or empty file goes straight to RefreshUi. The wait window opened in
-            // ReloadRules is not closed on this path.
+            // ReloadRules is closed on this path too.
             if (GlobalRulesFile == null || string.IsNullOrEmpty(GlobalRulesFile.Content))
             {
                 MessageBox.Show(
@@ -809,6 +809,7 @@ namespace Meldator.Forms
                     MessageBoxIcon.Error
                 );
                 RefreshUi();
+                CloseWaitForm();
                 return;
             }
 
@@ -863,7 +864,7 @@ namespace Meldator.Forms
         private void OnPageConfigLoaded(CPrestoIfsFile PageOptionsFile)
         {
             // The wait window closes before the null check, so a missing file still releases the
-            // UI. A null Content here would reach LoadXml unguarded.
+            // UI. An empty or malformed Content is reported below.
             CloseWaitForm();
 
             if (PageOptionsFile == null)
@@ -880,7 +881,27 @@ namespace Meldator.Forms
             }
 
             var oXmlDocument = new XmlDocument();
-            oXmlDocument.LoadXml(PageOptionsFile.Content);
+            try
+            {
+                if (string.IsNullOrEmpty(PageOptionsFile.Content))
+                {
+                    throw new XmlException(@"The file is empty.");
+                }
+
+                oXmlDocument.LoadXml(PageOptionsFile.Content);
+            }
+            catch (XmlException ex)
+            {
+                MessageBox.Show(
+                    @"Page config Xml file " + m_LoadingRule.FileName + " for selected rule " + m_LoadingRule.Name + @" could not be read:" + "\n" + ex.Message,
+                    @"Invalid Xml File",
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Error
+                );
+
+                m_LoadingRule = null;
+                return;
+            }
 
             m_LoadingRule.Config = CGlobalRuleFactory.CreateGlobalRulePanelConfig(oXmlDocument);
 
@@ -915,11 +936,11 @@ namespace Meldator.Forms
                 }
 
                 int nIdxRulesList = FilterAndAddRule(i, Rule);
-                // i is a model index but is passed to SelectRule, which expects a row index. The
-                // two agree only when no rows are filtered out.
+                // SelectRule expects a row index, so the row index is kept rather than the model
+                // index, which differs when rows are filtered out.
                 if (i == m_GlobalRules.SelectedIndex && nIdxRulesList != -1)
                 {
-                    nSelectedToSelect = i;
+                    nSelectedToSelect = nIdxRulesList;
                 }
             }
 
