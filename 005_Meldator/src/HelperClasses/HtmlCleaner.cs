@@ -327,7 +327,7 @@ namespace Meldator.HelperClasses
 
             foreach (HtmlNode Row in Rows)
             {
-                HtmlNodeCollection Cells = Row.SelectNodes("//td");
+                HtmlNodeCollection Cells = Row.SelectNodes("td");
 
                 if (Cells == null)
                     continue;
@@ -357,16 +357,16 @@ namespace Meldator.HelperClasses
                     // Removed before branching, so cells skipped below lose it too.
                     Cell.Attributes["cellatr"].Remove();
 
-                    if (Cell.SelectNodes("//input") != null)
+                    if (Cell.SelectNodes(".//input") != null)
                     {
                         //contains (input is already cleaned dynamically)
                         nColPos++;
                         continue;
                     }
-                    else if (ColumnTypes[nColPos] == null)
+                    else if (nColPos >= ColumnTypes.Count || ColumnTypes[nColPos] == null)
                     {
                         // scraper field
-                        var Content = Cell.SelectSingleNode("//span");
+                        var Content = Cell.SelectSingleNode(".//span");
 
                         if (Content == null)
                         {
@@ -398,7 +398,7 @@ namespace Meldator.HelperClasses
         {
             List<string> ColumnTypes = new List<string>();
 
-            HtmlNodeCollection Cells = Row.SelectNodes("//td");
+            HtmlNodeCollection Cells = Row.SelectNodes("td");
 
             if (Cells == null)
                 return ColumnTypes;
