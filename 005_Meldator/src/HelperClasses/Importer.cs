@@ -30,8 +30,8 @@ namespace Meldator.HelperClasses
 
             using(OpenFileDialog ImportDialog = new OpenFileDialog())
             {
-                // Names of files that do not exist pass the dialog; opening one then throws.
-                ImportDialog.CheckFileExists = false;
+                // The dialog only accepts names of files that exist.
+                ImportDialog.CheckFileExists = true;
                 ImportDialog.CheckPathExists = true;
                 // With "txt" this yields "TXT Files (*.txt)|*.txt|All Files (*.*)|*.*".
                 ImportDialog.Filter = FileExt.ToUpper() + " Files (*." + FileExt + ")|*." + FileExt + "|All Files (*.*)|*.*";
