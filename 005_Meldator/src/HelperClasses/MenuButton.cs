@@ -23,7 +23,7 @@ namespace Meldator.HelperClasses
                 Control.MousePosition.Y));
 
             // The 20-pixel zone covers the arrow drawn at width-14 and the separator at width-19.
-            if (buttonClickPoint.X >= this.Size.Width - 20)
+            if (this.ClientRectangle.Contains(buttonClickPoint) && buttonClickPoint.X >= this.Size.Width - 20)
             {
                 ShowButtonMenu();
             }
