@@ -96,9 +96,9 @@ namespace Meldator.HelperClasses.Types
         // Overriding GetHashCode
         public override int GetHashCode()
         {
-            // The hash includes Value even when inheriting, so two equal inheriting instances with
-            // different Values can hash differently.
-            return (Inherit, Value).GetHashCode();
+            // The hash ignores Value while inheriting, so two equal inheriting instances with
+            // different Values hash the same.
+            return Inherit ? Inherit.GetHashCode() : (Inherit, Value).GetHashCode();
         }
 
 
