@@ -1685,19 +1685,19 @@ namespace Meldator
                 return;
             }
 
-            // Reload the screen when switching to the page tab.
-            if (tabControlIdentities.SelectedTab.Name == "tabPagePage")
-            {
-                // The page tab's screen is reloaded before the save prompt, so a Cancel still
-                // leaves the current page's screen showing.
-                m_SelectedIdentityPageId = null;
-                await loadScreen();
-            }
-
             if (! await SaveOrDiscardChangedIdentity())
             {
                 tabControlIdentities.SelectedIndex = m_nTabControlSelectedIndex;
                 return;
+            }
+
+            // Reload the screen when switching to the page tab.
+            if (tabControlIdentities.SelectedTab.Name == "tabPagePage")
+            {
+                // The page tab's screen is reloaded after the save prompt, so the edited
+                // identity is still selected when it is saved.
+                m_SelectedIdentityPageId = null;
+                await loadScreen();
             }
 
             m_nTabControlSelectedIndex = tabControlIdentities.SelectedIndex;
@@ -1766,8 +1766,11 @@ namespace Meldator
         private async void buttonSave_Click(object sender, EventArgs e)
         {
             await HandleSaveIdentity();
-            // The list is reloaded even when the save stopped early.
-            LoadIdentityList();
+            // The list is reloaded only when no unsaved changes remain.
+            if (!m_bIdentityChanged)
+            {
+                LoadIdentityList();
+            }
         }
 
         private void DeleteIdentifier(Identity Ident, Identifier SelectedIdentifier)
