@@ -68,7 +68,7 @@ namespace Meldator
         {
             // The list built on the worker thread is wrapped only here, on the UI thread, because
             // a bound DataGridView must not be changed from the worker.
-            m_CustomizationList = new SortableBindingList<CustomizationLink>(e.Result as List<CustomizationLink>);
+            m_CustomizationList = new SortableBindingList<CustomizationLink>(e.Error == null ? e.Result as List<CustomizationLink> : new List<CustomizationLink>());
 
             LoadCustomizations();
 
