@@ -56,6 +56,8 @@ namespace Presto
 		{
             LinearGradientBrush linearBrush;
             Rectangle rect = new Rectangle(0, 0, Width, Height);
+            if (rect.Width <= 0 || rect.Height <= 0)
+                return;
             
         	// Horizontal blends left to right and Vertical blends top to bottom, both from
         	// BeginColor to the end color.
