@@ -62,8 +62,8 @@ namespace Meldator
             }
 
             var response = webClient.UploadValues(sURL, nvcData);
-            // ASCII decoding turns every byte above 127 into '?'.
-            return System.Text.Encoding.ASCII.GetString(response);
+            // The response is decoded as UTF-8.
+            return System.Text.Encoding.UTF8.GetString(response);
         }
     }
 }
