@@ -965,11 +965,10 @@ namespace Meldator
                 // Peek returns the undo object just pushed above.
                 uo = m_UndoStack.Peek() as UndoObject;
                 
-                // The indexer is used directly, so this relies on at least one key being present.
-                // If only OldIdentifier exists, looking up Identifier throws before the fallback
-                // below is reached.
-                var ParentJSON = m_JSONDocStore[Element.Identifier] as CJSONString;
-                if(ParentJSON == null)
+                // Each key is checked before it is read, so the old identifier is used when only
+                // it is present.
+                var ParentJSON = m_JSONDocStore.ContainsKey(Element.Identifier) ? m_JSONDocStore[Element.Identifier] as CJSONString : null;
+                if(ParentJSON == null && m_JSONDocStore.ContainsKey(Element.OldIdentifier))
                 {
                     ParentJSON = m_JSONDocStore[Element.OldIdentifier] as CJSONString; 
                 }
@@ -1062,6 +1061,8 @@ namespace Meldator
             // selected element.
             await m_SelectElementsSemaphore.WaitAsync();
 
+            try
+            {
             // One undo id covers the change on all selected elements. It is also published on the
             // main form for the duration, and reset to -1 afterwards.
             e.nUndoId = CMainForm.Main.UndoId = GetNextUndoId();            
@@ -1074,9 +1075,13 @@ namespace Meldator
 
             await LoadTransformationList();            
 
-            CMainForm.Main.UndoId = -1;
+            }
+            finally
+            {
+                CMainForm.Main.UndoId = -1;
 
-            m_SelectElementsSemaphore.Release();
+                m_SelectElementsSemaphore.Release();
+            }
 
             propertyGrid_ElementProperties.Refresh();
         }
