@@ -7,7 +7,7 @@ namespace Meldator
 {
     public class PropertyComparer<T> : IComparer<T>
     {
-        private readonly IComparer comparer;
+        private IComparer comparer;
         private PropertyDescriptor propertyDescriptor;
         private int reverse;
 
@@ -37,6 +37,10 @@ namespace Meldator
         private void SetPropertyDescriptor(PropertyDescriptor descriptor)
         {
             propertyDescriptor = descriptor;
+            var comparerForPropertyType = typeof (Comparer<>).MakeGenericType(descriptor.PropertyType);
+            comparer = (IComparer)comparerForPropertyType.InvokeMember("Default",
+                BindingFlags.Static | BindingFlags.GetProperty | BindingFlags.Public, null,
+                null, null);
         }
 
         private void SetListSortDirection(ListSortDirection direction)
