@@ -102,7 +102,7 @@ namespace Meldator
         private void LoadElementPropertiesFromXmlFile(string sElementType, string sXMLFile, Dictionary<string, PropertyBag.PropertySpecCollection> FileProperties, Dictionary<string, string> FileFocus, Dictionary<string, bool> FileElementTransformationAllowed)
         {
             PropertyBag.PropertySpecCollection ElementProperties = null;
-            if (FileProperties.ContainsKey(sXMLFile))
+            if (FileProperties.ContainsKey(sXMLFile) && FileElementTransformationAllowed.ContainsKey(sXMLFile))
             {
                 ElementProperties = FileProperties[sXMLFile];
                 if (FileFocus.ContainsKey(sXMLFile))
