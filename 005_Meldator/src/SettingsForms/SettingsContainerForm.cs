@@ -128,7 +128,7 @@ namespace Meldator.SettingsForms
         private async void tabControl1_TabSelect(object sender, TabControlCancelEventArgs e)
         {
             // Validate the tab that the user is leaving
-            if (!await this.ValidateTab(m_ActiveTabPage))
+            if (!WaitForValidation(this.ValidateTab(m_ActiveTabPage)))
             {
                 // Cancelling keeps the user on the tab that failed validation. m_ActiveTabPage is
                 // not updated, so the next attempt validates the same page again.
@@ -248,10 +248,10 @@ namespace Meldator.SettingsForms
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private async void tabControl1_Deselecting(object sender, TabControlCancelEventArgs e)
+        private void tabControl1_Deselecting(object sender, TabControlCancelEventArgs e)
         {
             // Validate the tab that the user is leaving
-            if (!await this.ValidateTab(m_ActiveTabPage))
+            if (!WaitForValidation(this.ValidateTab(m_ActiveTabPage)))
             {
                 e.Cancel = true;
                 m_ActiveTabPage.Focus();
@@ -285,12 +285,12 @@ namespace Meldator.SettingsForms
         /// Every tab is validated, not only the active one. The first failure cancels the close and
         /// stops checking the remaining tabs.
         /// </summary>
-        private async void SettingsContainerForm_FormClosing(object sender, FormClosingEventArgs e)
+        private void SettingsContainerForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Validate each tab before exiting
             for (int i = 0; i < this.tabControl1.TabCount; i++)
             {
-                if (!await this.ValidateTab(this.tabControl1.TabPages[i], true))
+                if (!WaitForValidation(this.ValidateTab(this.tabControl1.TabPages[i], true)))
                 {
                     e.Cancel = true;
                     return;
@@ -298,6 +298,20 @@ namespace Meldator.SettingsForms
             }
 
             CMainForm.Main.tabControlMain.Deselecting -= tabControl1_Deselecting;
+        }
+
+        /// <summary>
+        /// Processes window messages until the validation finishes, so that the event handler can
+        /// still set Cancel before it returns.
+        /// </summary>
+        private static bool WaitForValidation(Task<bool> validation)
+        {
+            while (!validation.IsCompleted)
+            {
+                Application.DoEvents();
+            }
+
+            return validation.GetAwaiter().GetResult();
         }
     }
 }
