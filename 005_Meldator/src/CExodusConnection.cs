@@ -123,9 +123,8 @@ namespace Meldator
 
         public override int GetHashCode()
         {
-            // The hash comes from the base class and does not use the fields compared in Equals,
-            // so equal connections can hash differently in hash-based collections.
-            return base.GetHashCode();
+            // The hash uses the fields compared in Equals, so equal connections hash alike.
+            return (m_sName ?? string.Empty).GetHashCode() ^ (m_sServerLocation ?? string.Empty).GetHashCode() ^ (m_sLibrary ?? string.Empty).GetHashCode();
         }
 
         public object Clone()
