@@ -43,11 +43,19 @@ namespace Meldator.HelperClasses
                     if (IfsFile != null)
                     {
                         // Overwrites any existing local file.
-                        System.IO.File.WriteAllText(sLocalFile, IfsFile.Content);
-                        return sLocalFile;
+                        try
+                        {
+                            System.IO.File.WriteAllText(sLocalFile, IfsFile.Content);
+                            return sLocalFile;
+                        }
+                        catch (IOException)
+                        {
+                        }
+                        catch (UnauthorizedAccessException)
+                        {
+                        }
                     }
-                    // The callback gets null when the remote file could not be fetched. Write
-                    // errors are not caught here.
+                    // The callback gets null when the remote file could not be fetched or written.
                     return null;
                 },
                 Callback);
