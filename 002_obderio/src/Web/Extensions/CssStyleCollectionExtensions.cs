@@ -244,15 +244,16 @@ namespace obderio.Web.Extensions
 			switch (pictureColor)
 			{
 				case PictureColor.BlackAndWhite:
-					// Standard CSS filters are preferred; the IE Gray filter is the fallback.
-					if (browserCapabilities.SupportsCssFilter())
+					// The IE Gray filter goes to the IE versions that have it; the standard CSS filters
+					// go to the others.
+					if (browserCapabilities.SupportsCssGrayFilter())
+					{
+						cssStyleCollection.Append("filter", "Gray(1)");
+					}
+					else if (browserCapabilities.SupportsCssFilter())
 					{
 						cssStyleCollection.Append("filter", "grayscale(1)");
 						cssStyleCollection.Append("-webkit-filter", "grayscale(1)");
-					}
-					else if (browserCapabilities.SupportsCssGrayFilter())
-					{
-						cssStyleCollection.Append("filter", "Gray(1)");
 					}
 					break;
 				case PictureColor.Ghosted:
