@@ -45,6 +45,7 @@ namespace obderio.Tests
         }
 
         protected readonly ISessionProvider m_Provider;
+        internal readonly AllowingSessionMonitor m_Monitor = new AllowingSessionMonitor();
         protected readonly Screen m_Form = new Screen("MAIN", 640, 480) { Title = "Main form" };
         protected readonly TextBoxField m_Name;
         private readonly Hashtable m_SessionItems = new Hashtable();
@@ -61,7 +62,7 @@ namespace obderio.Tests
             configuration.Setup(c => c.Stats).Returns(new Stats());
             var builder = new ContainerBuilder();
             builder.RegisterModule(new HttpApplicationModule(ProductType.Custom, Path.GetTempPath(), configuration.Object, ClientType.Web));
-            builder.RegisterInstance(new AllowingSessionMonitor()).As<ISessionMonitor>();
+            builder.RegisterInstance(m_Monitor).As<ISessionMonitor>();
             var container = builder.Build();
             container.Resolve<ISharedSessionResourceManager>().GetResources(settings, SessionID).Repository.Forms["MAIN"] = () => m_Form;
             m_Provider = container.Resolve<ISessionProvider>();
@@ -159,6 +160,29 @@ namespace obderio.Tests
             Assert.IsType<RedirectToRouteResult>(m_Controller.KillSession(SessionID));
 
             Assert.True(first.Disposed);
+        }
+
+        [Fact]
+        public void AKilledSessionIsRecreatedOnceForTheWebApi()
+        {
+            m_Controller.ActiveSession();
+            m_Controller.KillSession(SessionID);
+            var options = SessionOptions.CreateWhenMissing | SessionOptions.RecreateWhenDestroyed;
+
+            Assert.True(m_Provider.TryGetSession(m_Controller.HttpContext, options, out var first));
+            Assert.True(m_Provider.TryGetSession(m_Controller.HttpContext, options, out var second));
+
+            Assert.Same(first, second);
+            Assert.Same(first, m_Provider.Sessions[SessionID].Session);
+            Assert.Equal(1, m_Monitor.ThinClientCurrentSessions);
+        }
+
+        [Fact]
+        public void SessionsGetResourcesWithoutASharedRepository()
+        {
+            var resources = new SharedSessionResourceManager(new ixrinia.Runtime.ActionManager()).GetResources(new HttpSettings(), SessionID);
+
+            Assert.NotNull(resources.Repository);
         }
 
         [Fact]

@@ -27,6 +27,7 @@ namespace obderio.Tests
         {
             var screen = new Screen("MAIN", 800, 600);
             var label = (LabelField)screen.Controls.Add("lblSave", ControlType.Label, "Sa&ve <now>", 10, 10, 80, 20);
+            var price = (LabelField)screen.Controls.Add("lblPrice", ControlType.Label, "Price < 10", 100, 10, 80, 20);
             var textBox = (TextBoxField)screen.Controls.Add("txtName", ControlType.Textbox, "abc", 10, 40, 120, 20);
             textBox.MaxLength = 8;
             textBox.IsPassword = true;
@@ -38,6 +39,7 @@ namespace obderio.Tests
             var labelModel = Assert.IsType<LabelViewModel>(children[label.ID]);
             Assert.Equal("Sa<u>v</u>e &lt;now&gt;", labelModel.HtmlText.ToHtmlString());
             Assert.Equal("V", labelModel.Mnemonic);
+            Assert.Equal("Price &lt; 10", ((LabelViewModel)children[price.ID]).HtmlText.ToHtmlString());
             var textBoxModel = Assert.IsType<TextBoxViewModel>(children[textBox.ID]);
             Assert.Equal("password", textBoxModel.InputAttributes["type"]);
             Assert.Equal("8", textBoxModel.InputAttributes["maxlength"]);
@@ -60,6 +62,7 @@ namespace obderio.Tests
 
         [Theory]
         [InlineData(0, 0, "10 20 30 40 50")]
+        [InlineData(4, 2, "30 40 50 60 70")]
         [InlineData(7, 3, "40 50 60 70 80")]
         public void PagedGridShowsAWindowOfPageLinks(int activePage, int firstPage, string linkTexts)
         {
