@@ -1,3 +1,4 @@
+using System.Collections;
 using Xunit;
 
 namespace Meldator.Tests
@@ -31,6 +32,24 @@ namespace Meldator.Tests
 
             Assert.Equal("grid1", Json.Id);
             Assert.Equal(string.Empty, Json.Row);
+        }
+
+        // The global transformations window reads Newtonsoft output, where numbers and booleans are bare.
+        [Fact]
+        public void BareNumbersAndBooleansKeepTheirValues()
+        {
+            CJSONString Json = new CJSONString("{\"tagName\":\"DIV\",\"row\":3,\"col\":12,\"visible\":true}");
+
+            Assert.Equal("3", Json.Row);
+            Assert.Equal("12", Json.Column);
+            Assert.Equal("true", Json.GetAttributeValue("visible"));
+        }
+
+        [Fact]
+        public void ArraysKeepEveryElement()
+        {
+            Assert.Equal(new ArrayList { "1", "2", "3" }, CJSONParser.ParseJsonArray("[1,2,3]"));
+            Assert.Equal(2, CJSONParser.ParseJsonArray("[{\"a\":\"x\"}, {\"a\":\"y\"}]").Count);
         }
     }
 }

@@ -70,6 +70,44 @@ namespace Meldator.Tests
             Assert.Equal("next", (string)Data.apply_to);
         }
 
+        /// <summary>
+        /// No options are written as "[]", which the properties form reads back through the constructor.
+        /// </summary>
+        [Fact]
+        public void EmptyStaticOptionsRoundTrip()
+        {
+            CStaticSelectOptions Read = new CStaticSelectOptions("[]");
+
+            Assert.False(Read.HasOptions());
+            Assert.Equal("[]", Read.GetPropertyValue(new PropertySpecEventArgs(null, Read)));
+        }
+
+        [Fact]
+        public void StaticOptionsReadFromJsonEqualTheSameOptionsBuilt()
+        {
+            CStaticSelectOptions Built = new CStaticSelectOptions();
+            Built.AddOptionEntry("Yes", "Y");
+            Built.AddOptionEntry("No", "N");
+
+            CStaticSelectOptions Read = new CStaticSelectOptions("[{\"value\":\"Y\",\"text\":\"Yes\"},{\"value\":\"N\",\"text\":\"No\"}]");
+
+            Assert.True(Read.Equals(Built));
+        }
+
+        /// <summary>
+        /// A designed page is saved as a template: a text cell reads the screen while the input
+        /// cell beside it becomes a field.
+        /// </summary>
+        [Fact]
+        public void SavedPageKeepsScreenPlaceholdersBesideInputs()
+        {
+            string sHtml = Meldator.HelperClasses.HtmlCleaner.CleanHtml(
+                "<table><tr><td cellatr=\"3,5\"><span>Name</span></td>" +
+                "<td cellatr=\"3,12\"><input type=\"text\" row=\"3\" col=\"12\" fieldsize=\"8\" size=\"8\"></td></tr></table>", "80");
+
+            Assert.Equal("<table><tr><td><span><%=screen(3,5)%></span></td><td><%=field(3,12,8)%></td></tr></table>", sHtml);
+        }
+
         [Fact]
         public void PageMessagesParseAndPaletteDragPostsItsType()
         {
