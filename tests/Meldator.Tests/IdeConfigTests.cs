@@ -109,5 +109,23 @@ namespace Meldator.Tests
 
             Assert.Equal(9, Reload().ApiTimeout);
         }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void BackupIsReadWhenThisVersionsFileIsMissingOrCutShort(bool bMissing)
+        {
+            // Two saves: the backup holds the first.
+            foreach (int nTimeout in new[] { 9, 10 })
+                StartTests.OnUi(() => { CIdeConfigManager.LoadedConfig.ApiTimeout = nTimeout; CIdeConfigManager.SetChanged(); return CIdeConfigManager.SaveConfig(); });
+            byte[] Current = File.ReadAllBytes(s_sCurrent);
+            File.Delete(s_sOlder);
+            if (bMissing)
+                File.Delete(s_sCurrent);
+            else
+                File.WriteAllBytes(s_sCurrent, Current.Take(Current.Length / 2).ToArray());
+
+            Assert.Equal(9, Reload().ApiTimeout);
+        }
     }
 }
