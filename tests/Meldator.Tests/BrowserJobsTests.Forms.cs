@@ -190,5 +190,50 @@ namespace Meldator.Tests
             Assert.Empty(m_Boxes.Shown);
             StartTests.Click("closeToolStripMenuItem_Click");
         }
+
+        [Fact]
+        public void APageOptionGlobalRuleDroppedInTheFilteredListLandsAtTheDropRow()
+        {
+            LoadPage();
+            IPrestoConv Conv = CPrestoConv.Instance;
+            string sFile = new CEnvConfiguration(null).GlobalRulesFolderPath + "globalrules.json";
+            Assert.True(Conv.UpdateIfsFile(sFile, "[]"));
+
+            StartTests.Click("globalRulesForPageOptionsToolStripMenuItem_Click");
+            PageOptionsGlobalRulesForm Rules = null;
+            Assert.True(WaitFor(() => (Rules = StartTests.Inside<PageOptionsGlobalRulesForm>(m_Main).FirstOrDefault()) != null && Rules.Visible && Field<Form>(Rules, "m_WaitForm") == null));
+            ListView List = Field<ListView>(Rules, "listViewRules");
+            foreach (string sName in new[] { "Orders A", "Customers", "Orders B" })
+            {
+                StartTests.Click(Rules, "buttonNewRule_Click");
+                Assert.True(WaitFor(() => List.SelectedItems.Count == 1 && List.SelectedItems[0].Index == List.Items.Count - 1));
+                StartTests.OnUi(() => Field<TextBox>(Rules, "textBoxRuleName").Text = sName);
+            }
+            // Filtered to the orders rules, the second is dropped on the first row.
+            StartTests.OnUi(() => Field<TextBox>(Rules, "textBoxFilterRules").Text = "orders");
+            Assert.True(WaitFor(() => List.Items.Count == 2));
+            StartTests.OnUi(() => Call(Rules, "listViewRules_ItemDropped", List, new HelperClasses.ItemDroppedEventArgs(1, 0, List.Items[1])));
+            StartTests.Click(Rules, "buttonSave_Click");
+
+            Func<CGlobalRulesList> Saved = () => { CGlobalRulesList Read = new CGlobalRulesList(); Read.ReloadFromFile(Conv.GetIfsFile(sFile).Content); return Read; };
+            Assert.True(WaitFor(() => Saved().Rules.Count == 3 && Field<Form>(Rules, "m_WaitForm") == null));
+            Assert.Equal(new[] { "Orders B", "Orders A", "Customers" }, Saved().Rules.Select(r => r.Name));
+            StartTests.Click("closeToolStripMenuItem_Click");
+        }
+
+        [Fact]
+        public void PageOptionGlobalRulesWindowWithNoRulesFileOnTheServerSaysSoAndClosesItsWaitWindow()
+        {
+            LoadPage();
+            string sFile = new CEnvConfiguration(null).GlobalRulesFolderPath + "globalrules.json";
+            CPrestoConv.Instance.DeleteIfsFile(sFile);
+
+            StartTests.Click("globalRulesForPageOptionsToolStripMenuItem_Click");
+            PageOptionsGlobalRulesForm Rules = null;
+            Assert.True(WaitFor(() => (Rules = StartTests.Inside<PageOptionsGlobalRulesForm>(m_Main).FirstOrDefault()) != null && m_Boxes.Shown.Count == 1));
+            Assert.Equal("Presto|The file '" + sFile + "' was not returned. Please check that it exists and is accessible.", m_Boxes.Shown.Single());
+            Assert.True(WaitFor(() => Field<Form>(Rules, "m_WaitForm") == null), "the wait window stayed open");
+            StartTests.Click("closeToolStripMenuItem_Click");
+        }
     }
 }

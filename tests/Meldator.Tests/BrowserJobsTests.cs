@@ -356,6 +356,20 @@ namespace Meldator.Tests
         }
 
         [Fact]
+        public void SelectedElementsReadFromThePageKeepTheirTypeAndVisiblePosition()
+        {
+            EnterVisualEditor();
+            // The page lists the selected elements: row, column, id, tag, visible row and column,
+            // type, width, height, value, class.
+            Answer("VPUI_GetSelectedTargets();", Quote("3,10,f1,INPUT,4,12,input,80,20,ABC,"));
+            Task Read = null;
+            Run(() => Read = Call(FormProvider.Instance.ElementProperties, "GetPageElements"));
+            object Element = Assert.Single((System.Collections.IList)Read.GetType().GetProperty("Result").GetValue(Read));
+            Func<string, object> Get = sName => Element.GetType().GetProperty(sName).GetValue(Element);
+            Assert.Equal(new object[] { "input", "4", "12" }, new[] { Get("ElementType"), Get("VisibleRow"), Get("VisibleColumn") });
+        }
+
+        [Fact]
         public void IdentityEditorShowsTheScreenInItsOwnBrowserAndSavesANewIdentity()
         {
             LoadPage();
@@ -376,6 +390,18 @@ namespace Meldator.Tests
             StartTests.OnUi(() => { Editor.Controls.Find("textBoxIdentityDescription", true).Single().Text = "Orders"; ((Button)Editor.Controls.Find("buttonSave", true).Single()).PerformClick(); return 0; });
             Assert.True(WaitFor(() => m_Page.Scripts.Contains("ReloadIdentities();")), string.Join(";", m_Boxes.Shown));
             Assert.Contains(CPrestoConv.Instance.GetScreenIdentityList(0), Ident => Ident.Description.Trim() == "Orders");
+
+            // A description typed over and left unsaved is saved when the user turns to the page
+            // tab (which the hidden settings' Panel Identities option adds) and answers Yes.
+            StartTests.OnUi(() => { Editor.AddPanelIdentities(); return 0; });
+            TextBox Description = Field<TextBox>(Editor, "textBoxIdentityDescription");
+            Action<string> Key = sEvent => typeof(Control).GetMethod(sEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Description, new object[] { new KeyEventArgs(Keys.O) });
+            StartTests.OnUi(() => { Key("OnKeyDown"); Description.Text = "Open orders"; Key("OnKeyUp"); return 0; });
+            m_Boxes.Answer = DialogResult.Yes;
+            m_Main.BeginInvoke(new Action(() => Field<TabControl>(Editor, "tabControlIdentities").SelectedTab = Field<TabPage>(Editor, "tabPagePage")));
+            Assert.True(WaitFor(() => CPrestoConv.Instance.GetScreenIdentityList(0).Any(Ident => Ident.Description.Trim() == "Open orders")), string.Join(";", m_Boxes.Shown));
+            Assert.Contains("Warning|Identity has been changed.\n\nWould you like to save it before continuing?", m_Boxes.Shown);
+            StartTests.OnUi(() => { Editor.RemovePanelIdentities(); return 0; });
         }
 
         [Fact]
