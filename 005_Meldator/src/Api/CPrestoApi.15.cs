@@ -126,7 +126,7 @@ namespace Meldator.Api
         /// nBackupCount and nCcsid go in the query while the content goes in the body, keeping
         /// large text out of the URL; the default CCSID is 1208.
         /// </summary>
-        public bool UpdateIfsFile(string sFile, string sContent, int nBackupCount = 0, int nCcsid = 1208)
+        public bool UpdateIfsFile(string sFile, string sContent, int nBackupCount = 0, int nCcsid = ENCODING_UTF8)
         {
             // Windows CRLF line ends are converted to LF before upload, so a line of "a\r\nb" is
             // sent as "a\nb"; a null sContent throws here.
