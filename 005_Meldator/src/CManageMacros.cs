@@ -15,7 +15,7 @@ namespace Meldator
 	{
 		private SortableBindingList<MacroLink> m_MacroList;
 		private EditMacro m_EditForm;
-		private static CManageMacros m_Legacy = null;
+		private static CManageMacros m_Instance = null;
 		private BackgroundWorker m_LoadTabWorker;
 
 		private IContainer components = null;
@@ -48,13 +48,13 @@ namespace Meldator
 		{
 			get
 			{
-				if (m_Legacy == null)
+				if (m_Instance == null)
 				{
-					m_Legacy = new CManageMacros();
+					m_Instance = new CManageMacros();
 				}
 
 				// Return the legacy
-				return m_Legacy;
+				return m_Instance;
 			}
 		}
 

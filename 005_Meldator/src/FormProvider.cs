@@ -10,7 +10,7 @@ namespace Meldator {
   /// </summary>
   public class FormProvider {
 
-    private static FormProvider m_Legacy;
+    private static FormProvider m_Instance;
     private CMainForm m_Parent;
 
     private CAutoLoginsForm m_AutoLogins;
@@ -30,10 +30,10 @@ namespace Meldator {
       get {
         // Created on first use with CMainForm.Main as parent, so the first access must come after
         // the main form exists.
-        if (m_Legacy == null) {
-          m_Legacy = new FormProvider(CMainForm.Main);
+        if (m_Instance == null) {
+          m_Instance = new FormProvider(CMainForm.Main);
         }
-        return m_Legacy;
+        return m_Instance;
       }
     }
 

@@ -8,7 +8,7 @@ namespace Meldator.Api
 {
 	partial class CPrestoApi : CApiRequest
 	{
-    private static CPrestoApi m_Legacy;
+    private static CPrestoApi m_Instance;
     public CApiResponse.ResponseCode LastResponseCode;
     private const int ENCODING_UTF8 = 1208;
 
@@ -20,11 +20,11 @@ namespace Meldator.Api
     {
       get
       {
-        if (m_Legacy == null)
+        if (m_Instance == null)
         {
-          m_Legacy = new CPrestoApi();
+          m_Instance = new CPrestoApi();
         }
-        return m_Legacy;
+        return m_Instance;
       }
     }
 
