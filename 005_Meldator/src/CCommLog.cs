@@ -28,7 +28,7 @@ namespace Meldator
 
         public void OpenLog()
         {
-            bool bDone = true;
+            bool bRetry = true;
             int nAddToFile = 1;
 
             if (this.m_bActive == false)
@@ -36,13 +36,13 @@ namespace Meldator
                 // The loop keeps going until a file opens. A missing folder is created and the
                 // same name is tried again; any other IO error on an existing file renames the
                 // file and retries, otherwise the log stays closed.
-                while (bDone)
+                while (bRetry)
                 {
                     try
                     {
                         m_pLogFileStream = new FileStream(m_sLogFileName, FileMode.Append, FileAccess.Write, FileShare.Read);
                         m_pLogWriter = new StreamWriter(m_pLogFileStream);
-                        bDone = false;
+                        bRetry = false;
                     }
                     catch (DirectoryNotFoundException)
                     {

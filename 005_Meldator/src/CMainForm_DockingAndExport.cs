@@ -96,8 +96,8 @@ namespace Meldator
             // The gradient spans a band one font height tall at the bottom of the icon, running
             // top to bottom at 90 degrees, from cornflower blue to alice blue.
             System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0, FavIconBitmap.Height - WatermarkFont.Height, FavIconBitmap.Width, WatermarkFont.Height), Color.CornflowerBlue, Color.AliceBlue, 90.0f);
-            string[] VersionHsit = CUtilityApi.sVersion.Split('.');
-            string  sVersionMajorMinor = VersionHsit[0] + "." + VersionHsit[1];
+            string[] VersionParts = CUtilityApi.sVersion.Split('.');
+            string  sVersionMajorMinor = VersionParts[0] + "." + VersionParts[1];
             System.Drawing.Drawing2D.GraphicsPath WatermarkPath = new System.Drawing.Drawing2D.GraphicsPath();
 
 

@@ -895,7 +895,7 @@ namespace Meldator
             return false;
         }
         
-        private void importUserResourceToolStripMenuItem_Click(object secreateUserResourceToolStripMenuItem_Clicknder, EventArgs e)
+        private void importUserResourceToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.ImportFile("userresources/", this.LoadUserResourceFileList);
         }

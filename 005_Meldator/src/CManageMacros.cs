@@ -241,8 +241,8 @@ namespace Meldator
 			List<string> macroNames = new List<string>();
 			foreach (var item in dataGridViewMacros.SelectedRows)
 			{
-				var macroName = (item as DataGridViewRow).DataBoundItem as MacroLink;
-				macroNames.Add(macroName.Name);
+				var macro = (item as DataGridViewRow).DataBoundItem as MacroLink;
+				macroNames.Add(macro.Name);
 			}
 			// Export needs at least one name; with no selected rows it stops before calling the
 			// main form.

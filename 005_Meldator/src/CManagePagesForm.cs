@@ -484,10 +484,10 @@ namespace Meldator
 
 			Cursor = Cursors.WaitCursor;
 
-			List<string> sErrors = new List<string>();
-			List<string> sTitles = new List<string>();
+			List<string> Queries = new List<string>();
+			List<string> Macros = new List<string>();
 
-			CMainForm.Main.Export(ExportList, sErrors, sTitles, sPath);
+			CMainForm.Main.Export(ExportList, Queries, Macros, sPath);
 
 			Cursor = Cursors.Default;
 		}

@@ -935,10 +935,10 @@ namespace Meldator
 
 			this.Cursor = Cursors.WaitCursor;
 
-			List<string> list = new List<string>();
-			List<string> list2 = new List<string>();
+			List<string> Queries = new List<string>();
+			List<string> Macros = new List<string>();
 
-			CMainForm.Main.Export(currentPage, list, list2, CurrentPanel.Options.PageDescription);
+			CMainForm.Main.Export(currentPage, Queries, Macros, CurrentPanel.Options.PageDescription);
 
 			this.Cursor = Cursors.WaitCursor;
 			this.Cursor = Cursors.Default;

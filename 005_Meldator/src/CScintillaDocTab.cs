@@ -14,7 +14,7 @@ namespace Meldator
         public event DocumentSavedHandler DocumentSaved;
 
         //---------------------------------------------------------------------
-        protected CPrestoIfsFile wn;
+        protected CPrestoIfsFile m_File;
 
         protected CScintillaTextBox m_scintillaBox;
         protected ToolStripMenuItem closeMenuItem;
@@ -24,13 +24,13 @@ namespace Meldator
         //---------------------------------------------------------------------
 		public string PageDescription
 		{
-			get {return wn.Description;}
-			set {wn.Description = value;}
+			get {return m_File.Description;}
+			set {m_File.Description = value;}
 		}
 		//---------------------------------------------------------------------
 		public string Extension
 		{
-			get {return wn.FileExt;}
+			get {return m_File.FileExt;}
 		}
 		//---------------------------------------------------------------------
 		public string BaseName
@@ -94,13 +94,13 @@ namespace Meldator
 		//---------------------------------------------------------------------
 		public void SetPage(CPrestoIfsFile PageToShow)
 		{
-			wn = PageToShow;
-			ScintillaBox.InitContent(wn.Content);
+			m_File = PageToShow;
+			ScintillaBox.InitContent(m_File.Content);
 			// The tab is named by Description when one exists, otherwise by FileName.
-			if (wn.Description == null)
-				SetTabDocumentName(wn.FileName);
+			if (m_File.Description == null)
+				SetTabDocumentName(m_File.FileName);
 			else
-				SetTabDocumentName(wn.Description);
+				SetTabDocumentName(m_File.Description);
 			
 			// These texts use m_sInternalName, which SetTabDocumentName has just set.
 			closeMenuItem.Text = "Close " + m_sInternalName;
@@ -144,18 +144,18 @@ namespace Meldator
 		
 			if (HasChanges() == true)
 			{
-                string n;
+                string sName;
                 // Custom pages are named by Description in the prompt, and other files by
                 // FileName.
-                if (wn is CPrestoCustomHtmlPage || wn is CPrestoJavascriptPage)
-                    n = wn.Description;
+                if (m_File is CPrestoCustomHtmlPage || m_File is CPrestoJavascriptPage)
+                    sName = m_File.Description;
                 else
-                    n = wn.FileName;
+                    sName = m_File.FileName;
                 MessageBoxButtons buttons = MessageBoxButtons.YesNoCancel;
                 // Without cancel, the user must choose between saving and discarding.
                 if (!bAllowCancel)
                     buttons = MessageBoxButtons.YesNo;
-                Result = MessageBox.Show("File '" + n + "' has been modified. Do you want to save it?", "Presto", buttons);
+                Result = MessageBox.Show("File '" + sName + "' has been modified. Do you want to save it?", "Presto", buttons);
 
 				if (Result == DialogResult.Yes)
 				{
@@ -221,14 +221,14 @@ namespace Meldator
             // This is raised on every save attempt. Subclasses call it after the server save
             // whether or not that save succeeded.
             if (DocumentSaved != null)
-                DocumentSaved(wn);
+                DocumentSaved(m_File);
 		}
 		//---------------------------------------------------------------------
 		public bool IsMatch(string sServer, ECustomizationType Type, int nCustomization)
 		{
             // Only a CPrestoCustomization with the same server, type and number matches. Every
             // other file type never matches.
-            return (wn is CPrestoCustomization && sServer == wn.Server && Type == (wn as CPrestoCustomization).Type && nCustomization == (wn as CPrestoCustomization).nCustomization);
+            return (m_File is CPrestoCustomization && sServer == m_File.Server && Type == (m_File as CPrestoCustomization).Type && nCustomization == (m_File as CPrestoCustomization).nCustomization);
 		}
 		//---------------------------------------------------------------------
 		public void SetUndoRedo()

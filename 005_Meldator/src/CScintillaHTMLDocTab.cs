@@ -20,7 +20,7 @@ namespace Meldator
 
 		public override void SaveDocument()
 		{
-		    int nCustomization = (wn as CPrestoCustomHtmlPage).nCustomization;
+		    int nCustomization = (m_File as CPrestoCustomHtmlPage).nCustomization;
 			if (CPrestoConv.Instance.SaveScreen(nCustomization, this.ScintillaBox.Text))
 			{
 				// The save point is set only after a successful save. Reapplying the name then
@@ -35,7 +35,7 @@ namespace Meldator
 
 		public int nCustomization
 		{
-            get { return (wn as CPrestoCustomHtmlPage).nCustomization; }
+            get { return (m_File as CPrestoCustomHtmlPage).nCustomization; }
 		}
 
         public override void SetTabDocumentName(string sName)

@@ -18,7 +18,7 @@ namespace Meldator
         public override void SaveDocument()
         {
             // SaveScreenJS takes the text first and the number second, the reverse of SaveScreen.
-            if (CPrestoConv.Instance.SaveScreenJS(ScintillaBox.Text, (wn as CPrestoJavascriptPage).nCustomization))
+            if (CPrestoConv.Instance.SaveScreenJS(ScintillaBox.Text, (m_File as CPrestoJavascriptPage).nCustomization))
             {
                 // Marking a save point only on success clears IsModify. Resetting the name then
                 // removes the "*", while a failure leaves it.
@@ -31,7 +31,7 @@ namespace Meldator
 
         public int nCustomization
         {
-            get { return (wn as CPrestoJavascriptPage).nCustomization; }
+            get { return (m_File as CPrestoJavascriptPage).nCustomization; }
         }
 
         public override void SetTabDocumentName(string sName)

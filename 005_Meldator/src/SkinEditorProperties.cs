@@ -710,10 +710,10 @@ namespace Meldator
       if (property != null)
       {
         // User wants to set a sub item from this property?
-        string sPlaceholderPlaceholderVariant = ParsePlaceholderVariant(sPlaceholder);
+        string sPlaceholderVariant = ParsePlaceholderVariant(sPlaceholder);
         // For a variant, the existing object is updated through its indexer and is not replaced.
         // Because the property setter is not called, no PropertyChanged is raised on this path.
-        if (sPlaceholderPlaceholderVariant != null)
+        if (sPlaceholderVariant != null)
         {
           object placeHolderValue = property.GetValue(this, null);
           if (placeHolderValue != null)
@@ -721,8 +721,8 @@ namespace Meldator
             PropertyInfo placeHolderVariantPropertyInfo = GetPlaceHolderVariantPropertyInfo(placeHolderValue);
             if (placeHolderVariantPropertyInfo != null)
             {
-              placeHolderVariantPropertyInfo.SetValue(placeHolderValue, Value, new object[] { sPlaceholderPlaceholderVariant });
-              Console.WriteLine(@"[setValue] place holder: " + sPlaceholder + ", prop idx val: " + sPlaceholderPlaceholderVariant + ", value: " + (Value == null ? @"null" : Value.ToString()));
+              placeHolderVariantPropertyInfo.SetValue(placeHolderValue, Value, new object[] { sPlaceholderVariant });
+              Console.WriteLine(@"[setValue] place holder: " + sPlaceholder + ", prop idx val: " + sPlaceholderVariant + ", value: " + (Value == null ? @"null" : Value.ToString()));
             }
           }
         }

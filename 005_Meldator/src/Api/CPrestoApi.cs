@@ -120,13 +120,12 @@ namespace Meldator.Api
 
       CApiResponse response = Send("/transformations", "POST", null, url, post, false);
 
-      // The name is inverted: true means the call failed, either with no response or with status
-      // "error".
-      dynamic isSuccess = response == null || (response.Status == "error");
+      // True when the call failed, either with no response or with status "error".
+      dynamic bFailed = response == null || (response.Status == "error");
 
       // Failure also covers a success response that carries no id, so -1 is returned whenever no
       // id is available.
-      if (isSuccess || response.Data == null || response.Data.id == null)
+      if (bFailed || response.Data == null || response.Data.id == null)
       {
         LastError = "No response from server";
 

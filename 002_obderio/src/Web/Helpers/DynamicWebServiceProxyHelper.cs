@@ -34,7 +34,7 @@ namespace obderio.Web.Helpers
             {
                 Type[] types = wsp.ProxyAssembly.GetTypes();
 
-                Type t2 = null;
+                Type clientType = null;
                 // The first generated type that derives directly from
                 // SoapHttpClientProtocolExtended is taken as the client, and its name becomes
                 // wsp.TypeName.
@@ -42,14 +42,14 @@ namespace obderio.Web.Helpers
                 {
                     if (type.BaseType == typeof(SoapHttpClientProtocolExtended))
                     {
-                        t2 = type;
+                        clientType = type;
                         wsp.TypeName = type.Name;
                         break;
                     }
                 }
                 wsp.MethodName = strOperation;
                 wsp.Url = new Uri(wsp.Url.AbsoluteUri);
-                var methodInfos = t2.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public);
+                var methodInfos = clientType.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public);
 
                 ParameterInfo[] pi = null;
                 // Either the exact name or the name prefixed with "Call" is accepted, whichever
@@ -102,17 +102,17 @@ namespace obderio.Web.Helpers
             {
                 Type[] types = wsp.ProxyAssembly.GetTypes();
 
-                Type t2 = null;
+                Type clientType = null;
                 foreach (Type type in types)
                 {
                     if (type.BaseType == typeof(SoapHttpClientProtocolExtended))
                     {
-                        t2 = type;
+                        clientType = type;
                         wsp.TypeName = type.Name;
                         break;
                     }
                 }
-                var methodInfos = t2.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public);
+                var methodInfos = clientType.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public);
 
                 ParameterInfo[] pi = null;
                 foreach (var methodInfo in methodInfos)

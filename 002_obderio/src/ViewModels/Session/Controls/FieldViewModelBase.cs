@@ -231,32 +231,32 @@ namespace obderio.ViewModels.Session.Controls
         /// initialField. If there is none, it wraps around to the smallest positive tab index, and
         /// returns null when no control has a positive index.
         /// </summary>
-        protected IField FindControlWithHighestTabIndex(IField initialField)
+        protected IField FindNextControlInTabOrder(IField initialField)
         {
             // Start value above any tab index the loops expect, so the first match always replaces
             // it.
             var smallestDefinedTabIndex = 32767 * 10;
-            IField lastControlWithHigherTabIndex = null;
+            IField nextControl = null;
             foreach (var control in Field.Screen.Controls)
             {
                 if (control.TabIndex > Math.Abs(initialField.TabIndex) && control.TabIndex < smallestDefinedTabIndex)
                 {
                     smallestDefinedTabIndex = control.TabIndex;
-                    lastControlWithHigherTabIndex = control;
+                    nextControl = control;
                 }
             }
-            if (lastControlWithHigherTabIndex == null)
+            if (nextControl == null)
             {
                 foreach (var control in Field.Screen.Controls)
                 {
                     if (control.TabIndex > 0 && control.TabIndex < smallestDefinedTabIndex)
                     {
                         smallestDefinedTabIndex = control.TabIndex;
-                        lastControlWithHigherTabIndex = control;
+                        nextControl = control;
                     }
                 }
             }        
-            return lastControlWithHigherTabIndex;
+            return nextControl;
         }
 
     }

@@ -53,7 +53,7 @@ namespace obderio.ViewModels.Session.Controls
         {
             // The mnemonic moves focus to the next control in tab order after the frame, since the
             // frame itself takes no input.
-            get { return (UseMnemonic) ? FindControlWithHighestTabIndex(Field) : null; }
+            get { return (UseMnemonic) ? FindNextControlInTabOrder(Field) : null; }
         }
 
         public FrameViewModel(System.Web.HttpBrowserCapabilitiesBase browserCapabilities, IHttpSettings httpSettings, IFrameField field) : base(browserCapabilities, httpSettings, field)

@@ -92,14 +92,14 @@ namespace obderio.ViewModels.Session.Controls
 
         /// <summary>
         /// Null when mnemonics are off; otherwise the control found by
-        /// FindControlWithHighestTabIndex for this label.
+        /// FindNextControlInTabOrder for this label.
         /// </summary>
         public IField MnemonicField
         {
             get
             {
                 return UseMnemonic
-                           ? FindControlWithHighestTabIndex(Field)
+                           ? FindNextControlInTabOrder(Field)
                            : null;
             }
         }
