@@ -713,7 +713,7 @@ namespace Meldator
                 await DiscardDesignCustomizations();
             }
 
-            TabPage tpGlobalTransformation = CMainForm.Main.ShowGlobalTransforms() as TabPage;
+            TabPage tpGlobalTransformation = CMainForm.Main.ShowGlobalTransforms();
             // The global transform form is found only when it is the first control of the first
             // control on the tab. Any other layout does nothing.
             if ((tpGlobalTransformation.Controls.Count > 0) && (tpGlobalTransformation.Controls[0] is FormWrapperUserControl))

@@ -882,8 +882,7 @@ namespace Meldator
             var PropertySpecInclude = m_PropertySpecCollection.GetNextIncludeProperty(Property, sElementType);
             while (PropertySpecInclude != null)
             {
-                var test = JSON.GetAttributeValue(PropertySpecInclude.TransformationName);
-                if (test == null)
+                if (JSON.GetAttributeValue(PropertySpecInclude.TransformationName) == null)
                 {
                     uo = CreateUndoObject(PropertySpecInclude, Element, Element.Identifier, nUndoId, ETransformationAction.SET);
                     m_UndoStack.Push(uo);

@@ -39,8 +39,7 @@ namespace Meldator
 					sTransactionForTransformation = "Presto.Transform(";					
 				sTransactionForTransformation += sTransformation.ToString();
 				sTransactionForTransformation += ");\n";
-				string sFinalCmd = sTransactionForTransformation;
-				sTransformationsJS += sFinalCmd;
+				sTransformationsJS += sTransactionForTransformation;
 			}
 			return sTransformationsJS;
 		}

@@ -1687,7 +1687,7 @@ namespace Meldator
             int nFeatureLevel = 2014012100;
 
 
-            nFeatureLevel = (int)CPrestoApi.Instance.GetFeaturePromptLevel();
+            nFeatureLevel = CPrestoApi.Instance.GetFeaturePromptLevel();
             LogMessage(eCommMsgType.CT_INFORMATIONAL, "Feature Level: " + nFeatureLevel.ToString());
 
 
@@ -1740,7 +1740,7 @@ namespace Meldator
                 // prefix is "20230905_1". A server string shorter than 10 characters is reported
                 // as newer, because Remove(10) would throw on it.
                 string x = (sSystemVersion.Length < 10 ? "a newer" :
-                           ((int)sSystemVersion.Remove(10).CompareTo(BVersion.Remove(10))) < 0 ? "an older" : "a newer");
+                           sSystemVersion.Remove(10).CompareTo(BVersion.Remove(10)) < 0 ? "an older" : "a newer");
                 // If the API already holds an error (for example a failed login), that error is
                 // logged and left in place rather than overwritten. This keeps Connection able to
                 // tell a bad password apart from a version mismatch.

@@ -590,7 +590,7 @@ namespace Meldator
                     // First save for this file adds a node named after the file under the document
                     // root.
                     gridstate = m_XMLGridState.DocumentElement;
-                    gridstate = (XmlNode)gridstate.AppendChild(m_XMLGridState.CreateNode(XmlNodeType.Element, m_XMLDocName, ""));
+                    gridstate = gridstate.AppendChild(m_XMLGridState.CreateNode(XmlNodeType.Element, m_XMLDocName, ""));
                     foreach (System.Windows.Forms.GridItem gi_iter in gi.GridItems)
                     {
                         gridstate.AppendChild(m_XMLGridState.CreateNode(XmlNodeType.Element, gi_iter.Label.Replace(' ', '_'), ""));

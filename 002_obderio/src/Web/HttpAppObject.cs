@@ -220,8 +220,7 @@ namespace obderio.Web
             {
                 // Null when there is no current HTTP request or the request has no authenticated
                 // identity.
-                var user = System.Web.HttpContext.Current?.User?.Identity?.Name;
-                return user;
+                return System.Web.HttpContext.Current?.User?.Identity?.Name;
             }
         }
 
@@ -234,8 +233,7 @@ namespace obderio.Web
         {
             // Without return arguments, WebCallEx returns the converted result rather than filling
             // a record.
-            var args2 = new LValue[0];
-            return WebCallEx(sOperation, dwTimeOut, args, args2);
+            return WebCallEx(sOperation, dwTimeOut, args, new LValue[0]);
         }
 
         public override object[] WebCallEx(string sOperation, uint dwTimeOut, object[] args, LValue[] returnArgs)

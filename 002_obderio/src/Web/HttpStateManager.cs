@@ -174,8 +174,7 @@ namespace obderio.Web
 			}
 
 			CurrentThreadState = SessionThreadState.Executing;
-			var result = m_WaitInput;
-			return result;
+			return m_WaitInput;
 		}
 
 		private void CheckForException()
@@ -273,8 +272,7 @@ namespace obderio.Web
 				m_Thread = null;
 				CurrentThreadState = SessionThreadState.Exited;
 			}
-			var threadState = CurrentThreadState;
-			return threadState;
+			return CurrentThreadState;
 		}
 
 		private struct WrappedThreadParameters

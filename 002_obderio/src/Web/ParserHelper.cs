@@ -18,10 +18,7 @@ namespace obderio.Web
 		/// </summary>
 		public static string ConvertToExpression(string paths)
 		{
-			var stb = new StringBuilder();
-			var paths1 = paths.TrimEnd('/').Split('/');
-			stb.Append(string.Join(".", paths1));
-			return stb.ToString();
+			return string.Join(".", paths.TrimEnd('/').Split('/'));
 		}
 
 		public static string ConvertToMethodExpression(string paths, out IDictionary<string, Value> variables, params object[] parameters)

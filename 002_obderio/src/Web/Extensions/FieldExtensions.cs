@@ -40,8 +40,7 @@ namespace obderio.Web.Extensions
         {
             // The extension is appended directly with no space, so it changes the last class name
             // rather than adding a new one.
-            string cssClass = field.CreateCssClassName() + extension;
-            return cssClass;
+            return field.CreateCssClassName() + extension;
         }
 	}
 }

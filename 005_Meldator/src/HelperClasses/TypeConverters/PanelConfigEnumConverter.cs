@@ -16,9 +16,7 @@ namespace Meldator.HelperClasses.TypeConverters
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destType)
         {
-            bool canConvertToA = base.CanConvertTo(context, destType);
-
-            return canConvertToA;
+            return base.CanConvertTo(context, destType);
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destType)
@@ -37,9 +35,7 @@ namespace Meldator.HelperClasses.TypeConverters
 
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type srcType)
         {
-            bool canConvertFromA = base.CanConvertFrom(context, srcType);
-
-            return canConvertFromA;
+            return base.CanConvertFrom(context, srcType);
         }
 
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
