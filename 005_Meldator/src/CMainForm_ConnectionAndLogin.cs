@@ -258,8 +258,8 @@ namespace Meldator
 
         private void AdjustConnectionsComboWidth()
         {
-            // Adds the combo's left and right padding plus 16 to the computed text width.
-            int paddedWidth = connectionToolStripComboBox.Padding.Left + connectionToolStripComboBox.Padding.Right + 16;
+            // Adds the combo's left and right padding plus the extra width to the computed text width.
+            int paddedWidth = connectionToolStripComboBox.Padding.Left + connectionToolStripComboBox.Padding.Right + TOOLSTRIP_CONNECTIONS_COMBO_EXTRA_WIDTH;
             connectionToolStripComboBox.Width = ComputeWidthOfConnectionToolStripComboBox(m_nConnectionsComboOrigWidth) + paddedWidth;          
         }
 

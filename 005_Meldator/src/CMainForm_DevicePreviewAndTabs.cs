@@ -229,13 +229,13 @@ namespace Meldator
 			List<string> lProperties = e.ClickedItem.Tag as List<string>;
 			// Items whose mode letter is neither D nor M keep the current mode and icon but still
 			// resize the preview.
-			if (lProperties[2] == "D")
+			if (lProperties[DEVICETAGMODE] == "D")
 			{
 				if (PageMode != "D") { await SwitchToDefaultMode(); }
 				if (PageMode != "D") return;
 				toolStripDropDownButtonDevice.Image = Resources.pc_icon;
 			}
-			else if (lProperties[2] == "M")
+			else if (lProperties[DEVICETAGMODE] == "M")
 			{
 				if (PageMode != "M") { await SwitchToMobileMode(); }
 				if (PageMode != "M") return;
@@ -248,13 +248,13 @@ namespace Meldator
 			// a 375 x 667 item becomes a 667 x 375 preview.
 			if (m_bPageLandscape)
 			{
-				m_nPageModeWidth = Convert.ToInt32(lProperties[1]);
-				m_nPageModeHeight = Convert.ToInt32(lProperties[0]);
+				m_nPageModeWidth = Convert.ToInt32(lProperties[DEVICETAGHEIGHT]);
+				m_nPageModeHeight = Convert.ToInt32(lProperties[DEVICETAGWIDTH]);
 			}
 			else
 			{
-				m_nPageModeWidth = Convert.ToInt32(lProperties[0]);
-				m_nPageModeHeight = Convert.ToInt32(lProperties[1]);
+				m_nPageModeWidth = Convert.ToInt32(lProperties[DEVICETAGWIDTH]);
+				m_nPageModeHeight = Convert.ToInt32(lProperties[DEVICETAGHEIGHT]);
 			}
 			SetBrowserSize(m_nPageModeWidth, m_nPageModeHeight);
 		}
@@ -365,7 +365,7 @@ namespace Meldator
 			{
 				List<string> lProperties = dropdownItem.Tag as List<string>;
 				// Only mobile devices get the rotated icon; desktop items keep theirs.
-				if (lProperties[2] == "M")
+				if (lProperties[DEVICETAGMODE] == "M")
 				{
 					dropdownItem.Image = img;
 				}

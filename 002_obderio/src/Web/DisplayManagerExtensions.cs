@@ -82,7 +82,7 @@ namespace obderio.Web
                 title, (popupScreen) =>
                 {
                     IControlCollection controlCollection = popupScreen.Controls;
-                    IPictureBoxField icon = (IPictureBoxField)controlCollection.Add("PictureBox", ControlType.Picture, "", 5, 5, 32, 32);
+                    IPictureBoxField icon = (IPictureBoxField)controlCollection.Add("PictureBox", ControlType.Picture, "", 5, 5, CX_ICON, CY_ICON);
 
                     // Add the appropriate icon
                     switch (icons & 0x000000F0)
