@@ -454,7 +454,7 @@ namespace Meldator
             await CPrestoWebBrowser.InvokePrestoScript("VPUI_TransformDestroyAssocElement");
         }
 
-        // Case 2 - When dragging a error transformation
+        // When dragging an error transformation
         public void listviewTransformations_ItemDrag(object sender, ItemDragEventArgs e)
         {
             // Only groups flagged as missing can be dragged. Other items start no drag.

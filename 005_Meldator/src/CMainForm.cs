@@ -392,7 +392,7 @@ namespace Meldator
 
             if (Environment.OSVersion.Version.Major < 10)
             {
-                Application.AddMessageFilter(this); //N#71126 forward mouse scroll wheel scrolling on non-focused print preview window to webbrowser.
+                Application.AddMessageFilter(this); // forward mouse scroll wheel scrolling on non-focused print preview window to webbrowser.
             }
 
             SetSessionLoaded(false).Wait();

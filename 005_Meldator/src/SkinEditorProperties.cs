@@ -41,7 +41,7 @@ namespace Meldator
     /// AllowMultiple lets one property answer to several placeholders, as LogoAlignment and
     /// LogoHeight do, one per indexed sub-value.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property, AllowMultiple = true)]      // TT 36435
+    [AttributeUsage(AttributeTargets.Property, AllowMultiple = true)]
     class SkinEditorPlaceholder : Attribute
     {
       private string m_sPlaceholder;
@@ -596,7 +596,7 @@ namespace Meldator
       foreach (PropertyInfo property in properties)
       {
         SkinEditorPlaceholder[]
-            placeholders = (SkinEditorPlaceholder[])property.GetCustomAttributes(typeof(SkinEditorPlaceholder), false); //TT 36435
+            placeholders = (SkinEditorPlaceholder[])property.GetCustomAttributes(typeof(SkinEditorPlaceholder), false);
         foreach (SkinEditorPlaceholder placeholder in placeholders)
         {
           // Wraps the name in percent signs, for example "LOGOHEIGHT:NavBarHeight" becomes
@@ -647,7 +647,7 @@ namespace Meldator
       // here.
       if (sPlaceholder.Substring(0, 1) != "%")
       {
-        // no % sign at the beginning, add it [TT 37783]
+        // no % sign at the beginning, add it
         sPlaceholder = String.Format("%{0}%", sPlaceholder);
       }
 
@@ -693,7 +693,7 @@ namespace Meldator
 
       if (sPlaceholder.Substring(0, 1) != "%")
       {
-        // no % sign at the beginning, add it [TT 37783]
+        // no % sign at the beginning, add it
         sPlaceholder = String.Format("%{0}%", sPlaceholder);
       }
 
@@ -748,7 +748,7 @@ namespace Meldator
     }
 
     // Decode: get Index from i.e. %LOGOHEIGHT:NavBarHeight%-> "NavBarHeight"
-    private string ParsePlaceholderVariant(string sPlaceholder) // TT 40258
+    private string ParsePlaceholderVariant(string sPlaceholder)
     {
       // Requires the colon after index 0 and assumes one trailing character, the closing "%", to
       // drop. For "%LOGOHEIGHT:NavBarHeight%" (length 25), the colon is at 11, so Substring(12, 24
@@ -790,7 +790,7 @@ namespace Meldator
     {
       if (sPlaceholder.Substring(0, 1) != "%")
       {
-        // no % sign at the beginning, add it [TT 37783]
+        // no % sign at the beginning, add it
         sPlaceholder = String.Format("%{0}%", sPlaceholder);
       }
 
