@@ -163,21 +163,10 @@ namespace Meldator.Tests
         [Fact]
         public void PageOptionGlobalRulesAddedEnabledAndDeletedInTheirWindowAreSaved()
         {
-            LoadPage();
             IPrestoConv Conv = CPrestoConv.Instance;
             string sFile = new CEnvConfiguration(null).GlobalRulesFolderPath + "globalrules.json";
-            Assert.True(Conv.UpdateIfsFile(sFile, "[]"));
-
-            StartTests.Click("globalRulesForPageOptionsToolStripMenuItem_Click");
-            PageOptionsGlobalRulesForm Rules = null;
-            Assert.True(WaitFor(() => (Rules = StartTests.Inside<PageOptionsGlobalRulesForm>(m_Main).FirstOrDefault()) != null && Rules.Visible && Field<Form>(Rules, "m_WaitForm") == null));
+            PageOptionsGlobalRulesForm Rules = OpenGlobalRulesWith(sFile, "Order entry", "Old rule");
             ListView List = Field<ListView>(Rules, "listViewRules");
-            foreach (string sName in new[] { "Order entry", "Old rule" })
-            {
-                StartTests.Click(Rules, "buttonNewRule_Click");
-                Assert.True(WaitFor(() => List.SelectedItems.Count == 1 && List.SelectedItems[0].Index == List.Items.Count - 1));
-                StartTests.OnUi(() => Field<TextBox>(Rules, "textBoxRuleName").Text = sName);
-            }
             StartTests.OnUi(() => List.Items[0].Checked = true);
             StartTests.OnUi(() => { List.SelectedItems.Clear(); List.Items[1].Selected = true; return 0; });
             StartTests.Click(Rules, "buttonDeleteRule_Click");
@@ -194,21 +183,10 @@ namespace Meldator.Tests
         [Fact]
         public void APageOptionGlobalRuleDroppedInTheFilteredListLandsAtTheDropRow()
         {
-            LoadPage();
             IPrestoConv Conv = CPrestoConv.Instance;
             string sFile = new CEnvConfiguration(null).GlobalRulesFolderPath + "globalrules.json";
-            Assert.True(Conv.UpdateIfsFile(sFile, "[]"));
-
-            StartTests.Click("globalRulesForPageOptionsToolStripMenuItem_Click");
-            PageOptionsGlobalRulesForm Rules = null;
-            Assert.True(WaitFor(() => (Rules = StartTests.Inside<PageOptionsGlobalRulesForm>(m_Main).FirstOrDefault()) != null && Rules.Visible && Field<Form>(Rules, "m_WaitForm") == null));
+            PageOptionsGlobalRulesForm Rules = OpenGlobalRulesWith(sFile, "Orders A", "Customers", "Orders B");
             ListView List = Field<ListView>(Rules, "listViewRules");
-            foreach (string sName in new[] { "Orders A", "Customers", "Orders B" })
-            {
-                StartTests.Click(Rules, "buttonNewRule_Click");
-                Assert.True(WaitFor(() => List.SelectedItems.Count == 1 && List.SelectedItems[0].Index == List.Items.Count - 1));
-                StartTests.OnUi(() => Field<TextBox>(Rules, "textBoxRuleName").Text = sName);
-            }
             // Filtered to the orders rules, the second is dropped on the first row.
             StartTests.OnUi(() => Field<TextBox>(Rules, "textBoxFilterRules").Text = "orders");
             Assert.True(WaitFor(() => List.Items.Count == 2));
@@ -234,6 +212,28 @@ namespace Meldator.Tests
             Assert.Equal("Presto|The file '" + sFile + "' was not returned. Please check that it exists and is accessible.", m_Boxes.Shown.Single());
             Assert.True(WaitFor(() => Field<Form>(Rules, "m_WaitForm") == null), "the wait window stayed open");
             StartTests.Click("closeToolStripMenuItem_Click");
+        }
+
+        /// <summary>
+        /// Loads a page, empties the rules file and opens the global rules window from the menu,
+        /// then adds one rule a name through its New button.
+        /// </summary>
+        private PageOptionsGlobalRulesForm OpenGlobalRulesWith(string sFile, params string[] Names)
+        {
+            LoadPage();
+            Assert.True(CPrestoConv.Instance.UpdateIfsFile(sFile, "[]"));
+
+            StartTests.Click("globalRulesForPageOptionsToolStripMenuItem_Click");
+            PageOptionsGlobalRulesForm Rules = null;
+            Assert.True(WaitFor(() => (Rules = StartTests.Inside<PageOptionsGlobalRulesForm>(m_Main).FirstOrDefault()) != null && Rules.Visible && Field<Form>(Rules, "m_WaitForm") == null));
+            ListView List = Field<ListView>(Rules, "listViewRules");
+            foreach (string sName in Names)
+            {
+                StartTests.Click(Rules, "buttonNewRule_Click");
+                Assert.True(WaitFor(() => List.SelectedItems.Count == 1 && List.SelectedItems[0].Index == List.Items.Count - 1));
+                StartTests.OnUi(() => Field<TextBox>(Rules, "textBoxRuleName").Text = sName);
+            }
+            return Rules;
         }
     }
 }
