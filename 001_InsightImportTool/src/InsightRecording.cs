@@ -185,12 +185,12 @@ namespace Insight_Import_Tool
 
         /// <summary>
         /// Every line read, including lines read during the first pass, updates the end timestamp.
-        /// The last line with a space sets the disconnect time.
+        /// The last line with text before its first space sets the disconnect time.
         /// </summary>
         private string GetLogLine()
         {
             string logLine = m_logReader.ReadLine();
-            if (logLine != null && logLine.Length > 0 && logLine.Contains(" "))
+            if (logLine != null && logLine.IndexOf(" ") > 0)
             {
                 m_endTimestamp = logLine.Substring(0, logLine.IndexOf(" "));
             }

@@ -52,7 +52,9 @@ namespace Insight_Import_Tool.Tests
             File.WriteAllText(log, T + "00.000 Connect ccsid=37\n"
                 + Screen(1, "20C1C2C3C4C5C6C7C8C9", "Visible Row: 2 Visible Col: 3 Len: 4", "Row: 2 Col: 3 Aid: 31")
                 + Screen(2, "22C1C2C3C4C5C6C7C8C9", null, null)
-                + T + "30.000 EXIT Session\n");
+                + T + "30.000 EXIT Session\n"
+                // An indented continuation line at the end leaves the disconnect time as it was.
+                + "  Session closed by the host\n");
 
             string output;
             Assert.Equal(0, Run(out output, log));
