@@ -72,15 +72,12 @@ namespace obderio.ViewModels.Session
         {
             Settings = httpSettings;
             Screen = screen;
-            Canvas = new CanvasViewModel( browserCapabilities, httpSettings, screen, childForm );
-
-            // This runs before the null check below, and CalculatePanelSize reads Screen, so a
-            // null screen fails here before the check can return.
-            Size panelSize = CalculatePanelSize();
 
             // No properties set: does not set screen or its children to any layout/size.
             if( Screen == null )
                 return;
+
+            Canvas = new CanvasViewModel( browserCapabilities, httpSettings, screen, childForm );
 
             ixrinia.Fields.Interfaces.Thickness padding = Screen.ScreenLayout.Padding;
             Attributes.CssStyle[HtmlTextWriterStyle.Padding] = $"{padding.Top}px {padding.Right}px {padding.Bottom}px {padding.Left}px";
@@ -89,8 +86,7 @@ namespace obderio.ViewModels.Session
             Attributes.AppendCssClass( Screen.Popup ? "look-background look-popupscreen look-popup" : "look-scaled" );
             Attributes.AppendCssClass( this.Screen.CssClass );
             Attributes.SetFormAttributes( this.Screen );
-            // The result is discarded; the size used for layout is the panelSize computed above.
-            CalculatePanelSize();
+            Size panelSize = CalculatePanelSize();
 
             if( Screen.HasPropertyValue( nameof(IScreen.BackColor) ) ) {
                 Attributes.AppendCssClass( "look-background" );
