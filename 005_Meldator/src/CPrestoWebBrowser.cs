@@ -166,11 +166,12 @@ namespace Meldator
                 CPrestoPanel newPage;
 
                 // An existing page object is reused and updated in place, so anyone holding a
-                // reference to it sees the new options and content.
+                // reference to it sees the new page ID, options and content.
                 if (m_CurrentPage == null)
                     newPage = new CPrestoPanel(pageId);
                 else
                     newPage = m_CurrentPage;
+                newPage.PageID = pageId;
 
                 //Get the panel options for the page just opened
                 newPage.Options = CPrestoConv.Instance.GetPanelOptions(pageId);

@@ -174,6 +174,12 @@ namespace Meldator.Tests
             // The page HTML window shows the page's screen HTML.
             Assert.Equal("<div id=\"orders\">Orders</div>", StartTests.OnUi(() => FormProvider.Instance.PageHtml.Controls.Find("m_ScintillaTextBoxPageHTML", true).Single().Text));
             Assert.Empty(m_Boxes.Shown);
+
+            // The browser moves to another page: the page object kept is updated to its ID too.
+            Answer("GetPageHash();", Quote("<key>5678</key><panelseq>2</panelseq>"));
+            Run(() => CPrestoWebBrowser.UpdatePage());
+            Assert.Same(Page, StartTests.OnUi(() => CPrestoWebBrowser.GetCurrentPageAsync()).Result);
+            Assert.Equal(new[] { "000005678", "00002" }, new[] { Page.PageID.sKey, Page.PageID.sSequence });
         }
 
         [Theory]
