@@ -247,11 +247,12 @@ namespace Meldator
 		{
 			int nLen = sIncomingMsg.Length;
 			byte[] pBytes = Encoding.UTF8.GetBytes(sIncomingMsg);
-			// Keeps at most as many bytes as the string has characters.
+			// Keeps every UTF-8 byte, which are more than the string has characters when any
+			// character is outside ASCII.
 			if (pBytes.Length > nLen)
 			{
-				m_pBytes = new byte[nLen];
-				Array.Copy(pBytes, m_pBytes, nLen);
+				m_pBytes = new byte[pBytes.Length];
+				Array.Copy(pBytes, m_pBytes, pBytes.Length);
 			}
 		}
 

@@ -117,6 +117,13 @@ namespace Meldator.Tests
             }
         }
 
+        [Fact]
+        public void Utf8Message_KeepsEveryByteOfTextOutsideAscii()
+        {
+            string sText = "Z\u00fcrich Stra\u00dfe";
+            Assert.Equal(Encoding.UTF8.GetBytes(sText), new CSocketMessageUtf8(eSocketMsgType.SEND, sText).pAsBytes);
+        }
+
         [Theory]
         [InlineData("Error: CPF2204 User profile DESIGNER not found.", EPrestoConvStatus.BAD_USRPASS, "CPF2204 User profile")]
         [InlineData("Error: CPF9801 Object not found.", EPrestoConvStatus.CONN_ERROR, "CPF9801 Object")]
