@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Meldator;
 using Meldator.Forms;
@@ -135,7 +136,7 @@ namespace Meldator.Tests
             string sFile = "global_transformations/global.json";
             Assert.True(Conv.UpdateIfsFile(sFile, JsonConvert.SerializeObject(new[]
             {
-                new CGlobalTransformation { Name = "Bold titles", Enabled = true, FindText = "Title" },
+                new CGlobalTransformation { Name = "Bold titles", Enabled = true, FindText = "Title", Transformations = new List<object> { new Dictionary<string, string> { { "title", "C:\\data" } } } },
                 new CGlobalTransformation { Name = "Hide F3", Enabled = false, FindText = "F3=Exit" },
             })));
 
@@ -146,11 +147,18 @@ namespace Meldator.Tests
             Func<string> Listed = () => string.Join(",", List.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + ":" + i.Checked));
             Assert.True(WaitFor(() => Listed() == "Bold titles:True,Hide F3:False"));
 
+            // A property with a backslash is set on the first; the one read from the file keeps its own.
+            Assert.True(WaitFor(() => Field<ComboBox>(Form, "comboBox_ElementType").Items.Count > 0));
+            StartTests.OnUi(() => { List.SelectedItems.Clear(); List.Items[0].Selected = true; return 0; });
+            StartTests.OnUi(() => Call(Form, "UpdateGridProperty", null, new PropertySpecEventArgs(new PropertySpec("Tooltip", "string") { ObjType = "", TransformationName = "tooltip" }, "a\\b")) ?? Task.CompletedTask);
             StartTests.OnUi(() => { List.SelectedItems.Clear(); List.Items[1].Selected = true; return 0; });
             StartTests.Click(Form, "buttonDelete_Click");
             StartTests.Click(Form, "buttonSave_Click");
             Assert.True(WaitFor(() => JsonConvert.DeserializeObject<List<CGlobalTransformation>>(Conv.GetIfsFile(sFile).Content).Count == 1));
-            Assert.Equal("Bold titles", JsonConvert.DeserializeObject<List<CGlobalTransformation>>(Conv.GetIfsFile(sFile).Content).Single().Name);
+            CGlobalTransformation Kept = JsonConvert.DeserializeObject<List<CGlobalTransformation>>(Conv.GetIfsFile(sFile).Content).Single();
+            Assert.Equal("Bold titles", Kept.Name);
+            Newtonsoft.Json.Linq.JObject Data = (Newtonsoft.Json.Linq.JObject)Kept.Transformations.Single();
+            Assert.Equal(new[] { "C:\\data", "a\\b" }, new[] { (string)Data["title"], (string)Data["tooltip"] });
 
             // The page reloads after the save, and the window reads the file again.
             StartTests.OnUi(() => { m_Main.OnDoneWebPageInit(); return 0; });

@@ -1281,8 +1281,9 @@ namespace Meldator.Forms
                 radioButtonTransform.Checked = true;
             }
 
-            // show transformation edits on JSON
-            m_Properties = new CJSONString(jTransformationData.ToString(Formatting.None));
+            // show transformation edits on JSON; its escapes are decoded first, as CJSONString keeps
+            // plain values and escapes them again when it is written
+            m_Properties = new CJSONString(System.Text.RegularExpressions.Regex.Unescape(jTransformationData.ToString(Formatting.None)));
 
             try
             {
@@ -1424,11 +1425,7 @@ namespace Meldator.Forms
 
             if (radioButtonNoTransform.Checked == false)
             {
-                // Every pair of backslash characters in the JSON text is reduced to one. For
-                // example, the text `a\\\\b` becomes `a\\b`, so a value with two literal
-                // backslashes comes back with one. A lone escaped backslash becomes an escape of
-                // the character after it.
-                var sTranformedJSON = m_Properties.ToString().Replace("\\\\", "\\");
+                var sTranformedJSON = m_Properties.ToString();
                 object jTransformationData = JsonConvert.DeserializeObject(sTranformedJSON);
 
                 // Insert is only written when there is transformation data. With "None" it keeps
