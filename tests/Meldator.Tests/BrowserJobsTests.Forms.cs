@@ -208,6 +208,28 @@ namespace Meldator.Tests
         }
 
         [Fact]
+        public void PageOptionGlobalRulesSavedOnCloseAreLeftOnlyOnceTheSaveHasFinished()
+        {
+            string sFile = new CEnvConfiguration(null).GlobalRulesFolderPath + "globalrules.json";
+            OpenGlobalRulesWith(sFile, "Order entry");
+            Func<TabPage> Tab = () => Field<TabControl>(m_Main, "tabControlMain").TabPages["GlobalRulesPageOptions"];
+            m_Boxes.Answer = DialogResult.Yes;
+
+            // A save that the server does not take keeps the window open, and says so.
+            m_Api.LogIn("http://127.0.0.1:1/presto/");
+            StartTests.Click("closeToolStripMenuItem_Click");
+            Assert.True(WaitFor(() => m_Boxes.Shown.Any(b => b.StartsWith("Error saving JSON file|"))));
+            Assert.NotNull(StartTests.OnUi(Tab));
+            LogIn();
+
+            StartTests.Click("closeToolStripMenuItem_Click");
+            Assert.True(WaitFor(() => Tab() == null));
+            CGlobalRulesList Saved = new CGlobalRulesList();
+            Saved.ReloadFromFile(CPrestoConv.Instance.GetIfsFile(sFile).Content);
+            Assert.Equal("Order entry", Saved.Rules.Single().Name);
+        }
+
+        [Fact]
         public void PageOptionGlobalRulesWindowWithNoRulesFileOnTheServerSaysSoAndClosesItsWaitWindow()
         {
             LoadPage();

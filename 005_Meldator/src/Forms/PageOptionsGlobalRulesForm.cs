@@ -1153,9 +1153,15 @@ namespace Meldator.Forms
 
             if (eSave == DialogResult.Yes)
             {
-                // The save runs in the background. Returning true straight away lets the form
-                // close before the save has finished or reported an error.
+                // The save runs in the background, with the wait window open until it has
+                // finished or reported an error; the form is left only when it saved everything.
                 Save();
+                while (m_WaitForm != null)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+                return !m_bHasPendingChanges;
             }
 
             return true;
