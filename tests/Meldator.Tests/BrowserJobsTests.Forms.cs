@@ -136,7 +136,7 @@ namespace Meldator.Tests
             string sFile = "global_transformations/global.json";
             Assert.True(Conv.UpdateIfsFile(sFile, JsonConvert.SerializeObject(new[]
             {
-                new CGlobalTransformation { Name = "Bold titles", Enabled = true, FindText = "Title", Transformations = new List<object> { new Dictionary<string, string> { { "title", "C:\\data" } } } },
+                new CGlobalTransformation { Name = "Bold titles", Enabled = true, FindText = "Title", ReplaceText = "Heading", Transformations = new List<object> { new Dictionary<string, string> { { "title", "C:\\data" }, { "apply_to", "next" } } } },
                 new CGlobalTransformation { Name = "Hide F3", Enabled = false, FindText = "F3=Exit" },
             })));
 
@@ -147,9 +147,11 @@ namespace Meldator.Tests
             Func<string> Listed = () => string.Join(",", List.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + ":" + i.Checked));
             Assert.True(WaitFor(() => Listed() == "Bold titles:True,Hide F3:False"));
 
-            // A property with a backslash is set on the first; the one read from the file keeps its own.
+            // A property with a backslash is set on the first; the one read from the file keeps its
+            // own when its apply_to is taken out of it.
             Assert.True(WaitFor(() => Field<ComboBox>(Form, "comboBox_ElementType").Items.Count > 0));
             StartTests.OnUi(() => { List.SelectedItems.Clear(); List.Items[0].Selected = true; return 0; });
+            Assert.Contains(m_Boxes.Shown, b => b.StartsWith("Presto|Please note that saving will update this transformation"));
             StartTests.OnUi(() => Call(Form, "UpdateGridProperty", null, new PropertySpecEventArgs(new PropertySpec("Tooltip", "string") { ObjType = "", TransformationName = "tooltip" }, "a\\b")) ?? Task.CompletedTask);
             StartTests.OnUi(() => { List.SelectedItems.Clear(); List.Items[1].Selected = true; return 0; });
             StartTests.Click(Form, "buttonDelete_Click");
@@ -158,13 +160,13 @@ namespace Meldator.Tests
             CGlobalTransformation Kept = JsonConvert.DeserializeObject<List<CGlobalTransformation>>(Conv.GetIfsFile(sFile).Content).Single();
             Assert.Equal("Bold titles", Kept.Name);
             Newtonsoft.Json.Linq.JObject Data = (Newtonsoft.Json.Linq.JObject)Kept.Transformations.Single();
-            Assert.Equal(new[] { "C:\\data", "a\\b" }, new[] { (string)Data["title"], (string)Data["tooltip"] });
+            Assert.Equal(new[] { "C:\\data", "a\\b", null }, new[] { (string)Data["title"], (string)Data["tooltip"], (string)Data["apply_to"] });
 
             // The page reloads after the save, and the window reads the file again.
             StartTests.OnUi(() => { m_Main.OnDoneWebPageInit(); return 0; });
             Assert.True(WaitFor(() => Listed() == "Bold titles:True"));
             // Its element types ship beside the program's exe, which the test host is not.
-            Assert.Empty(m_Boxes.Shown.Where(b => b != "Presto Error|Error: Missing Xml file: elementTypes.xml"));
+            Assert.Empty(m_Boxes.Shown.Where(b => b != "Presto Error|Error: Missing Xml file: elementTypes.xml" && !b.StartsWith("Presto|Please note")));
             StartTests.Click("closeToolStripMenuItem_Click");
         }
 

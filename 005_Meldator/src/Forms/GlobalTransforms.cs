@@ -1304,7 +1304,7 @@ namespace Meldator.Forms
         /// </summary>
         private void RemoveApplyToFromTransformationData(ref dynamic jTransformationData)
         {
-            CJSONString jTransformationObj = new CJSONString(jTransformationData.ToString(Formatting.None));
+            CJSONString jTransformationObj = new CJSONString(System.Text.RegularExpressions.Regex.Unescape(jTransformationData.ToString(Formatting.None)));
             jTransformationObj.AddOrUpdate("value", "apply_to", null);
 
             jTransformationData = JsonConvert.DeserializeObject(jTransformationObj.ToString());
