@@ -219,8 +219,10 @@ namespace Meldator.Tests
 
             // A save that the server does not take keeps the window open, and says so.
             m_Api.LogIn("http://127.0.0.1:1/presto/");
-            StartTests.Click("closeToolStripMenuItem_Click");
-            Assert.True(WaitFor(() => m_Boxes.Shown.Any(b => b.StartsWith("Error saving JSON file|"))));
+            System.Threading.ManualResetEventSlim Closed = new System.Threading.ManualResetEventSlim();
+            m_Main.BeginInvoke(new Action(() => { Call(m_Main, "closeToolStripMenuItem_Click", m_Main, EventArgs.Empty); Closed.Set(); }));
+            Assert.True(Closed.Wait(20000));
+            Assert.Contains(m_Boxes.Shown, b => b.StartsWith("Error saving JSON file|"));
             Assert.NotNull(StartTests.OnUi(Tab));
             LogIn();
 
