@@ -251,8 +251,7 @@ namespace Meldator
 			// character is outside ASCII.
 			if (pBytes.Length > nLen)
 			{
-				m_pBytes = new byte[pBytes.Length];
-				Array.Copy(pBytes, m_pBytes, pBytes.Length);
+				m_pBytes = pBytes;
 			}
 		}
 

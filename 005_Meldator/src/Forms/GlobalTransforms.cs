@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using WebViewManager;
@@ -1283,7 +1284,7 @@ namespace Meldator.Forms
 
             // show transformation edits on JSON; its escapes are decoded first, as CJSONString keeps
             // plain values and escapes them again when it is written
-            m_Properties = new CJSONString(System.Text.RegularExpressions.Regex.Unescape(jTransformationData.ToString(Formatting.None)));
+            m_Properties = new CJSONString(Regex.Unescape(jTransformationData.ToString(Formatting.None)));
 
             try
             {
@@ -1304,7 +1305,7 @@ namespace Meldator.Forms
         /// </summary>
         private void RemoveApplyToFromTransformationData(ref dynamic jTransformationData)
         {
-            CJSONString jTransformationObj = new CJSONString(System.Text.RegularExpressions.Regex.Unescape(jTransformationData.ToString(Formatting.None)));
+            CJSONString jTransformationObj = new CJSONString(Regex.Unescape(jTransformationData.ToString(Formatting.None)));
             jTransformationObj.AddOrUpdate("value", "apply_to", null);
 
             jTransformationData = JsonConvert.DeserializeObject(jTransformationObj.ToString());
